@@ -1,0 +1,15 @@
+namespace AnimationOrTween
+{
+	public enum EnableCondition
+	{
+		DoNothing,
+		EnableThenPlay,
+	}
+
+	public enum DisableCondition
+	{
+		DisableAfterReverse = -1,
+		DoNotDisable,
+		DisableAfterForward,
+	}
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public static class PopViewPath {
+    public const string Ini_WindowTips = "Ini/WindowTips";
+    public const string Login_LoginPop = "Login/LoginPop";
+    public const string Login_RegisterPop = "Login/RegisterPop";
+    public const string Lobby_MallPanel = "Lobby/MallPanel";
+    public const string Lobby_SelectLevelPop = "Lobby/SelectLevelPop";
+    public const string Lobby_ArenaInPanel = "Lobby/ArenaInPanel";
+    public const string Lobby_ArenaPop = "Lobby/ArenaPop";
+    public const string Lobby_ArenaRankingPop = "Lobby/ArenaRankingPop";
+    public const string Lobby_ArenaHonorPop = "Lobby/HonorPop";
+    public const string Lobby_BuildingInfoPop = "Lobby/BuildingInfoPop";
+    public const string Lobby_EnsureUpgradePop = "Lobby/EnsureUpgradePop";
+    public const string Lobby_SelectHeroPop = "Lobby/SelectHeroPop";
+    public const string Lobby_WinePanel = "Lobby/WinePanel";
+    public const string Lobby_KitbagPop = "Lobby/KitbagPop";
+    public const string Lobby_BarrackPanel = "Lobby/BarrackPanel";
+    public const string Lobby_CreateBuildingPop = "Lobby/CreateBuildingPop";
+    public const string Lobby_HeroEvolve = "Lobby/HeroEvolve";
+    public const string Lobby_HeroLevelUp = "Lobby/HeroLevelUp";
+    public const string Lobby_EquipLevelUp = "Lobby/EquipLevelUp";
+    public const string Lobby_HeroPop = "Lobby/HeroPop";
+    public const string Lobby_NewTroopPop = "Lobby/NineTroopPop";
+    public const string Lobby_SkillPop = "Lobby/HeroSkill";
+    public const string Lobby_EnsureFightingPop = "Lobby/EnsureFightingPop";
+    public const string Lobby_MailBoxPanel = "Lobby/MailBoxPanel";
+    public const string Lobby_SellPop = "Lobby/SellPop";
+    public const string Lobby_Vippanel = "Lobby/VipPanel";
+    public const string Lobby_RegisterPanel = "Lobby/RegisterPanel";
+    public const string Lobby_ChatWindow = "Lobby/ChatWindowPanel";
+    public const string Lobby_SellHeroPop = "Lobby/SellHeroPop";
+    public const string Lobby_HeroCompose = "Lobby/NewHeroCompose";
+    public const string Lobby_LuckyBox = "Lobby/LuckyBoxPanel";
+    public const string Lobby_EnsureSpeedUp = "Lobby/EnsureSpeedUpPop";
+    public const string Fighting_WinOrLose = "Fighting/WinOfLosePanel";
+    public const string Lobby_Plunder = "Lobby/PlunderPop";
+    public const string Lobby_Ranking = "Lobby/RankingPanel";
+    public const string Lobby_Plot = "Lobby/PlotPanel";
+    public const string Fight_Dialogue = "Fighting/LeadTalkPop";
+    public const string Lobby_Setup = "Lobby/SetupPanel";
+    public const string Lobby_Mission = "Lobby/MissionPanel";
+    public const string Lobby_Invite = "Lobby/InvitePanel";
+    public const string Lobby_ShowHeroSkill = "Lobby/ShowHeroSkill";
+    public const string Lobby_ShowHero = "Lobby/ShowPanel";
+    public const string Lobby_RemoveBuilding = "Lobby/RemoveBuildingPop";
+    public const string Lobby_BuyEnsurePanel = "Lobby/BuyEnsurePanel";
+    public const string Lobby_HeroEvolveSuccess = "Lobby/HeroEvolveSuccess";
+    public const string Lobby_EquipEvolveSuccess = "Lobby/EquipEvolveSuccess";
+    public const string Lobby_GetHero = "Lobby/GetHeroPop";
+    public const string Lobby_Store = "Lobby/StorePanel";
+    public const string Lobby_CommonBackground = "Lobby/CommonBackground";
+    public const string Lobby_ShowChipPop = "Lobby/ShowChipPop";
+    public const string Lobby_Promotion = "Lobby/PromotionPop";
+    public const string Lobby_FirstPayPanel = "Lobby/RechargePanel";
+    public const string Lobby_NoviceLeadPop = "Lobby/NoviceLeadPop";
+    public const string Lobby_BanLvUpPanel = "Lobby/BanLvUpPanel";
+    public const string Lobby_LvUpPanel = "Lobby/LvUpPanel";
+    public const string Lobby_GemCompose = "Lobby/GemCompose";
+    public const string Lobby_SweepResultPanel = "Lobby/SweepResultPanel";
+    public const string Ini_ItemInfoPanel = "Ini/ItemInfoPanel";
+    public const string Lobby_StarSoulPanel = "Lobby/StarSoulPanel";
+    public const string Lobby_NewSkillChange = "Lobby/NewSkillChange";
+    public const string Lobby_NewSkillSelectHero = "Lobby/NewSkillSelectHero";
+    public const string Lobby_EquipShow = "Lobby/EquipShow";
+    public const string LevelUp = "Lobby/LevelUpPanel";
+    public const string StarCompose = "Lobby/StarComposeSuccess";
+    public const string UseItem = "Lobby/UsePop";
+    public const string OnlineReward = "Lobby/OnLineRewardPanel";
+    public const string GoldPointPanel = "Lobby/GoldPointPanel";
+    public const string ChipSelectHero = "Lobby/ChipSelectpanel";
+    public const string ChipUpPanel = "Lobby/ChipUpPanel";
+    public const string ChipShowNum = "Lobby/ChipNum";
+    public const string Announcement = "Lobby/Announcement";
+    public const string Illustrations = "Lobby/Illustrations";
+    public const string HeroInfromation = "Lobby/HeroInfromation";
+    public const string Lobby_PlunderInPanel = "Lobby/PlunderInPanel";
+    public const string Lobby_GateInPanel = "Lobby/GateInPanel";
+    public const string Lobby_GatePanel = "Lobby/GatePanel";
+    public const string Lobby_ElitePanel = "Lobby/ElitePanel";
+    public const string GemComposeSuccess = "Lobby/GemComposeSuccess";
+    public const string Lobby_AdvancePanel = "Lobby/AdvancePanel";
+    public const string Lobby_DemonPanel = "Lobby/DemonPanel";
+    public const string Lobby_TreasurePanel = "Lobby/TreasurePanel";
+
+}
+
+public static class ResourcesFloder
+{
+    public const string PopViewFloder = "PopView/";
+    public const string EffectFloder = "Effect/";
+    public const string HeroTexFloder = "HeroTex/";
+    public const string FightingBackground = "FightingBackground/";
+    public const string Common = "Common/";
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CreatePop : MonoBehaviour 
+{
+
+    void OnClick()
+    {
+        PopViewManager.CreatePopPanel("Lobby/Illustrations");
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ErrCodePro {
+	public Errcode mErrcodeId;
+	public string mErrCodeStr;
+}

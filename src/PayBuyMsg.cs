@@ -1,0 +1,9 @@
+public class PayBuyMsg
+{
+    public int mPaymentProId;
+
+    public PayBuyMsg()
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+public class PayGetOrderIdMsg
+{
+    public int mOrderId;
+    public int mPaymentProId;
+    public PayGetOrderIdMsg()
+    {
+        
+    }
+}

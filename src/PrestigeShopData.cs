@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PrestigeShopData {
+	public PrestigeShopPro mPrestigeShopPro;
+	public int tBuyNum;
+}

@@ -1,0 +1,10 @@
+public enum RuleTypeEnum
+{
+    RULE_TYPE_BASE,
+    RULE_TYPE_GEM,
+    RULE_TYPE_CHIP,
+    RULE_ONE_TO_ONE,
+    RULE_MULI_TO_ONE,
+    RULE_REWARD,
+    RULE_TYPE_MAX,
+}

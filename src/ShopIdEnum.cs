@@ -1,0 +1,4 @@
+public enum ShopIdEnum
+{
+    SHOP_ID_BUILD_CD = 999,
+}

@@ -1,0 +1,10 @@
+public enum TableType
+{
+    TABLE_TYPE_NONE = 0,
+    TABLE_TYPE_NORMA_ITEM = 1,
+    TABLE_TYPE_EQUIP = 2,
+    TABLE_TYPE_GEM = 3,
+    TABLE_TYPE_HERO = 4,
+    TABLE_TYPE_ATTR = 5,
+    TABLE_TYPE_MAX = 6,
+}
