@@ -27,7 +27,7 @@ public class ActivityShowData
 			return Errcode.ERR_ACTIVITY_NOT_OPEN;
 		}
 
-		if (mActivityPro.tCountryNeed != Country.COUNTRY_NONE)
+		if (mActivityPro.tCountryNeed != CountryTypeEnum.COUNTRY_NONE)
 		{
 			int notThisCountryNum = Singleton<UserDataManager>.Instance.troopDataManager.GetNotThisCountryNum(mActivityPro.tCountryNeed);
 			if (notThisCountryNum > 0)

@@ -16,6 +16,7 @@ using System;
 
 public class AudioManager : MonoBehaviour
 {
+    public enum OtherAudioPathList { ButtonSuccessAudio = 1000, ButtonCloseAudio = 1015 } //按钮成功 关闭 的声音编号
     string m_CurMusicName = string.Empty;
     public AudioSource m_AudioMgr;
     /// <summary>

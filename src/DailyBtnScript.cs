@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;using Debuger=Elnodex.Debug.Debuger;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>

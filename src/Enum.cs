@@ -428,6 +428,9 @@ public enum NoticeMsgTypeEnum
 public enum Opcodes
 {
     PROC_CLIENT_SUCCESS = 0,
+    PROC_CLIENT_LOGIN = 1, PROC_CLIENT_REGISTER_ACCOUNT = 3, PROC_CLIENT_GET_RECOMMEND_SERVER = 4, PROC_CLIENT_INTO_GAME = 5, PROC_KEEP_ALIVE = 6,
+    PROC_CLIENT_LOGIN_91 = 9, PROC_CLIENT_LOGIN_UC = 11, PROC_CLIENT_LOGIN_PLAT_BY_TYPE = 12, USER_ENTER_GAME = 101, PROC_CLIENT_CREATE_ROLE = 109, USER_MUSCLE_TIPS = 112,
+    PROC_CLIENT_IOS_BUY = 2000, PROC_PAY_GET_ORDER_ID = 2003, PROC_PAY_FINISH_ORDER = 2004, PROC_PAY_FIRST_GET_REWARD = 2005, // SendPacket 用的旧名 同值
     LOGIN = 1,   // id=1  账户登陆
     CREATE_ROLE = 2, // id=2  
     REGISTER_ACCOUNT = 3, // id=3  账户注册
@@ -791,4 +794,456 @@ public interface PayCallback
     /// </summary>
     /// <param name="failInfo"></param>
     void OnPayFail(string failInfo);
+}
+
+/// <summary>
+/// 玩家属性类型  UserAttr 只认 1..42
+/// </summary>
+public enum AttrType
+{
+    ATTR_LV = 1,                    //等级
+    ATTR_EXP = 2,                   //经验
+    ATTR_GOLD = 3,                  //元宝
+    ATTR_SILVER = 4,                //银两
+    ATTR_EXPLOIT = 5,               //战功
+    ATTR_EXPLOLT = 5,               //战功 (同 ATTR_EXPLOIT)
+    ATTR_FORAGE = 6,                //粮草
+    ATTR_MUSCLE = 7,                //体力
+    ATTR_MUSCLE_BUY_NUM = 8,        //体力购买次数
+    ATTR_VIP_LV = 9,                //vip等级
+    ATTR_PAY_GOLD = 10,             //充值元宝
+    ATTR_PAY_SUM_GOLD = 11,         //累计充值元宝
+    ATTR_HEAD_IMG_ID = 12,          //头像
+    ATTR_PRESTIGE = 13,             //威望
+    ATTR_PRESTIGE_SCORE = 14,       //威望积分
+    ATTR_SCORE = 15,                //积分
+    ATTR_MERIT_POINT = 16,          //功勋
+    ATTR_CONTRIBUTE_POINT = 17,     //贡献
+    ATTR_RANKER_POINT = 18,         //练兵点
+    ARRT_IS_AUTO_ADD_RANKER = 19,   //是否自动练兵
+    ATTR_ARENA_ATK_NUM = 20,        //竞技场挑战次数
+    ATTR_ELITE_ATK_NUM = 21,        //精英挑战次数
+    ATTR_PLUNDER_ATK_NUM = 22,      //掠夺次数
+    ATTR_PLUNDER_HAS_ATK_NUM = 23,  //已掠夺次数
+    ATTR_PLUNDER_ATK_CD = 24,       //掠夺cd
+    ATTR_AVOID_WAR_EXPIRE = 25,     //免战到期
+    ATTR_SIGN_IN_ID = 26,           //签到id
+    ATTR_IS_GET_SIGN_IN_REWARD = 27,//是否领取签到奖励
+    ATTR_TEACH_USER_ID = 28,        //师傅id
+    ATTR_SPEAK_CARD = 29,           //喇叭
+    ATTR_IS_OPEN_MUSIC = 30,        //音乐开关
+    ATTR_IS_OPEN_SOUND = 31,        //音效开关
+    ATTR_IS_OPEN_SPEAK = 32,        //武将说话开关
+    ATTR_IS_OPEN_FRIEND = 33,       //好友开关
+    ATTR_IS_OPEN_EQUIP_MSG = 34,    //装备消息开关
+    ATTR_DAILY_GATE_WIN_NUM = 35,   //每日关卡胜利次数
+    ATTR_DAILY_ELITE_WIN_NUM = 36,
+    ATTR_DAILY_ARENA_ATK_NUM = 37,
+    ATTR_DAILY_PLUNDER_ATK_NUM = 38,
+    ATTR_DAILY_BUILD_LV_UP_NUM = 39,
+    ATTR_DAILY_EQUIP_LV_UP_NUM = 40,
+    ATTR_DAILY_ITEM_BOX_USE_NUM = 41,
+    ATTR_DAILY_ACTIVITY_JOIN_NUM = 42,
+}
+
+/// <summary>
+/// 错误码  成功的几个名字都为 0
+/// </summary>
+public enum Errcode
+{
+    NONE = 0,
+    SUCCESS = 0,
+    ERR_OK = 0,
+    ERR_SUCCEED = 0,
+    PROC_CLIENT_SUCCESS = 0,
+    ERR_ACTIVITY_NOT_OPEN = 1,          //活动未开启
+    ERR_ACTIVIYT_CAN_NOT_ENTER = 2,     //活动不能进入
+    ERR_DEVIL_FINISH_ALREADY = 3,       //魔王已完成
+    ERR_HERO_ID_NOT_EXIST = 4,          //武将不存在
+    ERR_KIT_BAG_EQUIP_NOT_FOUND = 5,    //背包装备不存在
+    ERR_KIT_BAG_FULL = 6,               //背包已满
+    ERR_PLUNDER_ATK_CD_NOT_REACH = 7,   //掠夺cd未到
+    ERR_PLUNDER_ATK_NUM_NOT_ENOUGH = 8, //掠夺次数不足
+    ERR_TREASURE_HAS_GET_REWARD = 9,    //宝藏奖励已领取
+    ERR_TROOP_EQUIP_REPEAT_IN = 10,     //装备重复
+    ERR_TROOP_EQUIP_TYPE_ERR = 11,      //装备类型错误
+    ERR_TROOP_EQUIP_TYPE_MATCH = 12,    //装备类型不匹配
+    ERR_TROOP_HERO_EMERTY = 13,         //阵位武将为空
+    ERR_TROOP_HERO_NAME_REPEAT = 14,    //同名武将
+    ERR_TROOP_SEAT_ID_ERR = 15,         //阵位错误
+    ERR_USER_91_NOT_REGISTER = 16,      //91账号未注册
+    ERR_USER_SLIVER_NOT_ENOUGH = 17,    //银两不足
+    ERR_ELITE_ATK_NUM_LESS = 2203,      //精英购买次数不足 (GateBtn 直接用 2203)
+}
+
+public enum BuildingTipsType
+{
+    Info,       //信息
+    Upgrade,    //升级
+    SpeedUp,    //加速
+    Collect,    //收获
+    Enter,      //进入
+    Store,      //仓库
+    Email,      //邮件
+    Remove,     //拆除
+}
+
+/// <summary>
+/// 建筑id  矿场 201 稻田 202 (BuildingInfoPop 0xc9 0xca)
+/// </summary>
+public enum BuildProIdEnum
+{
+    BUILD_PRO_MAIN_CITY = 101,      //主城
+    BUILD_PRO_GOLD_HOUSE = 102,     //金库
+    BUILD_PRO_HERO_HOUSE = 103,     //将军府
+    BUILD_PRO_FORAGE_HOUSE = 104,   //仓库
+    BUILD_PRO_KITBAG = 105,         //背包
+    BUILD_PRO_TROOP_HOUSE = 106,    //布阵
+    BUILD_PRO_WINE_BAR = 107,       //酒馆
+    BUILD_PRO_RANKER = 108,         //练兵
+    BUILD_PRO_MINE_FIELD = 201,     //矿场
+    BUILD_PRO_RICE_FIELD = 202,     //稻田
+}
+
+public enum BuildConditionEnum
+{
+}
+
+public enum AdditionType
+{
+    AddAtk = 1,
+    AddDefend,
+    AddSkillDefend,
+    AddNormalAtk,
+    AddHitRate,
+    AddAvoidRate,
+    AddCritRate,
+    AddBlockRate,
+    AddSkillCritRate,
+    AddSkillLinkRate,
+    AddturnAtkRate,
+    AddOrderSort,
+    AddDizzy,
+    AddProtect,
+}
+
+public enum AddWay
+{
+    Add,            //加数值
+    Proportion,     //加比例
+    Other,
+}
+
+public enum FightingWith
+{
+    None,
+    NO_FIGHTING,
+    Level,          //关卡
+    Elite,          //精英
+    Arena,          //竞技场
+    Plunder,        //掠夺
+    Actity,         //活动
+    GuideFighting,  //新手引导战斗
+}
+
+public enum FightingJumpTo
+{
+    JumpToLobby,
+    JumpToHeroHouse,
+    JumpToWineHouse,
+    JumpToStarSoul,
+}
+
+public enum FightingTimeTypeEnum
+{
+    HERO_COMEOUT_WAITTIME = 1,
+    HERO_MOVETO_TIME,
+    HERO_FIGHTING_TIME,
+    HERO_MOVE_BACK_TIME,
+    SKILL_NAME_SHOW_WAIT_TIME,
+    SKILL_BACKGROUND_WAIT_TIME,
+    SKILL_SHAKETIME,
+    SKILL_LINK_BACKGROUD_COMEOUT_TIME,
+    SKILL_LINK_HERO_COMEOUT_TIME,
+    SKILL_LINK_LOCK_COMEOUT_TIME,
+    SKILL_LINK_SECOUND_COMEOUT_TIME,
+    SKILL_SHEN_YONG_TU_JI_DELAY_TIME,
+}
+
+public enum FightingValuePowerEnum
+{
+    FIGHTING_SPEEDONE = 1,
+    FIGHTING_SPEEDTWO = 2,
+    FIGHTING_SPEEDTHREE = 3,
+    FIGHTING_HPMULTIPLE = 4,
+}
+
+public enum Camps
+{
+    Self,
+    Enemy,
+}
+
+public enum AttackType
+{
+    GENERALATK,     //普通攻击
+    SKILLATK,       //技能攻击
+    TURNATK,        //反击
+    SKILLTURNATK,   //技能反击
+}
+
+public enum HeroPositionState
+{
+    Empty,
+    On,
+    Off,
+}
+
+public enum FeatureEnterProIdEnum
+{
+    FeatureEnterProIdEnumGate = 1,
+    FeatureEnterProIdEnumGateChapter,
+    FeatureEnterProIdEnumEliteGate,
+    FeatureEnterProIdEnumEliteChapter,
+    FeatureEnterProIdEnumEliteOut,
+    FeatureEnterProIdEnumArena,
+    FeatureEnterProIdEnumPlunder,
+    FeatureEnterProIdEnumActivity,
+    FeatureEnterProIdEnumStarSoul,
+    FeatureEnterProIdEnumUpStar,
+}
+
+/// <summary>
+/// 武将品质  RANK_8 为第 8 档
+/// </summary>
+public enum HeroColorTypeEnum
+{
+    HERO_COLOR_GRAY = 1,
+    HERO_COLOR_GREEN = 2,
+    HERO_COLOR_GREEN_1 = 3,
+    HERO_COLOR_BLUE = 4,
+    HERO_COLOR_BLUE_1 = 5,
+    HERO_COLOR_BLUE_2 = 6,
+    HERO_COLOR_PURPLE = 7,
+    HERO_COLOR_PURPLE_1 = 8,
+    HERO_COLOR_PURPLE_2 = 9,
+    HERO_COLOR_PURPLE_3 = 10,
+    HERO_COLOR_GOLD = 11,
+    HERO_COLOR_RANK_8 = 8,
+}
+
+public enum CommonColorTypeEnum
+{
+    OOMMON_COLOR_GRAY = 1,
+    COMMON_COLOR_GREEN = 2,
+    COMMON_COLOR_BLUE = 3,
+    COMMON_COLOR_PURPLE = 4,
+    COMMON_COLOR_GOLD = 5,
+}
+
+public enum GemColorType
+{
+    GEM_COLOR_TYPE_GREEN = 1,
+    GEM_COLOR_TYPE_BLUE,
+    GEM_COLOR_TYPE_PURPLE,
+    GEM_COLOR_TYPE_GOLD,
+}
+
+public enum GemTypeEnum
+{
+    GEM_TYPE_TIAN_YOU = 1,      //天佑
+}
+
+public enum GemEffectTypeEnum
+{
+    GEM_EFFECT_ADD_HP = 1,
+    GEM_EFFECT_ADD_ATK,
+    GEM_EFFECT_ADD_DEFEND,
+    GEM_EFFECT_ADD_LEADER,
+    GEM_EFFECT_ADD_ATKSORT,
+    GEM_EFFECT_ADD_HITRATE,
+    GEM_EFFECT_ADD_AVOID,
+    GEM_EFFECT_ADD_CRITRATE,
+    GEM_EFFECT_ADD_BLOCKRATE,
+    GEM_EFFECT_ADD_SKILLCRITRATE,
+    GEM_EFFECT_ADD_SKILLLINKRATE,
+    GEM_EFFECT_ADD_HITLINKRATE,
+    GEM_EFFECT_ADD_TURNATKRATE,
+    GEM_EFFECT_ADD_MINHURT,
+    GEM_EFFECT_ADD_REVIVE,
+    GEM_EFFCET_SUCK_BLOOD,
+    GEM_EFFECT_IMMUNITYBADEFFECT,
+}
+
+public enum GemEquationType
+{
+}
+
+public enum EquipType
+{
+    EQUIP_TYPE_WEAPON = 1,  //武器
+    EQUIP_TYPE_DEFEND = 2,  //防具
+    EQUIP_TYPE_HP = 3,      //坐骑
+    EQUIP_TYPE_RANKER = 4,  //兵书
+}
+
+public enum HeroDataType
+{
+    HERO_DATA_TYPE_USER,
+    HERO_DATA_TYPE_GATE,
+}
+
+/// <summary>
+/// 战斗音效  值即 AudioPro 的声音编号  兵种攻击与 AtkSound 的弓 步 骑同号
+/// </summary>
+public enum AudioClipEnum
+{
+    AUDIO_BASE = 0,
+    GONG_G = 4000,
+    GONG_GBAOJI = 4001,
+    QI_G = 4002,
+    QI_GBAOJI = 4003,
+    NV_DEATH = 4004,
+    NAN_DEATH = 4005,
+    BU_G = 4006,
+    BU_GBAOJI = 4007,
+    AUDIO_ENERGYFULL = 4008,
+    AUDIO_BOW_N_ATK = GONG_G,
+    AUDIO_BOW_S_ATK = GONG_GBAOJI,
+    AUDIO_GUN_N_ATK = BU_G,
+    AUDIO_GUN_SS_ATK = BU_GBAOJI,
+    AUDIO_PIKE_N_ATK = QI_G,
+    AUDIO_PIKE_S_ATK = QI_GBAOJI,
+}
+
+/// <summary>
+/// 引导id  0 表示没有引导或引导结束
+/// </summary>
+public enum GuildeProIdEnum
+{
+    GUIDE_PRO_ID_BASE = 0,
+    NONE = 0,
+    NULL = 0,
+}
+
+public enum GuideTypeEnum
+{
+}
+
+public enum GuideSendTypeEnum
+{
+    GUIDE_SEND_TYPE_LOBBY = 1,
+    GUIDE_SEND_TYPE_BATTLE = 2,
+    GIODE_SEND_TYPE_TRIGGER = 3,
+}
+
+public enum GuideTriggerIdEnum
+{
+}
+
+public enum GuideTriggerTypeEnum
+{
+}
+
+public enum CountryTypeEnum
+{
+    COUNTRY_NONE = 0,
+    COUNTRY_TYPE_WEI = 1,
+    COUNTRY_TYPE_SHU = 2,
+    COUNTRY_TYPE_WU = 3,
+    COUNTRY_TYPE_QUN = 4,
+}
+
+public enum EnsureBattleTypeEnum
+{
+    ENSURE_BATTLE_TYPE_GATE,
+    ENSURE_BATTLE_TYPE_ELITE,
+    ENSURE_BATTLE_TYPE_ARENA,
+    ENSURE_BATTLE_TYPE_ADVANCE,
+    ENSURE_BATTLE_TYPE_DEMON,
+    ENSURE_BATTLE_TYPE_OTHER,
+}
+
+public enum ActivityTypeEnum
+{
+    ACTIVITY_TYPE_ADVANCE = 1,  //进阶
+    ACTIVITY_TYPE_DEVIL = 2,    //魔王
+    ACTIVITY_TYPE_TREASURE = 3, //宝藏
+}
+
+public enum ChannelTypeEnum
+{
+    CHANNEL_TYPE_BASE = 0,
+    CHANNEL_TYPE_ALL = 1,
+    CHANNEL_TYPE_WORLD = 2,
+    CHANNEL_TYPE_COUNTRY = 3,
+    CHANNEL_TYPE_SYSTEM = 4,
+    CHANNEL_TYPE_GM = 5,
+}
+
+public enum ChatMsgTypeEnum
+{
+    CHAT_MSG_TYPE_NOTICE = 1,
+    CHAT_MSG_TYPE_GM_SAY = 2,
+}
+
+public enum BuyManangerTypeEnum
+{
+    BuyManangerTypeEnumShop,
+    BuyManangerTypeEnumPrestige,
+}
+
+public enum BuyType
+{
+    UNIT_BUY = 2,   //按单位购买 (GlobalModule tBuyType == 2)
+}
+
+public enum OpenState
+{
+    CLOSE = 0,
+    OPEN = 1,
+}
+
+public enum GameObjType
+{
+}
+
+public enum GateChapterStarInfoStatusEnum
+{
+    CAN_GET_REWARD = 1,
+    HAS_GET_REWARD = 2,
+}
+
+public enum ColorEnum
+{
+    ColorEnum_None = 0,
+}
+
+public enum EliteTypeEnum
+{
+}
+
+public interface ICard
+{
+    int GetId();
+    string GetName();
+    string GetImg();
+    string GetDesc();
+    int GetNum();
+    TableType GetTableType();
+    CommonColorTypePro GetCommonColor();
+}
+
+public interface ISendCard
+{
+    int GetPrice(int num);
+}
+
+public delegate void FightingEventHandler();
+
+public delegate void BuildingEventHandler();
+
+public interface IInitData
+{
+    void Init(params object[] obj);
 }

@@ -58,11 +58,11 @@ public class Equipment_Evolve : MonoBehaviour {
 
     void ConfirmEvolve(GameObject go)
     {
-        if (!GlobalModule.Instance.IsRequestEnough(AttrType.ATTR_SILVER, equipData.mEquipPro.tTurnCostPrice, delegate() { Singleton<SendPacket_Song>.Instance.EQUIP_TURN(equipData.GetId()); } ))
+        if (!GlobalModule.Instance.IsRequestEnough(AttrType.ATTR_SILVER, equipData.mEquipPro.tTurnCostPrice, delegate() { Singleton<SendPacket>.Instance.EQUIP_TURN(equipData.GetId()); } ))
         {
             return;
         }
-        Singleton<SendPacket_Song>.Instance.EQUIP_TURN(equipData.GetId());
+        Singleton<SendPacket>.Instance.EQUIP_TURN(equipData.GetId());
     }
 
     public void Init(EquipData data)

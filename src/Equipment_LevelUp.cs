@@ -95,7 +95,7 @@ public class Equipment_LevelUp : MonoBehaviour
             GlobalModule.Instance.ShowTextTips("到达玩家等级上限");
             return;
         }
-        Singleton<SendPacket_Song>.Instance.EQUIP_UP_LV(equipData.tEquipId, Refresh);
+        if (GlobalModule.Instance.IsRequestEnough(AttrType.ATTR_SILVER, Singleton<UserDataManager>.Instance.downLoadDataManager.mLevelInfoProList[equipData.tLv].tEquipLvUpCostSliver, Refresh)) Singleton<SendPacket>.Instance.EQUIP_UP_LV(equipData.tEquipId);
     }
     IEnumerator AddSoldier(float p)
     {

@@ -38,7 +38,7 @@ public class Gem_Position : MonoBehaviour
 	void Click(GameObject go)
 	{
 		if(AddGem == null){return;}
-		Singleton<SendPacket_Song>.Instance.EQUIP_ADD_GEM(equipSlotData.mEquipData.GetId(),AddGem.GetId(),equipSlotData.mSeatId,costMoney,attrType);
+		if (GlobalModule.Instance.IsRequestEnough(attrType, costMoney)) Singleton<SendPacket>.Instance.EQUIP_ADD_GEM(equipSlotData.mEquipData.GetId(),AddGem.GetId(),equipSlotData.mSeatId);
 	}
 
 

@@ -31,7 +31,7 @@ public class GlobalModule : MonoBehaviour
     /// <summary>
     /// 当前语言类型
     /// </summary>
-    public LanguageEnum languageEnum = LanguageEnum.zh_cn;
+    public LanguageEnum languageEnum = LanguageEnum.LanguageEnumChinese;
     /// <summary>
     /// 平台管理器
     /// </summary>

@@ -184,7 +184,7 @@ public class HeroFighting : MonoBehaviour
             currentEnergyCount = Mathf.Clamp(value, 0, needEnergy);
             if (heroCamps == Camps.Self && (currentEnergyCount == needEnergy))
             {
-                AudioManager.Instance.PlayAudio(AudioClipEnum.AUDIO_ENERGYFULL);
+                AudioManager.Instance.PlayAudio((int)AudioClipEnum.AUDIO_ENERGYFULL);
             }
             updateEnergyBar = true;
             rankerLeader.ShowProcessBar();

@@ -102,10 +102,11 @@ public class HeroLevelUpManager : MonoBehaviour {
 	
 	void sendServer()
 	{
-        if (!Singleton<SendPacket_Song>.Instance.HERO_UP_LV(heroData.tHeroId, EnableClick))
+        if (!GlobalModule.Instance.IsRequestEnough(AttrType.ATTR_EXPLOLT, heroData.GetThisLvCostExpliit(), EnableClick))
         {
             return;
         }
+        Singleton<SendPacket>.Instance.HERO_UP_LV(heroData.tHeroId);
 	}
 		
 	IEnumerator AddSoldier(float p){

@@ -62,7 +62,7 @@ public class HeroTexManager : MonoBehaviour
     {
         // The attacker keeps its slot without becoming a hit target; the defender's slot on the
         // opposite side becomes the hit target.
-        if (attacker.heroCamps == HeroPositionConfig.SELF_POS)
+        if (attacker.heroCamps == Camps.Self)
         {
             ShowAndHideFunc(selfHeroTexShow, attacker, false);
             ShowAndHideFunc(enemyHeroTexShow, defender, true);
@@ -80,7 +80,7 @@ public class HeroTexManager : MonoBehaviour
     /// <param name="defender"></param>
     public void ShowHero(HeroFighting attacker, List<HeroFighting> defender)
     {
-        if (attacker.heroCamps == HeroPositionConfig.SELF_POS)
+        if (attacker.heroCamps == Camps.Self)
         {
             ShowAndHideFunc(selfHeroTexShow, attacker, false);
             // Defenders shown as a group always take the swapped slot, which becomes the hit
@@ -183,7 +183,7 @@ public class HeroTexManager : MonoBehaviour
         TweenPosition tp = null;
         UITexture targetTexture;
 
-        if (heroFighting.heroCamps == HeroPositionConfig.SELF_POS)
+        if (heroFighting.heroCamps == Camps.Self)
         {
             targetTexture = selfSkillTexture;
             targetLabel = selfSkillName;

@@ -145,11 +145,11 @@ public class LobbyManager : MonoBehaviour
         InitStart();
         ChatMiniLab();
         RefreshChatNum();
-        if (Singleton<UserDataManager>.Instance.mGuideDataManager.mGuideData.mGuildeProIdEnum != GUIDE_PRO_ENUM.GUIDE_PRO_END)
+        if (Singleton<UserDataManager>.Instance.mGuideDataManager.mGuideData.mGuildeProIdEnum != GuildeProIdEnum.GUIDE_PRO_ID_BASE)
         {
             PopViewManager.CreateChildPopPanel("Lobby/NoviceLeadPop", PopViewManager.Instance.transform);
         }
-        else if (Singleton<UserDataManager>.Instance.mGuideDataManager.mTriggerGuideEnum != TRIGGER_GUIDE_ENUM.TRIGGER_GUIDE_END)
+        else if (Singleton<UserDataManager>.Instance.mGuideDataManager.mTriggerGuideEnum != GuildeProIdEnum.GUIDE_PRO_ID_BASE)
         {
             CreateGuide();
         }
@@ -182,7 +182,7 @@ public class LobbyManager : MonoBehaviour
             return;
         }
 
-        if (Singleton<UserDataManager>.Instance.mGuideDataManager.mTriggerGuideEnum != TRIGGER_GUIDE_ENUM.TRIGGER_GUIDE_END)
+        if (Singleton<UserDataManager>.Instance.mGuideDataManager.mTriggerGuideEnum != GuildeProIdEnum.GUIDE_PRO_ID_BASE)
         {
             PopViewManager.CreateChildPopPanel("Lobby/NoviceLeadPop", PopViewManager.Instance.transform);
         }

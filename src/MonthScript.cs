@@ -63,7 +63,7 @@ public class MonthScript : MonoBehaviour {
 
         switch (isGetReward)
         {
-            case MonthCardStatusEnum.MonthCardStatusEnumHasNotBuy:
+            case MonthCardStatusEnum.MonthCardStatusEnumHasNot:
                 buyBtnLab.text = "购买月卡";
                 break;
             case MonthCardStatusEnum.MonthCardStatusEnumCanGetReward:
@@ -81,7 +81,7 @@ public class MonthScript : MonoBehaviour {
     void GetBuy(GameObject sender)
     {
         
-        if (isGetReward == MonthCardStatusEnum.MonthCardStatusEnumHasNotBuy)
+        if (isGetReward == MonthCardStatusEnum.MonthCardStatusEnumHasNot)
         {
             Singleton<UserDataManager>.Instance.mPaymentDataManager.ClickMonthCardBtn();
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class MySlotEquip : DragFunction 
+public class MySlotEquip : DragPanel 
 {
 
 	public EquipType type;

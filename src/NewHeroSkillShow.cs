@@ -49,7 +49,7 @@ public class NewHeroSkillShow : MonoBehaviour
 
         if (!BOOL)
         {
-            if (heroData.heroPro.tColorType < 3)
+            if ((int)heroData.heroPro.tColorType < 3)
             {
                 GlobalModule.Instance.ShowTextTips("武将品质不够，请提升品质");
                 return;

@@ -63,7 +63,7 @@ public class NewHeroSkill_heroShow : MonoBehaviour
     }
     private void SelectSecondSkill(GameObject go)
     {
-        if (mainHeroData.heroPro.tColorType < 5)
+        if ((int)mainHeroData.heroPro.tColorType < 5)
         {
             return;
         }

@@ -119,7 +119,7 @@ public class PaymentDataManager
         else if (GlobalModule.Instance.mPlatDataManager.IsLengJing())
         {
             price *= 100; 
-            if (GlobalModule.Instance.mPlatDataManager.mPlatLengJingSubEnum == PlatLengJingSubEnum.PlatXiaoMi)
+            if (GlobalModule.Instance.mPlatDataManager.mPlatLengJingSubEnum == PlatLengJingSubEnum.PlatMi)
             {
                 price = 1;
             }

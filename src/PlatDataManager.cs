@@ -101,7 +101,7 @@ public class PlatDataManager
     //没有平台
     public bool IsNoPlat()
     {
-        if (mPlatEnum == PlatEnum.PlatEnumNoPlat ||
+        if (mPlatEnum == PlatEnum.PlatEnumBase ||
             mPlatEnum == PlatEnum.PlatEnumMax ||
             Application.platform == RuntimePlatform.WindowsEditor ||
             Application.platform == RuntimePlatform.OSXEditor)

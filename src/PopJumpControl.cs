@@ -294,7 +294,7 @@ public class PopJumpControl : MonoBehaviour
                 // "none". For example, 2 one-time pay rewards, no sum-pay reward, 1 month-card
                 // reward and an active first-pay status give a badge of 4.
                 if (payFirstStatus != PayFirstStatusEnum.PAY_FIRST_STATUS_HAS_GET_REWARD
-                    && payFirstStatus != PayFirstStatusEnum.PAY_FIRST_STATUS_NONE)
+                    && payFirstStatus != PayFirstStatusEnum.PAY_FIRST_STATUS_NOT_PAY)
                 {
                     isShowFirstPay = 1;
                 }

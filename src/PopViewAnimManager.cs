@@ -51,7 +51,7 @@ public class PopViewAnimManager : MonoBehaviour
         PlayIn(gameObject, inAnim, duration, gameObject, "InAnimEnd");
     }
 
-    public static void PlayIn(GameObject target, PopViewInOutAnim inAnim, float duration, GameObject messageRecever, string methodName)
+    public static void PlayIn(GameObject target, PopViewInOutAnim inAnim, float duration = 0.5f, GameObject messageRecever = null, string methodName = "")
     {
         // Resets position and scale first because MoveFrom and ScaleFrom animate from the given
         // value back to the current one. An UpToDown entrance therefore slides from (0, 720, 0) to
@@ -120,7 +120,7 @@ public class PopViewAnimManager : MonoBehaviour
     /// ease-out-expo curve. Exit directions mirror the entrance: DownToUp leaves upwards to (0,
     /// 720, 0).
     /// </summary>
-    public static void PlayOut(GameObject target, PopViewInOutAnim outAnim, float duration, GameObject messageRecever, string methodName)
+    public static void PlayOut(GameObject target, PopViewInOutAnim outAnim, float duration = 0.5f, GameObject messageRecever = null, string methodName = "")
     {
         Hashtable t = new Hashtable();
         t.Add("time", duration);

@@ -101,7 +101,7 @@ public class PopViewManager : MonoBehaviour {
         {
             animProcess.PlayOut(true);
             if(allPopViewList.Count <= 0 && LobbyManager.Instance != null)
-                LobbyManager.Instance.ShowMenuScrollView(animProcess.outAnim == PopViewInOutAnim.NONE ? 0 : 0.3f);
+                LobbyManager.Instance.ShowMenuScrollView(animProcess.outAnim == PopViewInOutAnim.None ? 0 : 0.3f);
         }else
         {
             if (allPopViewList.Count <= 0 && LobbyManager.Instance != null)

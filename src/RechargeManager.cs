@@ -181,7 +181,7 @@ public class RechargeManager : MonoBehaviour {
         }
 
         PayFirstStatusEnum enumStatu = Singleton<UserDataManager>.Instance.mPaymentDataManager.GetPayFirstStatus();
-        if (enumStatu == PayFirstStatusEnum.PAY_FIRST_STATUS_HAS_GET_REWARD || enumStatu == PayFirstStatusEnum.PAY_FIRST_STATUS_HAS_NOT_BUY)
+        if (enumStatu == PayFirstStatusEnum.PAY_FIRST_STATUS_HAS_GET_REWARD || enumStatu == PayFirstStatusEnum.PAY_FIRST_STATUS_NOT_PAY)
         {
             firstLab.transform.parent.gameObject.SetActive(false);
         }

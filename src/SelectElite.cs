@@ -72,7 +72,7 @@ public class SelectElite : MonoBehaviour {
             }
             else if (canBuyNum <= 0)
             {
-                PacketManager.Instance.ShowErrCode((int)GameErrCode.ERR_ELITE_ATK_NUM_LESS);
+                PacketManager.Instance.ShowErrCode((int)Errcode.ERR_ELITE_ATK_NUM_LESS);
             }
             else if (UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_ELITE_ATK_NUM) <= 0)
             {

@@ -59,7 +59,7 @@ public class TimeManager {
 	/// <param name="time">从1970开始的时间 秒为单位 可以通过GetEpochSyn函数获取当前服务器的时间 秒为单位</param>
 	/// <param name="type">转换之后的格式 一共8位 分别为 dd:HH:mm:ss 表示天时分秒</param>
 	/// <returns></returns>
-	public static string GetTimeString(int time, string type)
+	public static string GetTimeString(int time, string type = "HH:mm:ss")
 	{
 		DateTime dt = new DateTime (1970, 1, 1).AddSeconds (time);
 		// A type whose length is not 8 is used as a plain DateTime format. An 8-character type

@@ -1,0 +1,446 @@
+// Stand-in for the game server (plain: not the real game's rules): battles (results taken as sent) and buildings.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Handlers
+    {
+        #region 建筑
+        private bool Building(Req r)
+        {
+            switch (r.Op)
+            {
+                case Opcodes.FLOOR_BUILD_UP_LV:
+                    {
+                        // 直接升一级；占一个空闲的工匠队列，完成时间为现在
+                        int floorId = r.I();
+                        Floor f;
+                        if (!P.Floors.TryGetValue(floorId, out f) || f.BuildProId == 0)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        f.Lv++;
+                        int cdId = P.Cds.Where(kv => kv.Value[0] == 0).Select(kv => kv.Key).FirstOrDefault();
+                        if (cdId == 0) cdId = P.Cds.Keys.FirstOrDefault();
+                        if (cdId != 0) P.Cds[cdId] = new int[] { floorId, World.Now };
+                        Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
+                        Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
+                        Reply(new Msg(r.Op).I(cdId));
+                        return true;
+                    }
+                case Opcodes.FLOOR_FIHISH_UP_LV:
+                case Opcodes.FLOOR_BUILD_GOLD_SPEED:
+                    {
+                        int id = r.I();
+                        foreach (KeyValuePair<int, int[]> kv in P.Cds.Where(kv => r.Op == Opcodes.FLOOR_FIHISH_UP_LV ? kv.Value[0] == id : kv.Key == id).ToList())
+                        {
+                            P.Cds[kv.Key] = new int[2];
+                        }
+                        Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
+                        Reply(new Msg(r.Op).I(id));
+                        return true;
+                    }
+                case Opcodes.FLOOR_BUILD_CREATE:
+                case Opcodes.FLOOR_BUILD_DELETE:
+                    {
+                        int floorId = r.I();
+                        Floor f;
+                        int buildId = r.Op == Opcodes.FLOOR_BUILD_CREATE ? r.I() : 0;
+                        if (!P.Floors.TryGetValue(floorId, out f) || (buildId != 0 && !T.Has("BuildPro", buildId)))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        f.BuildProId = buildId;
+                        f.Lv = buildId != 0 ? 1 : 0;
+                        f.Num = 0;
+                        f.GainCd = World.Now;
+                        Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
+                        Reply(new Msg(r.Op).I(floorId));
+                        return true;
+                    }
+                case Opcodes.FLOOR_MAIN_CITY_GAIN:
+                    {
+                        // 主城产出：按 BuildPro 的产出初始值 × 等级
+                        string[] build = T.Row("BuildPro", (int)BuildProIdEnum.BUILD_PRO_MAIN_CITY);
+                        Floor f = P.Floors.Values.FirstOrDefault(x => x.BuildProId == (int)BuildProIdEnum.BUILD_PRO_MAIN_CITY);
+                        int sliver = Tables.Int(build, 14) * Math.Max(1, f != null ? f.Lv : 1);
+                        int forage = sliver;
+                        AddAttr(AttrType.ATTR_SILVER, sliver);
+                        AddAttr(AttrType.ATTR_FORAGE, forage);
+                        Reply(new Msg(r.Op).I(sliver, forage));
+                        return true;
+                    }
+                case Opcodes.FLOOR_BUILD_GAIN:
+                case Opcodes.FIELD_MINE_GAIN:
+                    {
+                        int floorId = r.I();
+                        Floor f;
+                        string[] build = P.Floors.TryGetValue(floorId, out f) ? T.Row("BuildPro", f.BuildProId) : null;
+                        if (build == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        int gain = Tables.Int(build, 14) * Math.Max(1, f.Lv);
+                        AttrType attr = (AttrType)Tables.Int(build, 16);
+                        if (attr != 0) AddAttr(attr, gain);
+                        f.Num = 0;
+                        f.GainCd = World.Now;
+                        Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
+                        Reply(new Msg(r.Op).I(floorId, gain));
+                        return true;
+                    }
+            }
+            return false;
+        }
+        #endregion
+
+        #region 战斗：关卡、精英、竞技场、掠夺、活动
+        private bool Battle(Req r)
+        {
+            switch (r.Op)
+            {
+                case Opcodes.GATE_START_BATTLE:
+                    Ack(r.Op, T.Has("GatePro", r.I()) ? 0 : Err.IdNotExist);
+                    return true;
+                case Opcodes.GATE_WIN:
+                    {
+                        int gateId = r.I(), isWin = r.I(), star = r.I();
+                        string[] gate = T.Row("GatePro", gateId);
+                        if (gate == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        P.GateAtkNum++;
+                        if (isWin == 1)
+                        {
+                            bool first = !P.GateStars.ContainsKey(gateId);
+                            int old;
+                            P.GateStars.TryGetValue(gateId, out old);
+                            P.GateStars[gateId] = Math.Max(old, star);
+                            AddAttr(AttrType.ATTR_DAILY_GATE_WIN_NUM, 1);
+                            List<int[]> rewards = T.RuleRewards(Tables.Int(gate, 9));
+                            if (first) rewards.AddRange(T.RuleRewards(Tables.Int(gate, 13)));
+                            GiveShown(rewards);
+                            if (gateId == P.GateId)
+                            {
+                                List<int> ids = T.Ids("GatePro");
+                                int i = ids.IndexOf(gateId);
+                                P.GateId = i + 1 < ids.Count ? ids[i + 1] : gateId;
+                                P.GateIsWin = i + 1 < ids.Count ? 0 : 1;
+                            }
+                        }
+                        else
+                        {
+                            GiveShown(new List<int[]>());
+                        }
+                        AddAttr(AttrType.ATTR_MUSCLE, -Math.Min(P.Attr(AttrType.ATTR_MUSCLE), Tables.Int(gate, 8)));
+                        Push(GateMsg(Opcodes.GATE_CHANGE));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.GATE_SWEEP:
+                    {
+                        string[] gate = T.Row("GatePro", r.I());
+                        int rounds = Math.Max(1, r.I());
+                        if (gate == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Msg m = new Msg(Opcodes.GATE_SWEEP_REWARD_DATA).I(rounds);
+                        for (int i = 0; i < rounds; i++)
+                        {
+                            List<int[]> given = Give(T.RuleRewards(Tables.Int(gate, 9)));
+                            m.I(given.Count);
+                            foreach (int[] g in given) m.I(g);
+                        }
+                        Push(m);
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.GATE_STAR_REWARD:
+                    {
+                        int chapterId = r.I(), index = r.I();
+                        string[] chapter = T.Row("GateChapterPro", chapterId);
+                        if (chapter == null || index < 1 || index > 3)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        int got;
+                        P.ChapterRewards.TryGetValue(chapterId, out got);
+                        P.ChapterRewards[chapterId] = got | (1 << (index - 1));
+                        GiveShown(T.RuleRewards(Tables.Int(chapter, 3 + index * 2)));
+                        Push(ChapterMsg(Opcodes.GATE_CHAPTER_INIT));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.ELITE_START_BATTLE:
+                case Opcodes.ADVANCE_START_BATTLE:
+                case Opcodes.TREASURE_START_BATTLE:
+                    {
+                        int id = r.I();
+                        bool known = r.Op == Opcodes.ELITE_START_BATTLE ? T.Has("ElitePro", id)
+                            : r.Op == Opcodes.ADVANCE_START_BATTLE ? T.Rows("ActivityAdvanceElitePro").Any(x => Tables.Int(x, 1) == id)
+                            : T.Has("ActivityTreasurePro", id);
+                        Ack(r.Op, known ? 0 : Err.IdNotExist);
+                        return true;
+                    }
+                case Opcodes.DEVIL_START_BATTLE:
+                    Ack(r.Op, P.Devils.ContainsKey(r.I()) ? 0 : Err.IdNotExist);
+                    return true;
+                case Opcodes.ELITE_BATTLE_OVER:
+                    {
+                        int id = r.I(), isWin = r.I();
+                        string[] elite = T.Row("ElitePro", id);
+                        if (elite == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        if (!P.Elites.ContainsKey(id)) P.Elites[id] = new int[3];
+                        P.Elites[id][0]++;
+                        if (isWin == 1) AddAttr(AttrType.ATTR_DAILY_ELITE_WIN_NUM, 1);
+                        GiveShown(isWin == 1 ? T.RuleRewards(Tables.Int(elite, 7)) : new List<int[]>());
+                        Push(EliteMsg(Opcodes.ELITE_CHANGE, new[] { id }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.ELITE_ATK_CD:
+                    foreach (int[] e in P.Elites.Values) e[0] = 0;
+                    Push(EliteMsg(Opcodes.ELITE_CHANGE, P.Elites.Keys));
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.ELITE_BUY_ATK_NUM:
+                    AddAttr(AttrType.ATTR_ELITE_ATK_NUM, 1);
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.ARENA_ENTER:
+                    Reply(ArenaMsg());
+                    return true;
+                case Opcodes.ARENA_START_BATTLE:
+                case Opcodes.ARENA_ENTER_BATTLE:
+                    {
+                        r.I();
+                        int userId = r.I();
+                        PushEnemy(Enemy(userId), r.I());
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.ARENA_BATTLE_ENEMY:
+                    PushEnemy(Enemy(r.I()));
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.PLUNDER_BATTLE_START:
+                    PushEnemy(Enemy(0));
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.ARENA_BATTLE_OVER:
+                    {
+                        int isWin = r.I();
+                        AddAttr(AttrType.ATTR_DAILY_ARENA_ATK_NUM, 1);
+                        AddAttr(AttrType.ATTR_ARENA_ATK_NUM, -Math.Min(1, P.Attr(AttrType.ATTR_ARENA_ATK_NUM)));
+                        GiveShown(isWin == 1 ? new List<int[]> { new[] { (int)TableType.TABLE_TYPE_ATTR, (int)AttrType.ATTR_PRESTIGE, 10 } } : new List<int[]>());
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.ARENA_BUY_ATK_NUM:
+                case Opcodes.ARENA_ATK_NUM_RECOVER:
+                    AddAttr(AttrType.ATTR_ARENA_ATK_NUM, 1);
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.ARENA_GET_DAILY_REWARD:
+                    AddAttr(AttrType.ATTR_PRESTIGE, 10);
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.ARENA_EXCHANGE:
+                    {
+                        int id = r.I();
+                        string[] row = T.Row("ArenaExchangePro", id);
+                        if (row == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        // 兑换得一颗宝石（不随机：表里第一种）并加威望
+                        int gemId = T.FirstId("GemPro");
+                        if (gemId != 0) AddGem(gemId, 1);
+                        AddAttr(AttrType.ATTR_PRESTIGE, Tables.Int(row, 7));
+                        Reply(new Msg(r.Op).I(gemId));
+                        return true;
+                    }
+                case Opcodes.PLUNDER_ENTER:
+                case Opcodes.PLUNDER_REFRESH_ENEMY:
+                    {
+                        Player e = Enemy(0);
+                        Reply(new Msg(r.Op).S(e.Nick).I(e.Attr(AttrType.ATTR_LV), e.Attr(AttrType.ATTR_SCORE), e.BanneretProId, 100, 100, 10, 10));
+                        return true;
+                    }
+                case Opcodes.PLUNDER_BATTLE_OVER:
+                    {
+                        int isWin = r.I(), rate = Math.Max(1, r.I());
+                        int sliver = isWin == 1 ? 100 * rate : 0, score = isWin == 1 ? 10 : 0, exploit = isWin == 1 ? 10 * rate : 0;
+                        AddAttr(AttrType.ATTR_SILVER, sliver);
+                        AddAttr(AttrType.ATTR_SCORE, score);
+                        AddAttr(AttrType.ATTR_EXPLOIT, exploit);
+                        AddAttr(AttrType.ATTR_PLUNDER_HAS_ATK_NUM, 1);
+                        AddAttr(AttrType.ATTR_DAILY_PLUNDER_ATK_NUM, 1);
+                        Reply(new Msg(r.Op).I(isWin, sliver, score, exploit));
+                        return true;
+                    }
+                case Opcodes.PLUNDER_BUY_ATK_NUM:
+                    AddAttr(AttrType.ATTR_PLUNDER_ATK_NUM, 1);
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.PLUNDER_CLEAR_ATK_CD:
+                    SetAttr(AttrType.ATTR_PLUNDER_ATK_CD, 0);
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.ADVACNE_BATTLE_OVER:
+                    {
+                        int advanceId = r.I(), eliteId = r.I(), isWin = r.I();
+                        string[] row = T.Rows("ActivityAdvanceElitePro").FirstOrDefault(x => Tables.Int(x, 1) == advanceId && Tables.Int(x, 0) == eliteId)
+                            ?? T.Rows("ActivityAdvanceElitePro").FirstOrDefault(x => Tables.Int(x, 1) == advanceId && Tables.Int(x, 4) == eliteId);
+                        if (row == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        if (!P.Advance.ContainsKey(eliteId)) P.Advance[eliteId] = new int[] { advanceId, 0 };
+                        if (isWin == 1) P.Advance[eliteId][1]++;
+                        AddAttr(AttrType.ATTR_DAILY_ACTIVITY_JOIN_NUM, 1);
+                        GiveShown(isWin == 1 ? T.RuleRewards(Tables.Int(T.Row("ElitePro", Tables.Int(row, 4)), 7)) : new List<int[]>());
+                        Push(AdvanceMsg(Opcodes.ADVANCE_CHANGE, new[] { eliteId }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.DEVIL_BATTLE_OVER:
+                    {
+                        int devilId = r.I(), isWin = r.I();
+                        int[] d;
+                        if (!P.Devils.TryGetValue(devilId, out d))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        int layers = T.Rows("ActivityDevilPro").Count(x => Tables.Int(x, 0) == devilId);
+                        string[] layer = T.Rows("ActivityDevilPro").FirstOrDefault(x => Tables.Int(x, 0) == devilId && Tables.Int(x, 1) == d[0] + 1);
+                        for (int i = 0; i < 9; i++) d[2 + i] = r.I();
+                        if (isWin == 1 && layer != null)
+                        {
+                            d[0]++;
+                            d[1] = d[0] >= layers ? 1 : 0;
+                            GiveShown(T.RuleRewards(Tables.Int(T.Row("ElitePro", Tables.Int(layer, 2)), 7)));
+                        }
+                        else
+                        {
+                            GiveShown(new List<int[]>());
+                        }
+                        AddAttr(AttrType.ATTR_DAILY_ACTIVITY_JOIN_NUM, 1);
+                        Push(ListMsg(Opcodes.DEVIL_CHANGE, new SortedDictionary<int, int[]> { { devilId, d } }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.TREASURE_SELECT_SLIVER:
+                case Opcodes.TREASURE_SEARCH:
+                    {
+                        int sliverId = r.I();
+                        string[] sliver = T.Row("ActivityTreasureSliverPro", sliverId);
+                        if (sliver == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        int treasureId = Tables.Int(sliver, 1);
+                        if (!P.Treasures.ContainsKey(treasureId)) P.Treasures[treasureId] = new int[10];
+                        int[] t = P.Treasures[treasureId];
+                        t[0] = sliverId;
+                        t[5] = 1;
+                        if (r.Op == Opcodes.TREASURE_SEARCH)
+                        {
+                            t[1]++;
+                            t[4]++;
+                            Push(new Msg(Opcodes.TREASURE_EVENT_MSG).I(0));
+                        }
+                        Push(TreasureMsg(new[] { treasureId }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.TREASURE_BATTLE_OVER:
+                case Opcodes.TREASURE_GET_REWARD:
+                    {
+                        int id = r.I();
+                        int[] t;
+                        if (!P.Treasures.TryGetValue(id, out t))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        if (r.Op == Opcodes.TREASURE_BATTLE_OVER)
+                        {
+                            if (r.I() != 1) t[2]++;
+                            GiveShown(new List<int[]>());
+                        }
+                        else if (t[3] == 1)
+                        {
+                            Ack(r.Op, (int)Errcode.ERR_TREASURE_HAS_GET_REWARD);
+                            return true;
+                        }
+                        else
+                        {
+                            t[3] = 1;
+                        }
+                        Push(TreasureMsg(new[] { id }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.SORT_INTO:
+                    {
+                        List<Player> all = W.Accounts.Values.OrderBy(p => p.UserId).ToList();
+                        Msg m = new Msg(r.Op).I(all.Count);
+                        foreach (Player p in all) m.I(p.UserId).S(p.Nick).I(p.Attr(AttrType.ATTR_LV), p.Attr(AttrType.ATTR_SCORE), p.BanneretProId);
+                        m.I(all.Count);
+                        foreach (Player p in all) m.I(p.UserId).S(p.Nick).I(p.Attr(AttrType.ATTR_LV), p.GateId);
+                        m.I(all.Count);
+                        foreach (Player p in all) m.I(p.UserId).S(p.Nick).I(p.Attr(AttrType.ATTR_LV), BattleEffect(p));
+                        Reply(m);
+                        return true;
+                    }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 竞技场：排行(isRank=1) 与可挑战的对手(isRank=0)；自己那条奖励 cd 非 0
+        /// </summary>
+        private Msg ArenaMsg()
+        {
+            List<Player> all = W.Accounts.Values.OrderBy(p => p.UserId).ToList();
+            Msg m = new Msg(Opcodes.ARENA_ENTER).I(all.Count * 2);
+            for (int i = 0; i < all.Count; i++)
+            {
+                for (int isRank = 1; isRank >= 0; isRank--)
+                {
+                    Player p = all[i];
+                    int rewardCd = isRank == 0 && p == P ? World.Now + 86400 : 0;
+                    List<KeyValuePair<int, Seat>> seats = p.Seats.Where(kv => p.Heroes.ContainsKey(kv.Value.HeroId)).ToList();
+                    m.I(p.UserId, isRank).S(p.Nick).I(p.Attr(AttrType.ATTR_HEAD_IMG_ID), p.Attr(AttrType.ATTR_LV), p.Attr(AttrType.ATTR_SCORE), BattleEffect(p), p.BanneretProId, i + 1, 100, 10, 10, rewardCd);
+                    m.I(seats.Count);
+                    foreach (KeyValuePair<int, Seat> kv in seats)
+                    {
+                        Hero h = p.Heroes[kv.Value.HeroId];
+                        m.I(kv.Key, h.ProId, h.Lv, h.OfficerStar);
+                    }
+                }
+            }
+            return m;
+        }
+        #endregion
+    }
+}

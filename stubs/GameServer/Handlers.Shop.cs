@@ -1,0 +1,307 @@
+// Stand-in for the game server (plain: not the real game's rules): shops, rewards and the rest; payments stay unpaid.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Handlers
+    {
+        #region 商店、抽奖、充值
+        private bool Shop(Req r)
+        {
+            switch (r.Op)
+            {
+                case Opcodes.SHOP_BUY:
+                    {
+                        int id = r.I(), num = Math.Max(1, r.I());
+                        string[] row = T.Row("ShopPro", id);
+                        if (row == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        if (id == 999)
+                        {
+                            // 999 = 招募工匠：多一个建造队列
+                            for (int i = 0; i < num; i++) P.Cds[P.Cds.Count == 0 ? 1 : P.Cds.Keys.Max() + 1] = new int[2];
+                            Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
+                        }
+                        else
+                        {
+                            Give(new[] { new[] { Tables.Int(row, 1), Tables.Int(row, 2), num } });
+                        }
+                        int bought;
+                        P.ShopBought.TryGetValue(id, out bought);
+                        P.ShopBought[id] = bought + num;
+                        Push(new Msg(Opcodes.SHOP_CHANGE).I(1, id, P.ShopBought[id]));
+                        Reply(new Msg(r.Op).I(id));
+                        return true;
+                    }
+                case Opcodes.SHOP_QUICK_BUY:
+                    {
+                        int id = r.I(), num = Math.Max(1, r.I());
+                        string[] row = T.Row("QuickBuyPro", id);
+                        if (row == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Give(new[] { new[] { Tables.Int(row, 3), Tables.Int(row, 4), Tables.Int(row, 5) } }, num);
+                        Reply(new Msg(r.Op).I(id));
+                        return true;
+                    }
+                case Opcodes.SECRET_SHOP_ENTER:
+                    Push(PairsMsg(Opcodes.SECRET_SHOP_INIT, AllIds("SecretShopPro", P.SecretBought)));
+                    Reply(new Msg(r.Op).I(T.FirstId("SecretShopRefreshPro"), 0));
+                    return true;
+                case Opcodes.SECRET_SHOP_REFRESH_HAND:
+                    P.SecretBought.Clear();
+                    Push(PairsMsg(Opcodes.SECRET_SHOP_INIT, AllIds("SecretShopPro", P.SecretBought)));
+                    Ack(r.Op);
+                    return true;
+                case Opcodes.SECRET_SHOP_BUY:
+                case Opcodes.PRESTIGE_SHOP_BUY:
+                    {
+                        bool secret = r.Op == Opcodes.SECRET_SHOP_BUY;
+                        int id = r.I(), num = secret ? 1 : Math.Max(1, r.I());
+                        string[] row = T.Row(secret ? "SecretShopPro" : "PrestigeShopPro", id);
+                        if (row == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Give(Tables.Rewards(Tables.Str(row, secret ? 1 : 8)), num);
+                        SortedDictionary<int, int> bought = secret ? P.SecretBought : P.PrestigeBought;
+                        int n;
+                        bought.TryGetValue(id, out n);
+                        bought[id] = n + num;
+                        if (!secret) Push(new Msg(Opcodes.PRESTIGE_SHOP_CHAGE).I(1, id, bought[id]));
+                        Reply(new Msg(r.Op).I(id));
+                        return true;
+                    }
+                case Opcodes.GOLD_EXCHANGE_BUY:
+                    {
+                        int id = r.I(), num = Math.Max(1, r.I());
+                        string[] row = T.Row("GoldExchangePro", id);
+                        if (row == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        int gain = Tables.Int(row, 2) * num;
+                        AddAttr((AttrType)id, gain);
+                        int n;
+                        P.GoldExchangeBought.TryGetValue(id, out n);
+                        P.GoldExchangeBought[id] = n + num;
+                        Push(new Msg(Opcodes.GOLD_EXCHANGE_CHANGE).I(1, id, P.GoldExchangeBought[id]));
+                        Reply(new Msg(Opcodes.GOLD_EXCHANGE_REWARD).I(id, gain));
+                        return true;
+                    }
+                case Opcodes.LUCKY_BOX_GET_REWARD_ONE:
+                case Opcodes.LUCKY_BOX_GET_REWARD_TEN:
+                    {
+                        int id = r.I();
+                        int[] box;
+                        List<int> heroIds = T.Rows("HeroPro").Where(x => Tables.Int(x, 15) == 1).Select(x => Tables.Int(x, 0)).ToList();
+                        if (!LuckyBoxes().TryGetValue(id, out box) || heroIds.Count == 0)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        if (box[0] > 0)
+                        {
+                            box[0]--;
+                            box[1] = World.Now;
+                        }
+                        // 不抽奖：依次给可招募的武将
+                        int count = r.Op == Opcodes.LUCKY_BOX_GET_REWARD_TEN ? 10 : 1;
+                        Msg m = new Msg(Opcodes.LUCKY_BOX_REWARD_DATA).I(count);
+                        for (int i = 0; i < count; i++)
+                        {
+                            int heroProId = heroIds[(P.Heroes.Count + i) % heroIds.Count];
+                            m.I((int)TableType.TABLE_TYPE_HERO, heroProId, 1, 0);
+                        }
+                        List<int[]> given = new List<int[]>();
+                        for (int i = 0; i < count; i++) given.Add(new[] { (int)TableType.TABLE_TYPE_HERO, heroIds[(P.Heroes.Count + i) % heroIds.Count], 1 });
+                        Give(given);
+                        Push(m);
+                        Push(ListMsg(Opcodes.LUCKY_BOX_CHANGE, new SortedDictionary<int, int[]> { { id, box } }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.PROC_CLIENT_IOS_BUY:
+                case Opcodes.PROC_PAY_GET_ORDER_ID:
+                case Opcodes.PROC_PAY_FINISH_ORDER:
+                case Opcodes.PROC_PAY_FIRST_GET_REWARD:
+                case Opcodes.MONTH_CARD_GET_REWARD:
+                case Opcodes.PAY_ONE_REWARD_GET:
+                case Opcodes.PAY_SUM_GET_REWARD:
+                    // 充值替身：从不付款，充值及其奖励都答未付
+                    Ack(r.Op, Err.NotPaid);
+                    return true;
+            }
+            return false;
+        }
+        #endregion
+
+        #region 邮件、聊天、签到、设置、任务、星魂、礼包
+        private bool Misc(Req r)
+        {
+            switch (r.Op)
+            {
+                case Opcodes.SYSTEM_MAIL_GET_REWARD:
+                    {
+                        int id = r.I();
+                        if (!P.SystemMails.Remove(id))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Give(Tables.Rewards(Tables.Str(T.Row("SystemMailPro", id), 6)));
+                        Reply(new Msg(r.Op).I(id));
+                        return true;
+                    }
+                case Opcodes.CHAT_SAY:
+                    {
+                        int channel = r.I();
+                        string text = r.S();
+                        int msgId = ++W.ChatMsgId;
+                        foreach (Session s in mSession.Server.Sessions.Where(s => s != mSession && s.Player != null))
+                        {
+                            s.Send(new[] { ChatMsg(msgId, channel, text) });
+                        }
+                        Reply(ChatMsg(msgId, channel, text));
+                        return true;
+                    }
+                case Opcodes.SIGN_IN_GET_REWARD:
+                    {
+                        int id = P.Attr(AttrType.ATTR_SIGN_IN_ID);
+                        string[] row = T.Row("SignInPro", id);
+                        if (row == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Give(Tables.Rewards(Tables.Str(row, 1)));
+                        SetAttr(AttrType.ATTR_IS_GET_SIGN_IN_REWARD, 1);
+                        Reply(new Msg(r.Op).I(id));
+                        return true;
+                    }
+                case Opcodes.SET_GET_TEACHER_NAME:
+                    {
+                        Player t = W.FindUser(r.I());
+                        if (t == null || t == P)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Reply(new Msg(r.Op).S(t.Nick));
+                        return true;
+                    }
+                case Opcodes.SET_TEACHER_CONFIRM:
+                    {
+                        Player t = W.FindUser(r.I());
+                        if (t == null || t == P)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        P.TeacherUserId = t.UserId;
+                        t.Students[P.UserId] = 0;
+                        SetAttr(AttrType.ATTR_TEACH_USER_ID, t.UserId);
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.SET_GET_STUDENT_REWARD:
+                    {
+                        Player s = W.FindUser(r.I());
+                        if (s == null || !P.Students.ContainsKey(s.UserId))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        P.Students[s.UserId] = s.Attr(AttrType.ATTR_LV);
+                        Push(StudentMsg(Opcodes.SET_STUDENT_CHANGE, new[] { s.UserId }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.SET_EXCHANGE_CARD_USE_CMD:
+                    {
+                        int id;
+                        if (!int.TryParse(r.S().Trim(), out id) || !T.Has("ExchangeCardPro", id))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Reply(new Msg(r.Op).I(id));
+                        return true;
+                    }
+                case Opcodes.TASK_MAIN_GET_REWARD:
+                    {
+                        int type = r.I();
+                        TaskMainMsg(Opcodes.TASK_MAIN_CHANGE);   // 补齐每个类型的当前任务
+                        int[] task;
+                        if (!P.TaskMain.TryGetValue(type, out task) || task[2] == 1)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        int proId = task[0];
+                        Give(T.RuleRewards(Tables.Int(T.Row("TaskMainPro", proId), 4)));
+                        List<string[]> rows = T.Rows("TaskMainPro").Where(x => Tables.Int(x, 1) == type).ToList();
+                        int i = rows.FindIndex(x => Tables.Int(x, 0) == proId);
+                        P.TaskMain[type] = i + 1 < rows.Count ? new[] { Tables.Int(rows[i + 1], 0), 0, 0 } : new[] { proId, 0, 1 };
+                        Push(new Msg(Opcodes.TASK_MAIN_CHANGE).I(1, type).I(P.TaskMain[type]));
+                        Reply(new Msg(r.Op).I(proId));
+                        return true;
+                    }
+                case Opcodes.TASK_DAILY_GET_REWARD:
+                case Opcodes.ONLINE_REWARD_GET:
+                    {
+                        bool daily = r.Op == Opcodes.TASK_DAILY_GET_REWARD;
+                        int id = r.I();
+                        SortedDictionary<int, int[]> dic = daily ? TaskDaily() : OnlineRewards();
+                        if (!dic.ContainsKey(id) || dic[id][daily ? 1 : 0] == 1)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        dic[id][daily ? 1 : 0] = 1;
+                        Give(T.RuleRewards(Tables.Int(T.Row(daily ? "TaskDailyPro" : "OnlineRewardPro", id), daily ? 7 : 5)));
+                        Push(ListMsg(daily ? Opcodes.TASK_DAILY_CHANGE : Opcodes.ONLINE_REWARD_CHANGE, new SortedDictionary<int, int[]> { { id, dic[id] } }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.NEW_REWARD_GET:
+                    {
+                        if (P.IsGetNewReward == 1 || !T.Has("NewRewardPro", P.NewRewardId))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        P.IsGetNewReward = 1;
+                        Give(T.RuleRewards(Tables.Int(T.Row("NewRewardPro", P.NewRewardId), 3)));
+                        Push(new Msg(Opcodes.NEW_REWARD_INIT).I(P.NewRewardId, P.IsGetNewReward));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.STAR_SOUL_COMPOSE:
+                    {
+                        int seat = r.I();
+                        if (seat < 1 || seat > 12)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        P.StarSouls[seat - 1] = 1;
+                        Push(StarSoulMsg(Opcodes.STAR_SOUL_INIT, P));
+                        Ack(r.Op);
+                        return true;
+                    }
+            }
+            return false;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,193 @@
+// The start program standing in for the Unity player: its scene table (Loading, Login, Lobby, Fighting), the root objects each scene holds, named as the code finds them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+    public static class SceneTable
+    {
+        /// <summary>Fills EngineRuntime.Scenes and the counts that only a scene holds.</summary>
+        public static void Fill()
+        {
+            EngineRuntime.Scenes["Loading"] = BuildLoading;
+            EngineRuntime.Scenes["Login"] = BuildLogin;
+            EngineRuntime.Scenes["Lobby"] = BuildLobby;
+            EngineRuntime.Scenes["Fighting"] = BuildFighting;
+
+            Dictionary<string, int> counts = EngineRuntime.Counts;
+            // Login: the three country toggles of the role creation (RoleSelectionManager.Start uses toggles[0]).
+            counts["RoleSelectionManager.toggles"] = 3;
+            // Lobby: the building menu's button groups hold one, two and three buttons (Menu.SelectBtnTipsList).
+            counts["oneBtn:BtnTips"] = 1;
+            counts["twoBtn:BtnTips"] = 2;
+            counts["threeBtn:BtnTips"] = 3;
+            // Fighting: five hero slots a side (FightingManager.SetTroop), three speed buttons (speedUpInfoList[0..2]),
+            // two hero pictures a side (HeroTexManager uses [0] and [1]), eight energy pips (FightingManager.maxEnergy).
+            counts["FightingManager.selfHero"] = 5;
+            counts["FightingManager.enemyHero"] = 5;
+            counts["FightingManager.speedUpInfoList"] = 3;
+            counts["HeroTexManager.selfHeroTexShow"] = 2;
+            counts["HeroTexManager.enemyHeroTexShow"] = 2;
+            counts["PlayerBaseInfo.energySprite"] = 8;
+        }
+
+        static GameObject Child(GameObject parent, string name, params Type[] types)
+        {
+            GameObject go = EngineRuntime.CreatePlaceholder(name, types);
+            go.transform.parent = parent.transform;
+            return go;
+        }
+
+        /// <summary>Puts go under new plain holders (outermost first) at its place, for scripts that reach go.transform.parent(.parent).</summary>
+        static void Nest(Component c, params string[] holders)
+        {
+            if (c == null) return;
+            Transform place = c.transform.parent;
+            foreach (string h in holders)
+            {
+                GameObject holder = new GameObject(h);
+                holder.transform.parent = place;
+                place = holder.transform;
+            }
+            c.transform.parent = place;
+        }
+
+        static void Replace(GameObject old)
+        {
+            if (old != null) UnityEngine.Object.Destroy(old);
+        }
+
+        /// <summary>The popup parent of Login, Lobby and Fighting: tag PopViewParent, its panels named as CloseAllPop expects.</summary>
+        static PopViewManager BuildPopViews()
+        {
+            GameObject go = EngineRuntime.CreatePlaceholder("PopViewManager", typeof(UIPanel), typeof(PopViewManager));
+            go.tag = "PopViewParent";
+            PopViewManager pvm = go.GetComponent<PopViewManager>();
+            pvm.loadingPanel.name = "LoadingPanel";
+            pvm.loadingPanel.gameObject.SetActive(false);
+            pvm.smallLoadingPanel.name = "SmallLoadingPanel";
+            pvm.smallLoadingPanel.gameObject.SetActive(false);
+            pvm.scenePanel.transform.parent = null;
+
+            TextTipsManager tips = pvm.textTipsManager;
+            tips.name = "TextTipsPanel";
+            if (tips.GetComponent<UIPanel>() == null) tips.gameObject.AddComponent<UIPanel>();
+            // The tip prefab: a label that fades out and then hides itself (TextTipsInfo.OnFinished).
+            GameObject template = new GameObject("textLabel");
+            template.transform.parent = tips.transform;
+            template.SetActive(false);
+            TextTipsInfo info = template.AddComponent<TextTipsInfo>();
+            GameObject labelGo = new GameObject("label");
+            labelGo.transform.parent = template.transform;
+            info.textLabel = labelGo.AddComponent<UILabel>();
+            TweenAlpha fade = template.AddComponent<TweenAlpha>();
+            fade.from = 1f;
+            fade.to = 0f;
+            fade.duration = 10f;
+            fade.onFinished.Add(new EventDelegate(info.OnFinished));
+            info.tweener = fade;
+            Replace(tips.textLabel);
+            tips.textLabel = template;
+            return pvm;
+        }
+
+        static void BuildLoading()
+        {
+            EngineRuntime.CreatePlaceholder("LoadingManger", typeof(LoadingManger));
+        }
+
+        static void BuildLogin()
+        {
+            BuildPopViews();
+            GameObject go = EngineRuntime.CreatePlaceholder("LoginManager", typeof(LoginManager));
+            LoginManager login = go.GetComponent<LoginManager>();
+            // Role creation shows only when a new account enters the game.
+            login.roleSelectionManager.gameObject.SetActive(false);
+            // The server list: hidden until the list arrives; its script sits on a child, which hides its parent after a pick.
+            Child(login.serverListPop, "ServerList", typeof(ServerListManager));
+            login.serverListPop.SetActive(false);
+        }
+
+        /// <summary>The lobby menu's buttons (object name, popup). PopJumpControl reads the names VipBtn and ExploitBtn.</summary>
+        static readonly KeyValuePair<string, PopViewEnum>[] MenuButtons =
+        {
+            new KeyValuePair<string, PopViewEnum>("GateBtn", PopViewEnum.Lobby_GateInPanel),
+            new KeyValuePair<string, PopViewEnum>("HeroBtn", PopViewEnum.Lobby_HeroPop),
+            new KeyValuePair<string, PopViewEnum>("BarrackBtn", PopViewEnum.Lobby_BarrackPanel),
+            new KeyValuePair<string, PopViewEnum>("KitbagBtn", PopViewEnum.Lobby_KitbagPop),
+            new KeyValuePair<string, PopViewEnum>("ArenaBtn", PopViewEnum.Lobby_ArenaInPanel),
+            new KeyValuePair<string, PopViewEnum>("SelectLevelBtn", PopViewEnum.Lobby_SelectLevelPop),
+            new KeyValuePair<string, PopViewEnum>("PlunderBtn", PopViewEnum.Lobby_PlunderInPanel),
+            new KeyValuePair<string, PopViewEnum>("StarSoulBtn", PopViewEnum.Lobby_StarSoulPanel),
+            new KeyValuePair<string, PopViewEnum>("ChipUpBtn", PopViewEnum.ChipUpPanel),
+            new KeyValuePair<string, PopViewEnum>("PlotBtn", PopViewEnum.Lobby_Plot),
+            new KeyValuePair<string, PopViewEnum>("WineBtn", PopViewEnum.Lobby_WinePanel),
+            new KeyValuePair<string, PopViewEnum>("MallBtn", PopViewEnum.Lobby_MallPanel),
+            new KeyValuePair<string, PopViewEnum>("LuckyBoxBtn", PopViewEnum.Lobby_LuckyBox),
+            new KeyValuePair<string, PopViewEnum>("MissionBtn", PopViewEnum.Lobby_Mission),
+            new KeyValuePair<string, PopViewEnum>("MailBtn", PopViewEnum.Lobby_MailBoxPanel),
+            new KeyValuePair<string, PopViewEnum>("RegisterBtn", PopViewEnum.Lobby_RegisterPanel),
+            new KeyValuePair<string, PopViewEnum>("OnlineRewardBtn", PopViewEnum.OnlineReward),
+            new KeyValuePair<string, PopViewEnum>("FirstPayBtn", PopViewEnum.Lobby_FirstPayPanel),
+            new KeyValuePair<string, PopViewEnum>("VipBtn", PopViewEnum.Lobby_Vippanel),
+            new KeyValuePair<string, PopViewEnum>("ExploitBtn", PopViewEnum.GoldPointPanel),
+            new KeyValuePair<string, PopViewEnum>("ContributeBtn", PopViewEnum.GoldPointPanel),
+            new KeyValuePair<string, PopViewEnum>("RankingBtn", PopViewEnum.Lobby_Ranking),
+            new KeyValuePair<string, PopViewEnum>("SetupBtn", PopViewEnum.Lobby_Setup),
+            new KeyValuePair<string, PopViewEnum>("MoreBtn", PopViewEnum.None),
+        };
+
+        static void BuildLobby()
+        {
+            BuildPopViews();
+            GameObject lobbyGo = EngineRuntime.CreatePlaceholder("LobbyManager", typeof(LobbyManager));
+            LobbyManager lobby = lobbyGo.GetComponent<LobbyManager>();
+            if (lobby.lobbyMenuToggleList == null) lobby.lobbyMenuToggleList = new List<LobbyMenuToggle>();
+            // The lobby menu: one button a feature, each carrying PopJumpControl with the popup set in the inspector.
+            foreach (KeyValuePair<string, PopViewEnum> b in MenuButtons)
+            {
+                GameObject btn = Child(lobby.menuScrollView, b.Key, typeof(UIButton), typeof(PopJumpControl));
+                btn.GetComponent<PopJumpControl>().popViewName = b.Value;
+            }
+
+            GameObject town = EngineRuntime.CreatePlaceholder("GameSceneManager", typeof(GameSceneManager));
+            // One building a floor; the object name starts with the floor id (Building.Awake).
+            List<int> floors = new List<int>(Singleton<UserDataManager>.Instance.downLoadDataManager.mFloorProList.Keys);
+            floors.Sort();
+            foreach (int floorId in floors)
+            {
+                GameObject b = Child(town, floorId.ToString("000") + "Floor", typeof(Building));
+                Building building = b.GetComponent<Building>();
+                // Building shows and hides infoLabel's grandparent and harvestCoinOrForage's parent.
+                Nest(building.infoLabel, "info", "infoBg");
+                Nest(building.harvestCoinOrForage, "harvest");
+            }
+            // The building menu: its three button groups (see the counts), moved onto a building when shown.
+            GameObject menu = Child(town, "Menu", typeof(Menu));
+            foreach (GameObject group in new[] { menu.GetComponent<Menu>().oneBtn, menu.GetComponent<Menu>().twoBtn, menu.GetComponent<Menu>().threeBtn })
+                if (group != null) group.SetActive(false);
+        }
+
+        static void BuildFighting()
+        {
+            BuildPopViews();
+            GameObject go = EngineRuntime.CreatePlaceholder("FightingManager", typeof(FightingManager));
+            FightingManager fighting = go.GetComponent<FightingManager>();
+            // Each side's troop holds a rank leader a seat (1..9); TroopInit reads the seat from the 9th letter of the name.
+            fighting.selfInit = BuildTroop(go, fighting.selfInit);
+            fighting.enemyInit = BuildTroop(go, fighting.enemyInit);
+        }
+
+        static TroopInit BuildTroop(GameObject parent, TroopInit old)
+        {
+            string name = old != null ? old.name : "troop";
+            Replace(old != null ? old.gameObject : null);
+            GameObject troop = new GameObject(name);
+            troop.transform.parent = parent.transform;
+            for (int seat = 1; seat <= 9; seat++)
+                Child(troop, "RankLead" + seat, typeof(RankerLeader));
+            return troop.AddComponent<TroopInit>();
+        }
+    }
+}

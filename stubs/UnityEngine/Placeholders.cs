@@ -1,0 +1,131 @@
+// Stand-in for the Unity engine: placeholders for the scene and prefab content that is not written.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        const int MaxDepth = 3;
+
+        /// <summary>A placeholder root carrying the given components; its life cycle starts once it is whole.</summary>
+        internal static GameObject Build(string name, Type[] components, bool asset)
+        {
+            EngineRuntime.suspended++;
+            GameObject go;
+            try
+            {
+                go = new GameObject(name, asset);
+                go.placeholder = true;
+                foreach (Type t in components)
+                    if (t != null && !EngineRuntime.Has(go, t)) EngineRuntime.AddComponent(go, t, true);
+            }
+            finally { EngineRuntime.suspended--; }
+            EngineRuntime.RefreshActive(go);
+            return go;
+        }
+
+        internal static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name, parent.isAsset);
+            go.placeholder = true;
+            go.placeholderDepth = parent.placeholderDepth + 1;
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        /// <summary>A placeholder asked for a component it lacks gets one.</summary>
+        internal static Component Answer(GameObject go, Type type)
+        {
+            if (!Fillable(type) || type == typeof(GameObject) || type == typeof(Transform)) return null;
+            return EngineRuntime.AddComponent(go, type, true);
+        }
+
+        /// <summary>Makes GetComponentsInChildren find the count that the scene table holds ("ObjectName:ComponentType").</summary>
+        internal static void FillCount(GameObject go, Type type)
+        {
+            int n;
+            if (!EngineRuntime.Counts.TryGetValue(go.name + ":" + type.Name, out n) || !Fillable(type)) return;
+            int have = go.GetComponentsInChildrenRaw(type);
+            for (int i = have; i < n; i++) EngineRuntime.AddComponent(Child(go, type.Name + i), type, true);
+        }
+
+        static bool Fillable(Type type)
+        {
+            return type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component)
+                && type != typeof(Behaviour) && type != typeof(MonoBehaviour));
+        }
+
+        /// <summary>Unity's serializer never leaves a field null: unset object fields get placeholder children, arrays their counted length.</summary>
+        internal static void Fill(Component c)
+        {
+            GameObject go = c.gameObject;
+            if (c.GetType().Assembly == typeof(Object).Assembly) return;
+            foreach (FieldInfo f in Serialized(c.GetType(), false))
+            {
+                Type ft = f.FieldType;
+                object value = f.GetValue(c);
+                if (Fillable(ft))
+                {
+                    if ((value as Object) == null && go.placeholderDepth < MaxDepth && ft != c.GetType())
+                        f.SetValue(c, Make(go, f.Name, ft));
+                }
+                else if (ft.IsArray && ft.GetArrayRank() == 1)
+                {
+                    int n = Count(c.GetType(), f);
+                    if (value != null && ((Array)value).Length >= n) continue;
+                    Type et = ft.GetElementType();
+                    Array a = Array.CreateInstance(et, n);
+                    for (int i = 0; i < n; i++)
+                        if (Fillable(et) && go.placeholderDepth < MaxDepth) a.SetValue(Make(go, f.Name + i, et), i);
+                        else if (et == typeof(string)) a.SetValue("", i);
+                    f.SetValue(c, a);
+                }
+                else if (value == null && ft == typeof(string)) f.SetValue(c, "");
+                else if (value == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+            }
+        }
+
+        static object Make(GameObject parent, string name, Type type)
+        {
+            GameObject child = Child(parent, name);
+            if (type == typeof(GameObject)) return child;
+            return type == typeof(Transform) ? (object)child.transform : EngineRuntime.AddComponent(child, type, true);
+        }
+
+        static int Count(Type type, FieldInfo f)
+        {
+            int n;
+            for (Type t = type; t != null; t = t.BaseType)
+                if (EngineRuntime.Counts.TryGetValue(t.Name + "." + f.Name, out n)) return n;
+            return 0;
+        }
+
+        /// <summary>The fields Unity would serialize (public or [SerializeField], not [NonSerialized]); with engineState also
+        /// the state of engine components and the backing fields of public auto-properties.</summary>
+        internal static List<FieldInfo> Serialized(Type type, bool engineState)
+        {
+            List<FieldInfo> list = new List<FieldInfo>();
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                bool engine = t.Assembly == typeof(Object).Assembly;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), true)) continue;
+                    bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), true);
+                    if (!serialized && engineState) serialized = engine || (f.Name.EndsWith(">k__BackingField") && PublicProperty(t, f.Name));
+                    if (serialized) list.Add(f);
+                }
+            }
+            return list;
+        }
+
+        static bool PublicProperty(Type t, string backingField)
+        {
+            PropertyInfo p = t.GetProperty(backingField.Substring(1, backingField.IndexOf('>') - 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            return p != null && p.GetSetMethod() != null;
+        }
+    }
+}
