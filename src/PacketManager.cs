@@ -127,7 +127,7 @@ public class PacketManager : Singleton<PacketManager>
                 break;
 
             //---------------- user ----------------
-            // USER_NEED_CREATE_ROLE(100): 空  回登录场景创建角色
+            // USER_NEED_CREATE_ROLE(100): 空  账号没有角色时代替 ENTER_GAME 的回复 打开创建角色
             case Opcodes.USER_NEED_CREATE_ROLE:
                 OnNeedCreateRole();
                 break;
@@ -523,7 +523,93 @@ public class PacketManager : Singleton<PacketManager>
                 data.mPayOneRewardDataManager.ChangePaySumRewardData(br);
                 break;
 
-            //DATAMGR_CASES
+            //---------------- floor ----------------
+            case Opcodes.FLOOR_INIT:
+                data.mFloorDataManager.InitFloorData(br);
+                break;
+            case Opcodes.FLOOR_CHANGE:
+            case Opcodes.FLOOR_MAIN_CITY_GAIN_CHANGE:
+                data.mFloorDataManager.ChangeFloorData(br);
+                break;
+            case Opcodes.FLOOR_CD_INIT:
+                data.mFloorDataManager.InitFloorCdData(br);
+                break;
+            case Opcodes.FLOOR_CD_CHANGE:
+                data.mFloorDataManager.ChangeFloorCdData(br);
+                break;
+            case Opcodes.FLOOR_BUILD_UP_LV:
+                data.mFloorDataManager.InitFloorUpLvMsg(br);
+                break;
+            case Opcodes.FLOOR_FIHISH_UP_LV:
+                data.mFloorDataManager.InitFloorFinishUpLvMsg(br);
+                break;
+            case Opcodes.FLOOR_BUILD_CREATE:
+                data.mFloorDataManager.InitFloorBuildCreatMsg(br);
+                break;
+            case Opcodes.FLOOR_BUILD_DELETE:
+                data.mFloorDataManager.InitFloorBuildDeleteMsg(br);
+                break;
+            case Opcodes.FLOOR_MAIN_CITY_GAIN:
+                data.mFloorDataManager.InitFloorMainCityGainMsg(br);
+                break;
+            case Opcodes.FLOOR_BUILD_GOLD_SPEED:
+                data.mFloorDataManager.InitFloorBuildGoldSpeedMsg(br);
+                break;
+            case Opcodes.FLOOR_BUILD_GAIN:
+                data.mFloorDataManager.InitFloorBuildGainMsg(br);
+                break;
+            case Opcodes.FIELD_MINE_GAIN:
+                data.mFloorDataManager.InitFieldGainMsg(br);
+                break;
+            case Opcodes.FLOOR_OPEN:
+                data.mFloorDataManager.InitFloorOpenMsg(br);
+                break;
+
+            //---------------- gate ----------------
+            case Opcodes.GATE_INIT:
+                data.mGateDataManager.InitGateData(br);
+                break;
+            case Opcodes.GATE_CHANGE:
+                data.mGateDataManager.ChangeGateData(br);
+                break;
+            case Opcodes.GATE_CHAPTER_INIT:
+                data.mGateDataManager.InitGateChapterData(br);
+                break;
+
+            //---------------- elite ----------------
+            case Opcodes.ELITE_INIT:
+                data.mEliteDataManager.InitEliteData(br);
+                break;
+            case Opcodes.ELITE_CHANGE:
+                data.mEliteDataManager.ChangeEliteData(br);
+                break;
+            case Opcodes.ELITE_ATK_CD:
+                data.mEliteDataManager.InitEliteAtkCd(br);
+                break;
+
+            //---------------- chat ----------------
+            case Opcodes.CHAT_MSG_ADD_ONE:
+                data.mChatDataManager.InitChatMsgAddOne(br);
+                break;
+            case Opcodes.CHAT_BROADCAST:
+                data.mChatDataManager.InitChatBroadcast(br);
+                break;
+
+            //---------------- gold exchange ----------------
+            case Opcodes.GOLD_EXCHANGE_INTI:
+                data.mGoldExchangeDataManager.InitGoldExchangeData(br);
+                break;
+            case Opcodes.GOLD_EXCHANGE_CHANGE:
+                data.mGoldExchangeDataManager.ChangeGoldExchangeData(br);
+                break;
+
+            //---------------- feature enter ----------------
+            case Opcodes.FEATURE_ENTER_INIT:
+                data.mFeatureEnterDataManager.InitFeatureEnterData(br);
+                break;
+            case Opcodes.FEATURE_ENTER_CHANGE:
+                data.mFeatureEnterDataManager.ChangeFeatureEnterData(br);
+                break;
 
             // 其余消息没有数据（或只是通知） 直接通知界面
             default:
@@ -630,18 +716,20 @@ public class PacketManager : Singleton<PacketManager>
         {
             LoginManager.Instance.serverNameLabel.text = serverName;
         }
-        if (mIsCreatingRole && LoginManager.Instance.roleSelectionManager != null)
+        //回到登录场景创建角色：重新进入场景服 服务器再回 USER_NEED_CREATE_ROLE 时打开创建角色
+        if (mIsCreatingRole)
         {
-            LoginManager.Instance.roleSelectionManager.gameObject.SetActive(true);
+            OnTableLoaded();
         }
     }
 
     /// <summary>
-    /// 账号没有角色：回登录场景 登录后打开创建角色
+    /// 账号没有角色：在登录场景就打开创建角色，不在就先回登录场景（登录后重新进入场景服）
     /// </summary>
     private void OnNeedCreateRole()
     {
         Debuger.Log("USER_NEED_CREATE_ROLE");
+        Singleton<SendPacket>.Instance.mWaitOpCode = Opcodes.PROC_CLIENT_SUCCESS;
         GlobalModule.Instance.CloseLoading();
         mIsEnteringGame = false;
         mIsCreatingRole = true;

@@ -28,19 +28,38 @@ namespace GameServer
                         if (cdId != 0) P.Cds[cdId] = new int[] { floorId, World.Now };
                         Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
                         Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
-                        Reply(new Msg(r.Op).I(cdId));
+                        ReplyAndAck(new Msg(r.Op).I(cdId));
                         return true;
                     }
                 case Opcodes.FLOOR_FIHISH_UP_LV:
+                    {
+                        // 请求带的是工匠队列 id（Building 倒计时到 0 时发）；放出工匠
+                        int id = r.I();
+                        int cdId = P.Cds.ContainsKey(id) ? id : P.Cds.Where(kv => kv.Value[0] == id).Select(kv => kv.Key).FirstOrDefault();
+                        if (cdId == 0)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        int floorId = P.Cds[cdId][0];   // 已空闲的队列回 0
+                        P.Cds[cdId] = new int[2];
+                        if (floorId != 0) Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
+                        Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
+                        ReplyAndAck(new Msg(r.Op).I(floorId));
+                        return true;
+                    }
                 case Opcodes.FLOOR_BUILD_GOLD_SPEED:
                     {
-                        int id = r.I();
-                        foreach (KeyValuePair<int, int[]> kv in P.Cds.Where(kv => r.Op == Opcodes.FLOOR_FIHISH_UP_LV ? kv.Value[0] == id : kv.Key == id).ToList())
+                        // 加速：队列的完成时间改为现在，客户端随后发 FLOOR_FIHISH_UP_LV
+                        int cdId = r.I();
+                        if (!P.Cds.ContainsKey(cdId) || P.Cds[cdId][0] == 0)
                         {
-                            P.Cds[kv.Key] = new int[2];
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
                         }
-                        Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
-                        Reply(new Msg(r.Op).I(id));
+                        P.Cds[cdId][1] = World.Now;
+                        Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, new[] { cdId }));
+                        ReplyAndAck(new Msg(r.Op).I(cdId));
                         return true;
                     }
                 case Opcodes.FLOOR_BUILD_CREATE:
@@ -59,7 +78,7 @@ namespace GameServer
                         f.Num = 0;
                         f.GainCd = World.Now;
                         Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
-                        Reply(new Msg(r.Op).I(floorId));
+                        ReplyAndAck(new Msg(r.Op).I(floorId));
                         return true;
                     }
                 case Opcodes.FLOOR_MAIN_CITY_GAIN:
@@ -71,7 +90,7 @@ namespace GameServer
                         int forage = sliver;
                         AddAttr(AttrType.ATTR_SILVER, sliver);
                         AddAttr(AttrType.ATTR_FORAGE, forage);
-                        Reply(new Msg(r.Op).I(sliver, forage));
+                        ReplyAndAck(new Msg(r.Op).I(sliver, forage));
                         return true;
                     }
                 case Opcodes.FLOOR_BUILD_GAIN:
@@ -91,7 +110,7 @@ namespace GameServer
                         f.Num = 0;
                         f.GainCd = World.Now;
                         Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
-                        Reply(new Msg(r.Op).I(floorId, gain));
+                        ReplyAndAck(new Msg(r.Op).I(floorId, gain));
                         return true;
                     }
             }
@@ -213,9 +232,9 @@ namespace GameServer
                         return true;
                     }
                 case Opcodes.ELITE_ATK_CD:
-                    foreach (int[] e in P.Elites.Values) e[0] = 0;
-                    Push(EliteMsg(Opcodes.ELITE_CHANGE, P.Elites.Keys));
-                    Ack(r.Op);
+                    // 不计时：精英挑战次数直接恢复到上限，回下次恢复的时间
+                    SetAttr(AttrType.ATTR_ELITE_ATK_NUM, Math.Max(P.Attr(AttrType.ATTR_ELITE_ATK_NUM), T.IntPro(2200, 3)));
+                    Reply(new Msg(r.Op).I(World.Now + 3600));
                     return true;
                 case Opcodes.ELITE_BUY_ATK_NUM:
                     AddAttr(AttrType.ATTR_ELITE_ATK_NUM, 1);

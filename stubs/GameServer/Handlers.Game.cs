@@ -88,7 +88,8 @@ namespace GameServer
                     {
                         int id = r.I();
                         P.Features[id] = 1;
-                        Reply(new Msg(Opcodes.FEATURE_ENTER_CHANGE).I(1, id, 1));
+                        Push(new Msg(Opcodes.FEATURE_ENTER_CHANGE).I(1, id, 1));
+                        Ack(r.Op);
                         return true;
                     }
             }
@@ -176,7 +177,7 @@ namespace GameServer
                         }
                         wine[2] = 1;
                         HeroChanged(bought);
-                        Reply(new Msg(r.Op).I(seatId));
+                        ReplyAndAck(new Msg(r.Op).I(seatId));
                         return true;
                     }
                 case Opcodes.RANKER_INC_HAND:

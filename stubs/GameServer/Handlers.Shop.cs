@@ -95,7 +95,7 @@ namespace GameServer
                         P.GoldExchangeBought.TryGetValue(id, out n);
                         P.GoldExchangeBought[id] = n + num;
                         Push(new Msg(Opcodes.GOLD_EXCHANGE_CHANGE).I(1, id, P.GoldExchangeBought[id]));
-                        Reply(new Msg(Opcodes.GOLD_EXCHANGE_REWARD).I(id, gain));
+                        Ack(r.Op);
                         return true;
                     }
                 case Opcodes.LUCKY_BOX_GET_REWARD_ONE:

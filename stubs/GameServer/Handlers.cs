@@ -76,6 +76,15 @@ namespace GameServer
             Reply(Msg.Result(op, err));
         }
 
+        /// <summary>
+        /// 显示了 loading 却不等回复 opcode 的请求(建筑、名帖购买)：回复之后再发结果，由结果关掉 loading
+        /// </summary>
+        private void ReplyAndAck(Msg m)
+        {
+            Reply(m);
+            mOut.Add(Msg.Result(m.Op, 0));
+        }
+
         private void Push(Msg m)
         {
             mOut.Add(m);

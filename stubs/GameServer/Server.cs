@@ -90,19 +90,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 从 exe 所在目录往上找 stubs/GameServer/tables
+        /// 从 exe 所在目录往上找 stubs/GameServer/tables，找不到再从当前目录往上找
         /// </summary>
         public static string FindTables()
         {
-            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (dir != null)
+            foreach (string start in new string[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
             {
-                string path = Path.Combine(dir.FullName, "stubs", "GameServer", "tables");
-                if (Directory.Exists(path))
+                for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
                 {
-                    return path;
+                    string path = Path.Combine(dir.FullName, "stubs", "GameServer", "tables");
+                    if (Directory.Exists(path))
+                    {
+                        return path;
+                    }
                 }
-                dir = dir.Parent;
             }
             return Path.Combine(AppContext.BaseDirectory, "tables");
         }

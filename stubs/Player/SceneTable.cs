@@ -46,7 +46,7 @@ namespace Player
             Transform place = c.transform.parent;
             foreach (string h in holders)
             {
-                GameObject holder = new GameObject(h);
+                GameObject holder = EngineRuntime.CreatePlaceholder(h);
                 holder.transform.parent = place;
                 place = holder.transform;
             }
@@ -55,7 +55,7 @@ namespace Player
 
         static void Replace(GameObject old)
         {
-            if (old != null) UnityEngine.Object.Destroy(old);
+            if (old != null) UnityEngine.Object.DestroyImmediate(old);
         }
 
         /// <summary>The popup parent of Login, Lobby and Fighting: tag PopViewParent, its panels named as CloseAllPop expects.</summary>
@@ -144,11 +144,28 @@ namespace Player
             GameObject lobbyGo = EngineRuntime.CreatePlaceholder("LobbyManager", typeof(LobbyManager));
             LobbyManager lobby = lobbyGo.GetComponent<LobbyManager>();
             if (lobby.lobbyMenuToggleList == null) lobby.lobbyMenuToggleList = new List<LobbyMenuToggle>();
+            // Each red-dot label sits in a badge that LobbyManager.RefreshTipsNum shows and hides.
+            Nest(lobby.lobbyBtnTipsLabel, "lobbyBtnTips");
+            Nest(lobby.funcBtnTipsLabel, "funcBtnTips");
+            Nest(lobby.fightingBtnTipsLabel, "fightingBtnTips");
+            Nest(lobby.heroBtnTipsLabel, "heroBtnTips");
+            // These three are set at run time by the popups that create them, not in the scene.
+            Replace(lobby.selectLevelManager != null ? lobby.selectLevelManager.gameObject : null);
+            Replace(lobby.wineManager != null ? lobby.wineManager.gameObject : null);
+            Replace(lobby.arenaManager != null ? lobby.arenaManager.gameObject : null);
+            lobby.selectLevelManager = null;
+            lobby.wineManager = null;
+            lobby.arenaManager = null;
             // The lobby menu: one button a feature, each carrying PopJumpControl with the popup set in the inspector.
             foreach (KeyValuePair<string, PopViewEnum> b in MenuButtons)
             {
                 GameObject btn = Child(lobby.menuScrollView, b.Key, typeof(UIButton), typeof(PopJumpControl));
-                btn.GetComponent<PopJumpControl>().popViewName = b.Value;
+                PopJumpControl jump = btn.GetComponent<PopJumpControl>();
+                jump.popViewName = b.Value;
+                Replace(jump.mButton != null ? jump.mButton.gameObject : null);
+                jump.mButton = btn.GetComponent<UIButton>();
+                // The count badge: the label's parent shows and hides; its grandparent (the button) holds "NewSprite".
+                Nest(jump.tipsCountLabel, "badge");
             }
 
             GameObject town = EngineRuntime.CreatePlaceholder("GameSceneManager", typeof(GameSceneManager));
@@ -163,10 +180,8 @@ namespace Player
                 Nest(building.infoLabel, "info", "infoBg");
                 Nest(building.harvestCoinOrForage, "harvest");
             }
-            // The building menu: its three button groups (see the counts), moved onto a building when shown.
-            GameObject menu = Child(town, "Menu", typeof(Menu));
-            foreach (GameObject group in new[] { menu.GetComponent<Menu>().oneBtn, menu.GetComponent<Menu>().twoBtn, menu.GetComponent<Menu>().threeBtn })
-                if (group != null) group.SetActive(false);
+            // The building menu: its three button groups (see the counts; Menu.Awake caches them while active), moved onto a building when shown.
+            Child(town, "Menu", typeof(Menu));
         }
 
         static void BuildFighting()

@@ -91,7 +91,7 @@ namespace Player
             {
                 if (c is UIButton || c is UIEventListener || c is BoxCollider) return true;
                 if (c is MonoBehaviour && c.GetType().GetMethod("OnClick",
-                        BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                        BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null) != null)
                     return true;
             }
             return false;

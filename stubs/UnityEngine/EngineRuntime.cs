@@ -285,13 +285,18 @@ namespace UnityEngine
             foreach (KeyValuePair<string, AsyncOperation> l in loads) { LoadScene(l.Key); l.Value.done = true; }
         }
 
+        /// <summary>src/Resources above the program, above the working folder, or in the repository this stand-in was built from.</summary>
         static string FindResources()
         {
-            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-            {
-                string p = Path.Combine(d.FullName, "src", "Resources");
-                if (Directory.Exists(p)) return p;
-            }
+            List<string> starts = new List<string> { AppContext.BaseDirectory, Directory.GetCurrentDirectory() };
+            foreach (System.Reflection.AssemblyMetadataAttribute m in typeof(EngineRuntime).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyMetadataAttribute), false))
+                if (m.Key == "RepoRoot") starts.Add(m.Value);
+            foreach (string start in starts)
+                for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                {
+                    string p = Path.Combine(d.FullName, "src", "Resources");
+                    if (Directory.Exists(p)) return p;
+                }
             return Path.Combine(AppContext.BaseDirectory, "Resources");
         }
     }

@@ -55,5 +55,7 @@ namespace UnityEngine
             return null;
         }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object[] FindObjectsOfType(Type type) { return EngineRuntime.FindObjects(type, true).ToArray(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return EngineRuntime.FindObjects(typeof(T), true).ConvertAll(o => (T)o).ToArray(); }
     }
 }
