@@ -99,15 +99,15 @@ public class PacketManager : Singleton<PacketManager>
             //---------------- 账号 登录服 ----------------
             // LOGIN(1)/REGISTER_ACCOUNT(3)/LOGIN_91(9)/LOGIN_UC(11)/LOGIN_PLAT_BY_TYPE(12):
             // str account, str pwd, [i32 serverId, str ip, i32 port, str serverName, i32 tableVersionId, str serverStatusStr, str tableUrl], i32 serverVersionId, str newTableUrl, str stopDesc, str lengJingCallBackUrl, i32 serverLogTableVersionId
-            case Opcodes.PROC_CLIENT_LOGIN:
-            case Opcodes.PROC_CLIENT_REGISTER_ACCOUNT:
-            case Opcodes.PROC_CLIENT_LOGIN_91:
-            case Opcodes.PROC_CLIENT_LOGIN_UC:
-            case Opcodes.PROC_CLIENT_LOGIN_PLAT_BY_TYPE:
+            case Opcodes.LOGIN:
+            case Opcodes.REGISTER_ACCOUNT:
+            case Opcodes.LOGIN_91:
+            case Opcodes.LOGIN_UC:
+            case Opcodes.LOGIN_PLAT_BY_TYPE:
                 OnLogin(br);
                 break;
             // GET_RECOMMEND_SERVER(4): RecommendServerManager.InitServerList
-            case Opcodes.PROC_CLIENT_GET_RECOMMEND_SERVER:
+            case Opcodes.GET_RECOMMEND_SERVER:
                 data.recommendServerManager.InitServerList(br);
                 if (LoginManager.Instance != null)
                 {
@@ -115,11 +115,11 @@ public class PacketManager : Singleton<PacketManager>
                 }
                 break;
             // ENTER_GAME(5): 空  然后发 USER_ENTER_GAME
-            case Opcodes.PROC_CLIENT_INTO_GAME:
+            case Opcodes.ENTER_GAME:
                 Singleton<SendPacket>.Instance.USER_ENTER_LOBBY(PlayerPrefs.GetString("Account"));
                 break;
             // KEEP_ALIVE(6): 空
-            case Opcodes.PROC_KEEP_ALIVE:
+            case Opcodes.KEEP_ALIVE:
                 break;
             // TIME_SYNC(7): i32 serverNow（秒）
             case Opcodes.TIME_SYNC:
@@ -132,7 +132,7 @@ public class PacketManager : Singleton<PacketManager>
                 OnNeedCreateRole();
                 break;
             // USER_ENTER_GAME(101): 空  初始化消息发完 进入大厅
-            case Opcodes.USER_ENTER_GAME:
+            case Opcodes.USER_ENTER_LOBBY:
                 GlobalModule.Instance.CloseLoading();
                 if (mIsEnteringGame)
                 {
@@ -642,7 +642,7 @@ public class PacketManager : Singleton<PacketManager>
             Debuger.LogError("request err opcode = " + requestOpcode + " errCode = " + errCode);
             sendPacket.mWaitOpCode = Opcodes.PROC_CLIENT_SUCCESS;
             GlobalModule.Instance.CloseLoading();
-            if (requestOpcode == Opcodes.PROC_CLIENT_INTO_GAME || requestOpcode == Opcodes.USER_ENTER_GAME)
+            if (requestOpcode == Opcodes.ENTER_GAME || requestOpcode == Opcodes.USER_ENTER_LOBBY)
             {
                 mIsEnteringGame = false;
             }
@@ -661,7 +661,7 @@ public class PacketManager : Singleton<PacketManager>
         }
 
         //角色创建成功 接着进入游戏
-        if (requestOpcode == Opcodes.PROC_CLIENT_CREATE_ROLE && mIsCreatingRole)
+        if (requestOpcode == Opcodes.USER_CREATE_ROLE_BY_HERO && mIsCreatingRole)
         {
             mIsCreatingRole = false;
             if (LoginManager.Instance != null && LoginManager.Instance.roleSelectionManager != null)

@@ -138,7 +138,7 @@ public class SendPacket : Singleton<SendPacket>
     public void LOGIN(string accountName, string pwd)
     {
         Debuger.Log("LOGIN accountName = " + accountName);
-        SendPacketDataWaitOpCode((Int16)Opcodes.PROC_CLIENT_LOGIN, accountName, pwd);
+        SendPacketDataWaitOpCode((Int16)Opcodes.LOGIN, accountName, pwd);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -149,7 +149,7 @@ public class SendPacket : Singleton<SendPacket>
     /// <param name="accountPwd"></param>
     public void REGISTER_ACCOUNT(string accountName, string accountPwd)
     {
-        SendPacketData((Int16)Opcodes.PROC_CLIENT_REGISTER_ACCOUNT, accountName, accountPwd);
+        SendPacketData((Int16)Opcodes.REGISTER_ACCOUNT, accountName, accountPwd);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -159,7 +159,7 @@ public class SendPacket : Singleton<SendPacket>
     /// </summary>
     public void GET_RECOMMEND_SERVER(string accountName)
     {
-        SendPacketDataWaitOpCode((Int16)Opcodes.PROC_CLIENT_GET_RECOMMEND_SERVER, accountName);
+        SendPacketDataWaitOpCode((Int16)Opcodes.GET_RECOMMEND_SERVER, accountName);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -180,13 +180,13 @@ public class SendPacket : Singleton<SendPacket>
             }
             else
             {
-                SendPacketDataWaitOpCode((Int16)Opcodes.PROC_CLIENT_INTO_GAME, accountName, accountPwd, serverId);
+                SendPacketDataWaitOpCode((Int16)Opcodes.ENTER_GAME, accountName, accountPwd, serverId);
                 GlobalModule.Instance.ShowLoading();
             }
         }
         else
         {
-            SendPacketDataWaitOpCode((Int16)Opcodes.PROC_CLIENT_INTO_GAME, accountName, accountPwd, serverId);
+            SendPacketDataWaitOpCode((Int16)Opcodes.ENTER_GAME, accountName, accountPwd, serverId);
             GlobalModule.Instance.ShowLoading();
         }
 
@@ -201,7 +201,7 @@ public class SendPacket : Singleton<SendPacket>
     /// <param name="accountName"></param>
     public void USER_ENTER_LOBBY(string accountName)
     {
-        SendPacketDataWaitOpCode((Int16)Opcodes.USER_ENTER_GAME, accountName);
+        SendPacketDataWaitOpCode((Int16)Opcodes.USER_ENTER_LOBBY, accountName);
     }
 
 
@@ -211,7 +211,7 @@ public class SendPacket : Singleton<SendPacket>
     /// </summary>
     public void USER_MUSCLE_RECOVER()
     {
-        SendPacketData((Int16)Opcodes.USER_MUSCLE_TIPS);
+        SendPacketData((Int16)Opcodes.USER_MUSCLE_RECOVER);
     }
 
     /// <summary>
@@ -263,7 +263,7 @@ public class SendPacket : Singleton<SendPacket>
     /// <param name="id91"></param>
     public void LOGIN_91(string id91)
     {
-        SendPacketData((Int16)Opcodes.PROC_CLIENT_LOGIN_91, id91);
+        SendPacketData((Int16)Opcodes.LOGIN_91, id91);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -283,7 +283,7 @@ public class SendPacket : Singleton<SendPacket>
     /// <param name="idUc"></param>
     public void LOGIN_UC(string idUc)
     {
-        SendPacketData((Int16)Opcodes.PROC_CLIENT_LOGIN_UC, idUc);
+        SendPacketData((Int16)Opcodes.LOGIN_UC, idUc);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -294,7 +294,7 @@ public class SendPacket : Singleton<SendPacket>
     /// <param name="idPlat"></param>
     public void LOGIN_PLAT_BY_TYPE(PlatLengJingSubEnum platEnum, string idPlat)
     {
-        SendPacketData((Int16)Opcodes.PROC_CLIENT_LOGIN_PLAT_BY_TYPE, (int)platEnum, idPlat);
+        SendPacketData((Int16)Opcodes.LOGIN_PLAT_BY_TYPE, (int)platEnum, idPlat);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -303,7 +303,7 @@ public class SendPacket : Singleton<SendPacket>
     /// </summary>
 	public void KEEP_ALIVE()
     {
-        SendPacketData((Int16)Opcodes.PROC_KEEP_ALIVE);
+        SendPacketData((Int16)Opcodes.KEEP_ALIVE);
     }
 
 
@@ -325,7 +325,7 @@ public class SendPacket : Singleton<SendPacket>
     /// index = 109
     public void USER_CREATE_ROLE_BY_HERO(string accountName, string nickName, int roleSelectHeroProId)
     {
-        SendPacketData((Int16)Opcodes.PROC_CLIENT_CREATE_ROLE, accountName, nickName, roleSelectHeroProId);
+        SendPacketData((Int16)Opcodes.USER_CREATE_ROLE_BY_HERO, accountName, nickName, roleSelectHeroProId);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -1094,7 +1094,7 @@ public class SendPacket : Singleton<SendPacket>
     /// <param name="paymentProId"></param>
     public void PAY_BUY(int paymentProId)
     {
-        SendPacketDataWaitOpCode((Int16)Opcodes.PROC_CLIENT_IOS_BUY, paymentProId);
+        SendPacketDataWaitOpCode((Int16)Opcodes.PAY_BUY, paymentProId);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -1104,7 +1104,7 @@ public class SendPacket : Singleton<SendPacket>
     /// </summary>
     public void PAY_GET_ORDER_ID(int paymentProId)
     {
-        SendPacketDataWaitOpCode((Int16)Opcodes.PROC_PAY_GET_ORDER_ID, paymentProId);
+        SendPacketDataWaitOpCode((Int16)Opcodes.PAY_GET_ORDER_ID, paymentProId);
         GlobalModule.Instance.ShowLoading();
     }
 
@@ -1114,7 +1114,7 @@ public class SendPacket : Singleton<SendPacket>
     /// </summary>
     public void PAY_FINISH_ORDER(int orderId)
     {
-        SendPacketData((Int16)Opcodes.PROC_PAY_FINISH_ORDER, orderId);
+        SendPacketData((Int16)Opcodes.PAY_FINISH_ORDER, orderId);
     }
 
     /// <summary>
@@ -1123,7 +1123,7 @@ public class SendPacket : Singleton<SendPacket>
     /// </summary>
     public void PAY_FIRST_GET_REWARD()
     {
-        SendPacketDataWaitOpCode((Int16)Opcodes.PROC_PAY_FIRST_GET_REWARD);
+        SendPacketDataWaitOpCode((Int16)Opcodes.PAY_FIRST_GET_REWARD);
         GlobalModule.Instance.ShowLoading();
     }
 

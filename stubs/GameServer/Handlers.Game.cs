@@ -15,7 +15,7 @@ namespace GameServer
                 case Opcodes.USER_GET_RECOMMEND_NICK_NAME:
                     Reply(new Msg(r.Op).S((r.I() == (int)SexType.SEX_WOMAN ? "佳人" : "将军") + (W.Accounts.Count + 1)));
                     return true;
-                case Opcodes.PROC_CLIENT_CREATE_ROLE:
+                case Opcodes.USER_CREATE_ROLE_BY_HERO:
                     {
                         r.S();
                         string nick = r.S();
@@ -35,7 +35,7 @@ namespace GameServer
                         Ack(r.Op);
                         return true;
                     }
-                case Opcodes.USER_MUSCLE_TIPS:
+                case Opcodes.USER_MUSCLE_RECOVER:
                     // 体力恢复到上限，回 USER_MUSCLE_RECOVER：体力, 下次恢复时间
                     P.SetAttr(AttrType.ATTR_MUSCLE, Math.Max(P.Attr(AttrType.ATTR_MUSCLE), T.IntPro(100, 60)));
                     Reply(new Msg(Opcodes.USER_MUSCLE_RECOVER).I(P.Attr(AttrType.ATTR_MUSCLE), World.Now + T.IntPro(101, 360)));

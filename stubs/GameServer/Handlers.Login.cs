@@ -11,7 +11,7 @@ namespace GameServer
         {
             switch (r.Op)
             {
-                case Opcodes.PROC_CLIENT_LOGIN:
+                case Opcodes.LOGIN:
                     {
                         string account = r.S(), pwd = r.S();
                         Player p;
@@ -29,7 +29,7 @@ namespace GameServer
                         }
                         return true;
                     }
-                case Opcodes.PROC_CLIENT_REGISTER_ACCOUNT:
+                case Opcodes.REGISTER_ACCOUNT:
                     {
                         string account = r.S(), pwd = r.S();
                         if (account.Length == 0 || W.Accounts.ContainsKey(account))
@@ -42,12 +42,12 @@ namespace GameServer
                         }
                         return true;
                     }
-                case Opcodes.PROC_CLIENT_LOGIN_91:
-                case Opcodes.PROC_CLIENT_LOGIN_UC:
-                case Opcodes.PROC_CLIENT_LOGIN_PLAT_BY_TYPE:
+                case Opcodes.LOGIN_91:
+                case Opcodes.LOGIN_UC:
+                case Opcodes.LOGIN_PLAT_BY_TYPE:
                     {
                         // 平台登录：平台账号即本服账号，第一次登录时建号（登录服替身，不涉及付费）
-                        string prefix = r.Op == Opcodes.PROC_CLIENT_LOGIN_PLAT_BY_TYPE ? "plat" + r.I() : r.Op.ToString();
+                        string prefix = r.Op == Opcodes.LOGIN_PLAT_BY_TYPE ? "plat" + r.I() : r.Op.ToString();
                         string account = prefix + "_" + r.S();
                         Player p;
                         if (!W.Accounts.TryGetValue(account, out p))
@@ -57,7 +57,7 @@ namespace GameServer
                         Reply(LoginMsg(r.Op, p));
                         return true;
                     }
-                case Opcodes.PROC_CLIENT_GET_RECOMMEND_SERVER:
+                case Opcodes.GET_RECOMMEND_SERVER:
                     {
                         r.S();
                         Msg m = new Msg(r.Op);
@@ -67,7 +67,7 @@ namespace GameServer
                         Reply(m);
                         return true;
                     }
-                case Opcodes.PROC_CLIENT_INTO_GAME:
+                case Opcodes.ENTER_GAME:
                     {
                         string account = r.S(), pwd = r.S();
                         r.I();
@@ -87,7 +87,7 @@ namespace GameServer
                         }
                         return true;
                     }
-                case Opcodes.USER_ENTER_GAME:
+                case Opcodes.USER_ENTER_LOBBY:
                     {
                         // 断线重连时客户端直接发这条（不先 ENTER_GAME），按账号认人
                         Player p;
@@ -105,7 +105,7 @@ namespace GameServer
                         }
                         return true;
                     }
-                case Opcodes.PROC_KEEP_ALIVE:
+                case Opcodes.KEEP_ALIVE:
                     return true;
             }
             return false;
@@ -177,7 +177,7 @@ namespace GameServer
             Push(new Msg(Opcodes.GUIDE_INIT).I(p.GuideId, p.GuideFinish));
             Push(PairsMsg(Opcodes.GOLD_EXCHANGE_INTI, AllIds("GoldExchangePro", p.GoldExchangeBought)));
             Push(PairsMsg(Opcodes.FEATURE_ENTER_INIT, p.Features));
-            Reply(new Msg(Opcodes.USER_ENTER_GAME));
+            Reply(new Msg(Opcodes.USER_ENTER_LOBBY));
         }
 
         private string TeacherNick()

@@ -130,10 +130,10 @@ namespace GameServer
                         Ack(r.Op);
                         return true;
                     }
-                case Opcodes.PROC_CLIENT_IOS_BUY:
-                case Opcodes.PROC_PAY_GET_ORDER_ID:
-                case Opcodes.PROC_PAY_FINISH_ORDER:
-                case Opcodes.PROC_PAY_FIRST_GET_REWARD:
+                case Opcodes.PAY_BUY:
+                case Opcodes.PAY_GET_ORDER_ID:
+                case Opcodes.PAY_FINISH_ORDER:
+                case Opcodes.PAY_FIRST_GET_REWARD:
                 case Opcodes.MONTH_CARD_GET_REWARD:
                 case Opcodes.PAY_ONE_REWARD_GET:
                 case Opcodes.PAY_SUM_GET_REWARD:

@@ -25,6 +25,11 @@ namespace GameServer
 
         public int Port { get; private set; }
 
+        public bool IsRunning
+        {
+            get { return mRunning; }
+        }
+
         public List<Session> Sessions
         {
             get { lock (mSessions) { return new List<Session>(mSessions); } }
@@ -220,7 +225,10 @@ namespace GameServer
             }
             catch (Exception e)
             {
-                Console.Error.WriteLine("GameServer session: " + e.Message);
+                if (Server.IsRunning)
+                {
+                    Console.Error.WriteLine("GameServer session: " + e.Message);
+                }
             }
             Close();
             Server.Remove(this);
