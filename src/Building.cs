@@ -645,5 +645,6 @@ public class Building : MonoBehaviour
 
     private void ShowOperation()
     {
+        ((Menu)FindObjectOfType(typeof(Menu))).Show(this);
     }
 }

@@ -870,6 +870,11 @@ public enum Errcode
     ERR_TROOP_SEAT_ID_ERR = 15,         //阵位错误
     ERR_USER_91_NOT_REGISTER = 16,      //91账号未注册
     ERR_USER_SLIVER_NOT_ENOUGH = 17,    //银两不足
+    ERR_USER_PWD_WRONG = 18,            //密码错误
+    ERR_USER_ACCOUNT_EXIST = 19,        //账号已存在
+    ERR_PAY_NOT_FINISH = 20,            //充值未完成
+    ERR_ID_NOT_EXIST = 21,              //编号不存在
+    ERR_USER_NOT_LOGIN = 22,            //未登录
     ERR_ELITE_ATK_NUM_LESS = 2203,      //精英购买次数不足 (GateBtn 直接用 2203)
 }
 
@@ -991,8 +996,8 @@ public enum AttackType
 
 public enum HeroPositionState
 {
-    Empty,
     On,
+    Empty,
     Off,
 }
 

@@ -23,6 +23,8 @@ public class PacketManager : Singleton<PacketManager>
     private bool mIsEnteringGame = false;
     //服务器说账号还没有角色 回到登录场景创建角色
     private bool mIsCreatingRole = false;
+    //最后处理的消息 跟在回复后的结果不再通知界面
+    private Opcodes mLastOpcode;
 
     protected PacketManager()
     {
@@ -616,6 +618,7 @@ public class PacketManager : Singleton<PacketManager>
                 break;
         }
 
+        mLastOpcode = opcode;
         //等待的消息到了 关闭loading
         if (isWaitOpCode && Singleton<SendPacket>.Instance.mWaitOpCode == opcode)
         {
@@ -671,7 +674,8 @@ public class PacketManager : Singleton<PacketManager>
             OnTableLoaded();
         }
 
-        if (OnReceiveEvent != null)
+        //请求自己的回复刚到过(界面已处理) 结果只关loading
+        if (OnReceiveEvent != null && requestOpcode != mLastOpcode)
         {
             OnReceiveEvent(requestOpcode);
         }

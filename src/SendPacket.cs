@@ -973,7 +973,7 @@ public class SendPacket : Singleton<SendPacket>
     /// <param name="equipId"></param>
     public void EQUIP_ADD_GEM(int equipId, int gemId, int seatId)
     {
-        SendPacketDataWaitOpCode((Int16)Opcodes.EQUIP_ADD_GEM, equipId, seatId);
+        SendPacketDataWaitOpCode((Int16)Opcodes.EQUIP_ADD_GEM, equipId, gemId, seatId);
         GlobalModule.Instance.ShowLoading();
     }
 

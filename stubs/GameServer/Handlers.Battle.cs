@@ -25,7 +25,7 @@ namespace GameServer
                         f.Lv++;
                         int cdId = P.Cds.Where(kv => kv.Value[0] == 0).Select(kv => kv.Key).FirstOrDefault();
                         if (cdId == 0) cdId = P.Cds.Keys.FirstOrDefault();
-                        if (cdId != 0) P.Cds[cdId] = new int[] { floorId, World.Now };
+                        if (cdId != 0) P.Cds[cdId] = new int[] { floorId, World.Now + W.UpgradeSeconds };
                         Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
                         Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
                         ReplyAndAck(new Msg(r.Op).I(cdId));
@@ -43,6 +43,7 @@ namespace GameServer
                         }
                         int floorId = P.Cds[cdId][0];   // 已空闲的队列回 0
                         P.Cds[cdId] = new int[2];
+                        if (floorId != 0) AddBuildExp(floorId);
                         if (floorId != 0) Push(FloorMsg(Opcodes.FLOOR_CHANGE, new[] { floorId }));
                         Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
                         ReplyAndAck(new Msg(r.Op).I(floorId));

@@ -26,6 +26,7 @@ namespace GameServer
                             return true;
                         }
                         P.Nick = nick;
+                        P.NeedRole = false;
                         P.Country = Tables.Int(role, 1);
                         Hero h = W.AddHero(P, Tables.Int(role, 2));
                         if (h != null)
@@ -37,7 +38,7 @@ namespace GameServer
                     }
                 case Opcodes.USER_MUSCLE_RECOVER:
                     // 体力恢复到上限，回 USER_MUSCLE_RECOVER：体力, 下次恢复时间
-                    P.SetAttr(AttrType.ATTR_MUSCLE, Math.Max(P.Attr(AttrType.ATTR_MUSCLE), T.IntPro(100, 60)));
+                    P.SetAttr(AttrType.ATTR_MUSCLE, Math.Max(P.Attr(AttrType.ATTR_MUSCLE), MuscleMax()));
                     Reply(new Msg(Opcodes.USER_MUSCLE_RECOVER).I(P.Attr(AttrType.ATTR_MUSCLE), World.Now + T.IntPro(101, 360)));
                     return true;
                 case Opcodes.USER_MUSCLE_BUY:
@@ -366,9 +367,10 @@ namespace GameServer
                         }
                         else
                         {
-                            // 客户端不发宝石 id：镶嵌背包里的第一颗宝石；卸下放回背包
+                            // 镶嵌：宝石 id、孔位；卸下：孔位，宝石放回背包
+                            int gemId = r.Op == Opcodes.EQUIP_ADD_GEM ? r.I() : 0;
                             int slot = r.I() - 1;
-                            if (slot < 0 || slot > 3 || (r.Op == Opcodes.EQUIP_ADD_GEM ? P.Gems.Count == 0 : e.Gems[slot] == 0))
+                            if (slot < 0 || slot > 3 || (r.Op == Opcodes.EQUIP_ADD_GEM ? !P.Gems.ContainsKey(gemId) : e.Gems[slot] == 0))
                             {
                                 Ack(r.Op, Err.IdNotExist);
                                 return true;
@@ -377,7 +379,7 @@ namespace GameServer
                             e.Gems[slot] = 0;
                             if (r.Op == Opcodes.EQUIP_ADD_GEM)
                             {
-                                e.Gems[slot] = P.Gems.Keys.First();
+                                e.Gems[slot] = gemId;
                                 AddGem(e.Gems[slot], -1);
                             }
                         }

@@ -83,7 +83,7 @@ namespace GameServer
                         else
                         {
                             mSession.Player = p;
-                            Reply(new Msg(r.Op));
+                            Reply(new Msg(p.NeedRole ? Opcodes.USER_NEED_CREATE_ROLE : r.Op));
                         }
                         return true;
                     }
@@ -155,8 +155,9 @@ namespace GameServer
             Push(PairsMsg(Opcodes.SYSTEM_MAIL_INIT, p.SystemMails));
             Push(new Msg(Opcodes.MAIL_INIT).I(0));
             Push(new Msg(Opcodes.PAY_INIT).I(0));
-            Push(new Msg(Opcodes.PAY_ONE_REWARD_INIT).I(0));
-            Push(new Msg(Opcodes.PAY_SUM_REWARD_INIT).I(0));
+            // 单笔、累计充值奖励：每档都列出，未充值(次数 0、未领 0)
+            Push(PairsMsg(Opcodes.PAY_ONE_REWARD_INIT, AllIds("PayOneRewardPro", new Dictionary<int, int>())));
+            Push(PairsMsg(Opcodes.PAY_SUM_REWARD_INIT, AllIds("PaySumRewardPro", new Dictionary<int, int>())));
             Push(new Msg(Opcodes.MONTH_CARD_INIT).I(0, 0));
             Push(IdsMsg(Opcodes.ACTIVITY_OPEN_INFO, T.Ids("ActivityPro")));
             Push(AdvanceMsg(Opcodes.ADVANCE_INIT, p.Advance.Keys));

@@ -130,8 +130,20 @@ namespace GameServer
                         Ack(r.Op);
                         return true;
                     }
-                case Opcodes.PAY_BUY:
                 case Opcodes.PAY_GET_ORDER_ID:
+                    {
+                        // 平台充值：开出订单号(orderId, paymentProId, 价格)，付款由平台 SDK 答复，替身从不付款
+                        int id = r.I();
+                        string[] row = T.Row("PaymentPro", id);
+                        if (row == null)
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Reply(new Msg(r.Op).I(P.NewId(), id, Tables.Int(row, 2)));
+                        return true;
+                    }
+                case Opcodes.PAY_BUY:
                 case Opcodes.PAY_FINISH_ORDER:
                 case Opcodes.PAY_FIRST_GET_REWARD:
                 case Opcodes.MONTH_CARD_GET_REWARD:

@@ -13,11 +13,11 @@ namespace GameServer
         public const int AccountNotExist = (int)Errcode.ERR_USER_91_NOT_REGISTER;
         public const int HeroNotExist = (int)Errcode.ERR_HERO_ID_NOT_EXIST;
         public const int EquipNotExist = (int)Errcode.ERR_KIT_BAG_EQUIP_NOT_FOUND;
-        public const int PwdWrong = 18;
-        public const int AccountExist = 19;
-        public const int NotPaid = 20;
-        public const int IdNotExist = 21;
-        public const int NotLogin = 22;
+        public const int PwdWrong = (int)Errcode.ERR_USER_PWD_WRONG;
+        public const int AccountExist = (int)Errcode.ERR_USER_ACCOUNT_EXIST;
+        public const int NotPaid = (int)Errcode.ERR_PAY_NOT_FINISH;
+        public const int IdNotExist = (int)Errcode.ERR_ID_NOT_EXIST;
+        public const int NotLogin = (int)Errcode.ERR_USER_NOT_LOGIN;
     }
 
     /// <summary>
@@ -238,7 +238,7 @@ namespace GameServer
             List<int> list = types.ToList();
             Msg m = new Msg(op).I(list.Count);
             foreach (int t in list) m.I(t, P.Attrs[t]);
-            if (withMuscleCd) m.I(World.Now + T.IntPro(101, 360));
+            if (withMuscleCd) m.I(World.Now + (P.Attr(AttrType.ATTR_MUSCLE) < MuscleMax() ? 0 : T.IntPro(101, 360)));   // 体力不满：恢复已到时
             return m;
         }
 

@@ -30,6 +30,7 @@ namespace GameServer
     public class Player
     {
         public string Account, Pwd, Nick;
+        public bool NeedRole;   // 注册后还没创建角色：进入游戏时回 USER_NEED_CREATE_ROLE
         public int UserId, Country = 1, BanneretProId, IsGetPayFirstReward, IsOpenAutoBattle, BattleSpeedLv;
         public int NextId = 1;
         public readonly SortedDictionary<int, int> Attrs = new SortedDictionary<int, int>();
@@ -88,7 +89,7 @@ namespace GameServer
     /// <summary>
     /// 服务器的全部状态；调用方持有 lock(World)
     /// </summary>
-    public class World
+    public partial class World
     {
         public readonly Tables Tables;
         public readonly Dictionary<string, Player> Accounts = new Dictionary<string, Player>();
@@ -169,6 +170,7 @@ namespace GameServer
             foreach (string[] r in t.Rows("FloorPro"))
             {
                 int floorId = Tables.Int(r, 0);
+                if (!IsFloorOpen(r, p)) continue;   // 未开放的地块不下发（客户端显示解锁提示）
                 string[] build = t.Rows("BuildPro").FirstOrDefault(b => Tables.Int(b, 7) == floorId);
                 Floor f = new Floor();
                 f.BuildProId = build != null ? Tables.Int(build, 0) : 0;

@@ -19,10 +19,22 @@ namespace Player
         public static void Start(string dataRoot, string platform = null)
         {
             EngineRuntime.Reset(dataRoot);
+            ResetSingletons();
             EngineRuntime.Platform = ParsePlatform(platform);
             EngineRuntime.AndroidActivity = EngineRuntime.Platform == RuntimePlatform.Android ? new Sdk.Nd91Activity(SdkUser) : null;
             SceneTable.Fill();
             BuildBootScene();
+        }
+
+        /// <summary>A new start of the program: the game's singletons (Singleton&lt;T&gt;.Instance) are made anew, as in a new process.</summary>
+        static void ResetSingletons()
+        {
+            foreach (Type t in typeof(GlobalModule).Assembly.GetTypes())
+            {
+                if (!t.IsClass || t.IsAbstract || t.ContainsGenericParameters) continue;
+                System.Reflection.FieldInfo f = typeof(Singleton<>).MakeGenericType(t).GetField("mInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                if (f != null) f.SetValue(null, null);
+            }
         }
 
         static RuntimePlatform ParsePlatform(string platform)
@@ -45,7 +57,7 @@ namespace Player
             }
         }
 
-        /// <summary>Applies one typed command: click PATH, type PATH TEXT, show, wait N. Returns what it prints.</summary>
+        /// <summary>Applies one typed command: click PATH, type PATH TEXT, key NAME, show, wait N. Returns what it prints.</summary>
         public static string Run(string command)
         {
             if (command == null) return string.Empty;
@@ -74,10 +86,18 @@ namespace Player
                         EngineRuntime.Step(n);
                         return string.Empty;
                     }
+                case "key":
+                    {
+                        KeyCode key;
+                        if (!Enum.TryParse(rest, true, out key)) return "usage: key NAME (Escape …)";
+                        EngineRuntime.KeyDown = key;
+                        EngineRuntime.Step(1);
+                        return "pressed " + key;
+                    }
                 case "quit":
                     return string.Empty;
                 default:
-                    return "unknown command: " + verb + " (click PATH, type PATH TEXT, show, wait N, quit)";
+                    return "unknown command: " + verb + " (click PATH, type PATH TEXT, key NAME, show, wait N, quit)";
             }
         }
     }

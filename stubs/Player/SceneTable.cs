@@ -18,10 +18,15 @@ namespace Player
             Dictionary<string, int> counts = EngineRuntime.Counts;
             // Login: the three country toggles of the role creation (RoleSelectionManager.Start uses toggles[0]).
             counts["RoleSelectionManager.toggles"] = 3;
+            counts["RoleSelectionManager.nameSprites"] = 2;
             // Lobby: the building menu's button groups hold one, two and three buttons (Menu.SelectBtnTipsList).
             counts["oneBtn:BtnTips"] = 1;
             counts["twoBtn:BtnTips"] = 2;
             counts["threeBtn:BtnTips"] = 3;
+            // Building popups: up to three bars (BuildingInfoPop / UpgradeOrBuildingPop use processBars[0..2], wineBars[0]).
+            counts["BuildingInfoPop.processBars"] = 3;
+            counts["UpgradeOrBuildingPop.processBars"] = 3;
+            counts["UpgradeOrBuildingPop.wineBars"] = 1;
             // Fighting: five hero slots a side (FightingManager.SetTroop), three speed buttons (speedUpInfoList[0..2]),
             // two hero pictures a side (HeroTexManager uses [0] and [1]), eight energy pips (FightingManager.maxEnergy).
             counts["FightingManager.selfHero"] = 5;
@@ -30,6 +35,23 @@ namespace Player
             counts["HeroTexManager.selfHeroTexShow"] = 2;
             counts["HeroTexManager.enemyHeroTexShow"] = 2;
             counts["PlayerBaseInfo.energySprite"] = 8;
+            // The soldiers of a rank: each troop type's prefab holds five animated soldiers (RankerLeader.SetRankAnim).
+            counts["hoursePrefab(Clone):RankerAnimManager"] = 5;
+            counts["gunPrefab(Clone):RankerAnimManager"] = 5;
+            counts["bowPrefab(Clone):RankerAnimManager"] = 5;
+            // Campaign popups: the nine seats of the enemy troop, three stars a stage, three star chests a chapter.
+            counts["EnsurePopManager.position"] = 9;
+            counts["GateBtn.starSprite"] = 3;
+            counts["StarRewardManager.rewardBtnList"] = 3;
+            // RechargePanel: the first-recharge reward shows two goods (PayFirstRewardPro), each a picture, a count and a worth.
+            counts["FirstPayManager.img"] = 2;
+            counts["FirstPayManager.num"] = 2;
+            counts["FirstPayManager.pNum"] = 2;
+            // Arena: five hero heads on each player's row (ArenaPlayerItem.InitInf fills heroList[0..4]).
+            counts["ArenaPlayerItem.heroList"] = 5;
+            // Heroes: the two lists of the hero screen (grid[0] seats, grid[1] heroes), the nine cells of the formation.
+            counts["SelectHeroManager.grid"] = 2;
+            counts["TrooperManager.position"] = 9;
         }
 
         static GameObject Child(GameObject parent, string name, params Type[] types)
@@ -104,6 +126,22 @@ namespace Player
             LoginManager login = go.GetComponent<LoginManager>();
             // Role creation shows only when a new account enters the game.
             login.roleSelectionManager.gameObject.SetActive(false);
+            // Its country toggles form radio group 1, named "<roleSelectHeroProId><country>Toggle" (RandomName, SelectCountry);
+            // two hero pictures that take turns (ShowHero), each with its slide tween.
+            RoleSelectionManager role = login.roleSelectionManager;
+            string[] toggleNames = { "100WeiToggle", "200ShuToggle", "300WuToggle" };
+            for (int i = 0; i < toggleNames.Length; i++)
+            {
+                role.toggles[i].name = toggleNames[i];
+                role.toggles[i].group = 1;
+            }
+            role.toggles[0].startsActive = true;
+            role.tweeners = new UITweener[2];
+            for (int i = 0; i < 2; i++)
+            {
+                role.selectInitHeroTexList.Add(Child(role.gameObject, "heroTex" + i, typeof(TweenPosition), typeof(SelectInitHeroTex)).GetComponent<SelectInitHeroTex>());
+                role.tweeners[i] = Child(role.gameObject, "nameTween" + i, typeof(TweenPosition)).GetComponent<TweenPosition>();
+            }
             // The server list: hidden until the list arrives; its script sits on a child, which hides its parent after a pick.
             Child(login.serverListPop, "ServerList", typeof(ServerListManager));
             login.serverListPop.SetActive(false);
@@ -113,7 +151,7 @@ namespace Player
         static readonly KeyValuePair<string, PopViewEnum>[] MenuButtons =
         {
             new KeyValuePair<string, PopViewEnum>("GateBtn", PopViewEnum.Lobby_GateInPanel),
-            new KeyValuePair<string, PopViewEnum>("HeroBtn", PopViewEnum.Lobby_HeroPop),
+            new KeyValuePair<string, PopViewEnum>("HeroBtn", PopViewEnum.Lobby_SelectHeroPop),
             new KeyValuePair<string, PopViewEnum>("BarrackBtn", PopViewEnum.Lobby_BarrackPanel),
             new KeyValuePair<string, PopViewEnum>("KitbagBtn", PopViewEnum.Lobby_KitbagPop),
             new KeyValuePair<string, PopViewEnum>("ArenaBtn", PopViewEnum.Lobby_ArenaInPanel),
@@ -182,6 +220,12 @@ namespace Player
             }
             // The building menu: its three button groups (see the counts; Menu.Awake caches them while active), moved onto a building when shown.
             Child(town, "Menu", typeof(Menu));
+
+            // The mini chat window that openChatMini shows and hides: ChatManager with its ChatInput (the input field and send button).
+            ChatManager chat = lobby.openChatWindow.AddComponent<ChatManager>();
+            Replace(chat.mChatInput.mChatManager != null ? chat.mChatInput.mChatManager.gameObject : null);
+            chat.mChatInput.mChatManager = chat;
+            lobby.openChatWindow.SetActive(false);
         }
 
         static void BuildFighting()
@@ -192,6 +236,27 @@ namespace Player
             // Each side's troop holds a rank leader a seat (1..9); TroopInit reads the seat from the 9th letter of the name.
             fighting.selfInit = BuildTroop(go, fighting.selfInit);
             fighting.enemyInit = BuildTroop(go, fighting.enemyInit);
+            foreach (HeroFighting hero in fighting.selfHero) BuildHeroCard(hero);
+            foreach (HeroFighting hero in fighting.enemyHero) BuildHeroCard(hero);
+            // The portraits show the fighting heroes that HeroTexShow.Init hands them; the scene holds none of their own.
+            foreach (HeroTexShow show in fighting.heroTexManager.selfHeroTexShow) ClearHero(show);
+            foreach (HeroTexShow show in fighting.heroTexManager.enemyHeroTexShow) ClearHero(show);
+        }
+
+        /// <summary>A hero card: its tweens (UITweener is abstract: the scene holds concrete ones); its rank leader is the troop's (HeroFighting.Init).</summary>
+        static void BuildHeroCard(HeroFighting hero)
+        {
+            hero.fightingSprite = Child(hero.gameObject, "fightingSprite", typeof(UISprite), typeof(TweenScale)).GetComponent<TweenScale>();
+            hero.beAttackedSprite = Child(hero.gameObject, "beAttackedSprite", typeof(UISprite), typeof(TweenAlpha)).GetComponent<TweenAlpha>();
+            hero.costHpLabelTween = Child(hero.gameObject, "costHpLabel", typeof(UILabel), typeof(TweenPosition)).GetComponent<TweenPosition>();
+            Replace(hero.rankerLeader != null ? hero.rankerLeader.gameObject : null);
+            hero.rankerLeader = null;
+        }
+
+        static void ClearHero(HeroTexShow show)
+        {
+            Replace(show.heroFighting != null ? show.heroFighting.gameObject : null);
+            show.heroFighting = null;
         }
 
         static TroopInit BuildTroop(GameObject parent, TroopInit old)
@@ -201,7 +266,10 @@ namespace Player
             GameObject troop = new GameObject(name);
             troop.transform.parent = parent.transform;
             for (int seat = 1; seat <= 9; seat++)
-                Child(troop, "RankLead" + seat, typeof(RankerLeader));
+            {
+                RankerLeader ranker = Child(troop, "RankLead" + seat, typeof(RankerLeader)).GetComponent<RankerLeader>();
+                ranker.costHpLabelTween = Child(ranker.gameObject, "costHpLabel", typeof(UILabel), typeof(TweenPosition)).GetComponent<TweenPosition>();
+            }
             return troop.AddComponent<TroopInit>();
         }
     }

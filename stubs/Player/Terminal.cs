@@ -134,11 +134,13 @@ namespace Player
             return (s ?? string.Empty).Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\"", "\\\"");
         }
 
-        /// <summary>A tap on the object: NGUI sends it the OnClick message.</summary>
+        /// <summary>A tap on the object: NGUI sends it OnPress(true), OnPress(false), then the OnClick message.</summary>
         public static string Click(string path)
         {
             GameObject go = Find(path);
             if (go == null) return "no active object at " + path;
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnPress", false);
             UICamera.Notify(go, "OnClick", null);
             return "clicked " + path;
         }

@@ -14,6 +14,8 @@ namespace UnityEngine
         /// <summary>What UnityPlayer.currentActivity wraps for the Android bridge.</summary>
         public static object AndroidActivity;
         public static RuntimePlatform Platform = RuntimePlatform.WindowsEditor;
+        /// <summary>The key pressed for the next frame (Input.GetKeyDown); released when that frame ends.</summary>
+        public static KeyCode KeyDown = KeyCode.None;
 
         static string sResourcesPath;
         public static string ResourcesPath
@@ -71,6 +73,7 @@ namespace UnityEngine
             endOfFrame = true;
             Coroutines.Tick(true);
             RunDestroys();
+            KeyDown = KeyCode.None;
             inFrame = false; endOfFrame = false;
         }
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     internal static class Placeholders
     {
-        const int MaxDepth = 3;
+        const int MaxDepth = 4;
 
         /// <summary>A placeholder root carrying the given components; its life cycle starts once it is whole.</summary>
         internal static GameObject Build(string name, Type[] components, bool asset)
@@ -75,8 +75,15 @@ namespace UnityEngine
                 else if (ft.IsArray && ft.GetArrayRank() == 1)
                 {
                     int n = Count(c.GetType(), f);
-                    if (value != null && ((Array)value).Length >= n) continue;
                     Type et = ft.GetElementType();
+                    if (value != null && ((Array)value).Length >= n)
+                    {
+                        // An array the script sizes itself (new UISprite[4]): the prefab sets each element.
+                        Array have = (Array)value;
+                        for (int i = 0; i < have.Length; i++)
+                            if (Fillable(et) && (have.GetValue(i) as Object) == null && go.placeholderDepth < MaxDepth) have.SetValue(Make(go, f.Name + i, et), i);
+                        continue;
+                    }
                     Array a = Array.CreateInstance(et, n);
                     for (int i = 0; i < n; i++)
                         if (Fillable(et) && go.placeholderDepth < MaxDepth) a.SetValue(Make(go, f.Name + i, et), i);

@@ -121,7 +121,7 @@ public class UIInput : MonoBehaviour
 	public int characterLimit;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
-	string mValue = "";
+	[SerializeField] string mValue = "";
 
 	public string value
 	{

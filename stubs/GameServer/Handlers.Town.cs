@@ -1,0 +1,80 @@
+// Stand-in for the game server (plain: not the real game's rules): player level-up by experience and the plots it opens.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class World
+    {
+        /// <summary>
+        /// 建筑升级占用工匠的秒数；0 = 立即完成（客户端倒计时到 0 即发完成）
+        /// </summary>
+        public int UpgradeSeconds;
+
+        /// <summary>
+        /// FloorPro：id, 是否VIP, 开放等级(VIP等级), 类型。开放条件满足的地块才属于玩家
+        /// </summary>
+        public static bool IsFloorOpen(string[] floorPro, Player p)
+        {
+            AttrType lv = Tables.Int(floorPro, 1) == 1 ? AttrType.ATTR_VIP_LV : AttrType.ATTR_LV;
+            return p.Attr(lv) >= Tables.Int(floorPro, 2);
+        }
+    }
+
+    public partial class Handlers
+    {
+        /// <summary>
+        /// 加经验：满 LevelInfoPro 的升级经验就升级，推 USER_UP_LV，再推新开放的地块 FLOOR_OPEN
+        /// </summary>
+        private void AddExp(int exp)
+        {
+            int srcLv = P.Attr(AttrType.ATTR_LV), lv = srcLv;
+            int have = P.Attr(AttrType.ATTR_EXP) + exp;
+            string[] info;
+            while ((info = T.Row("LevelInfoPro", lv)) != null && T.Has("LevelInfoPro", lv + 1) && have >= Tables.Int(info, 1))
+            {
+                have -= Tables.Int(info, 1);
+                lv++;
+            }
+            SetAttr(AttrType.ATTR_EXP, have);
+            if (lv == srcLv) return;
+            P.SetAttr(AttrType.ATTR_LV, lv);
+            Push(new Msg(Opcodes.USER_UP_LV).I(srcLv, lv));
+            OpenFloors();
+        }
+
+        /// <summary>
+        /// 体力上限：初始值 - 1 + 等级（同客户端 LobbyManager 显示的上限）
+        /// </summary>
+        private int MuscleMax()
+        {
+            return T.IntPro(100, 60) - 1 + P.Attr(AttrType.ATTR_LV);
+        }
+
+        /// <summary>
+        /// 建筑升级完成的经验：BuildPro 升级经验系数 × (等级-1) + 初值（同客户端 BuildPro.mLvUpExp）
+        /// </summary>
+        private void AddBuildExp(int floorId)
+        {
+            string[] b = T.Row("BuildPro", P.Floors[floorId].BuildProId);
+            if (b != null) AddExp(Tables.Int(b, 8) * (P.Floors[floorId].Lv - 1) + Tables.Int(b, 9));
+        }
+
+        /// <summary>
+        /// 等级或VIP等级提升后，新满足开放条件的地块（空地）逐个推 FLOOR_OPEN
+        /// </summary>
+        private void OpenFloors()
+        {
+            foreach (string[] r in T.Rows("FloorPro").Where(r => !P.Floors.ContainsKey(Tables.Int(r, 0)) && World.IsFloorOpen(r, P)).ToList())
+            {
+                int floorId = Tables.Int(r, 0);
+                string[] build = T.Rows("BuildPro").FirstOrDefault(b => Tables.Int(b, 7) == floorId);
+                Floor f = new Floor();
+                f.BuildProId = build != null ? Tables.Int(build, 0) : 0;
+                f.Lv = build != null ? 1 : 0;
+                P.Floors[floorId] = f;
+                Push(new Msg(Opcodes.FLOOR_OPEN).I(floorId, f.BuildProId, f.Lv, f.GainCd, f.Num));
+            }
+        }
+    }
+}

@@ -1,0 +1,196 @@
+using System;
+using UnityEngine;
+using Xunit;
+using P = GameServer.Player;
+
+namespace Game.Tests
+{
+    /// <summary>B: lobby HUD, economy helpers, notices.</summary>
+    public class LobbyTests
+    {
+        /// <summary>A new user registers; its state on the server is arranged before it enters the game.</summary>
+        internal static Client InLobby(string account, Action<P> arrange)
+        {
+            Client c = new Client();
+            c.Run("wait 30");
+            c.Click("PopViewManager/LoginPop/registerAccountBtn");
+            c.Run("wait 5");
+            c.Type("PopViewManager/RegisterPop/registerAccount", account);
+            c.Type("PopViewManager/RegisterPop/registerpwd", "secret1");
+            c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
+            c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
+            Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
+            arrange(c.Server.World.Accounts[account]);
+            c.Click("LoginManager/enterGameBtn");
+            Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
+            c.Run("wait 10");
+            return c;
+        }
+
+        static UserAttr Attr { get { return Singleton<UserDataManager>.Instance.mUserAttr; } }
+
+        [Fact]
+        public void StatusBarShowsTheServersState()
+        {
+            using (Client c = InLobby("hud01", p => { p.SetAttr(AttrType.ATTR_GOLD, 321); p.SetAttr(AttrType.ATTR_VIP_LV, 2); }))
+            {
+                string screen = c.Run("show");
+                Assert.Contains("LobbyManager/goldLabel \"321\"", screen);
+                Assert.Contains("LobbyManager/vipLevelLabel \"2\"", screen);
+                Assert.Contains("LobbyManager/sliverInfo/valueLabel \"10000\"", screen);
+                Assert.Contains("LobbyManager/workerNumLabel \"0/2\"", screen);
+                Assert.Contains("LobbyManager/heroBanneretLabel \"白身\"", screen);
+            }
+        }
+
+        [Fact]
+        public void FirstVisitOfAFeatureIsRecordedAndClearsItsNewMarker()
+        {
+            using (Client c = Client.NewUserInLobby("menu01"))
+            {
+                GameObject marker = GameObject.Find("LobbyManager/menuScrollView/PlotBtn/NewSprite");
+                Assert.True(marker.activeSelf);
+                c.Click("LobbyManager/menuScrollView/PlotBtn");
+                FeatureEnterData data = Singleton<UserDataManager>.Instance.mFeatureEnterDataManager.mFeatureEnterDataDic[FeatureEnterProIdEnum.FeatureEnterProIdEnumActivity];
+                Assert.True(c.Until(() => data.tIsEnter == 1), "the server records the visit");
+                Assert.False(marker.activeSelf);
+                Assert.Equal(1, c.Server.World.Accounts["menu01"].Features[(int)FeatureEnterProIdEnum.FeatureEnterProIdEnumActivity]);
+                c.UntilShown("PopViewManager/PlotPanel");
+            }
+        }
+
+        [Fact]
+        public void ALockedFeatureTellsItsUnlockLevelAndOpensNothing()
+        {
+            using (Client c = Client.NewUserInLobby("menu02"))
+            {
+                c.Click("LobbyManager/menuScrollView/ChipUpBtn");
+                string screen = c.UntilShown("等级达到5后解锁该功能");
+                Assert.DoesNotContain("PopViewManager/ChipUpPanel", screen);
+                Assert.Equal(0, c.Server.World.Accounts["menu02"].Features[(int)FeatureEnterProIdEnum.FeatureEnterProIdEnumUpStar]);
+            }
+        }
+
+        [Fact]
+        public void LevelUpFromABuildingsExperienceShowsTheNotice()
+        {
+            using (Client c = Client.NewUserInLobby("lvup01"))
+            {
+                TownTests.Upgrade(c, "504Floor", "twoBtn/BtnTips1");
+                c.UntilShown("PopViewManager/LvUpPanel");
+                c.UntilShown("LobbyManager/levelLabel \"2\"");
+                Assert.Equal(2, Attr.GetAttr(AttrType.ATTR_LV));
+                Assert.Equal(1, Attr.mSrcLv);
+            }
+        }
+
+        [Fact]
+        public void TheAnnouncementShowsOnceASession()
+        {
+            using (Client c = Client.NewUserInLobby("notice01"))
+            {
+                c.UntilShown("PopViewManager/Announcement/grid/prefab(Clone)/Title \"公告\"");
+                Assert.True(Singleton<UserDataManager>.Instance.isAnounced);
+            }
+        }
+
+        [Fact]
+        public void AnUnfinishedTutorialShowsAndCanBeSkipped()
+        {
+            using (Client c = InLobby("guide01", p => { p.GuideId = 1; p.GuideFinish = 0; }))
+            {
+                c.UntilShown("PopViewManager/NoviceLeadPop/overBtn");
+                c.Click("PopViewManager/NoviceLeadPop/overBtn");
+                Assert.True(c.Until(() => c.Server.World.Accounts["guide01"].GuideId == 0), "GUIDE_CLEAR reaches the server");
+                Assert.DoesNotContain("NoviceLeadPop", c.Run("show"));
+                Assert.Equal(GuildeProIdEnum.GUIDE_PRO_ID_BASE, Singleton<UserDataManager>.Instance.mGuideDataManager.mGuideData.mGuildeProIdEnum);
+            }
+        }
+
+        [Fact]
+        public void BuyingStaminaAddsWhatTheServerGives()
+        {
+            using (Client c = Client.NewUserInLobby("muscle01"))
+            {
+                c.Click("LobbyManager/addMuscleBtn");
+                c.UntilShown("确定花费[FF0000]50元宝[-]购买60体力吗？");
+                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
+                c.UntilShown("LobbyManager/muscleLabel \"120/60\"");
+                Assert.Equal(1, Attr.GetAttr(AttrType.ATTR_MUSCLE_BUY_NUM));
+            }
+        }
+
+        [Fact]
+        public void StaminaPriceRisesWithEachGapOfPurchases()
+        {
+            using (Client c = InLobby("muscle02", p => p.SetAttr(AttrType.ATTR_MUSCLE_BUY_NUM, 3)))
+            {
+                c.Click("LobbyManager/addMuscleBtn");
+                c.UntilShown("确定花费[FF0000]100元宝[-]购买60体力吗？");
+            }
+        }
+
+        [Fact]
+        public void StaminaWithoutGoldAsksToRecharge()
+        {
+            using (Client c = InLobby("muscle03", p => p.SetAttr(AttrType.ATTR_GOLD, 10)))
+            {
+                c.Click("LobbyManager/addMuscleBtn");
+                c.UntilShown("是否去充值");
+            }
+        }
+
+        [Fact]
+        public void StaminaBelowTheMaximumIsRegained()
+        {
+            using (Client c = InLobby("muscle04", p => p.SetAttr(AttrType.ATTR_MUSCLE, 10)))
+            {
+                c.UntilShown("LobbyManager/muscleLabel \"60/60\"");
+                Assert.True(Attr.tMuscleCd > TimeManager.GetEpochSyn(), "the next regain time comes from the server");
+            }
+        }
+
+        [Fact]
+        public void GoldExchangeGivesMeritPoints()
+        {
+            using (Client c = Client.NewUserInLobby("point01"))
+            {
+                c.Click("LobbyManager/menuScrollView/ExploitBtn");
+                c.UntilShown("PopViewManager/GoldPointPanel/nameLabel \"点战功\"");
+                c.Click("PopViewManager/GoldPointPanel/useBtn");
+                c.Click("PopViewManager/GoldPointPanel/ensureGoldPoint/ensureBtn");
+                int id = (int)AttrType.ATTR_MERIT_POINT;
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mGoldExchangeDataManager.mGoldExchangeDataDic[id].tBuyNum == 1));
+                Assert.Equal(c.Server.World.Accounts["point01"].Attr(AttrType.ATTR_MERIT_POINT), Attr.GetAttr(AttrType.ATTR_MERIT_POINT));
+                Assert.True(Attr.GetAttr(AttrType.ATTR_MERIT_POINT) > 0);
+            }
+        }
+
+        [Fact]
+        public void AMissingResourceIsBoughtOnTheSpotAndTheActionGoesOn()
+        {
+            using (Client c = InLobby("quick01", p => p.SetAttr(AttrType.ATTR_SILVER, 0)))
+            {
+                c.Click("GameSceneManager/504Floor");
+                c.Click("GameSceneManager/504Floor/Menu/twoBtn/BtnTips1");
+                c.Click("PopViewManager/EnsureUpgradePop/upgradeBtn");
+                c.UntilShown("PopViewManager/WindowTips/tipsLabel");
+                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
+                c.UntilShown("GameSceneManager/504Floor/lvLabel \"2\"");
+                Assert.True(Attr.GetAttr(AttrType.ATTR_SILVER) > 0);
+            }
+        }
+
+        [Fact]
+        public void HiringABuilderAddsOne()
+        {
+            using (Client c = Client.NewUserInLobby("worker01"))
+            {
+                c.Click("LobbyManager/addWorkerBtn");
+                c.Click("PopViewManager/BuyEnsurePanel/buyBtn");
+                c.UntilShown("LobbyManager/workerNumLabel \"0/3\"");
+                Assert.Equal(3, c.Server.World.Accounts["worker01"].Cds.Count);
+            }
+        }
+    }
+}
