@@ -828,10 +828,10 @@ public enum AttrType
     ATTR_IS_GET_SIGN_IN_REWARD = 27,//是否领取签到奖励
     ATTR_TEACH_USER_ID = 28,        //师傅id
     ATTR_SPEAK_CARD = 29,           //喇叭
-    ATTR_IS_OPEN_MUSIC = 30,        //音乐开关
-    ATTR_IS_OPEN_SOUND = 31,        //音效开关
-    ATTR_IS_OPEN_SPEAK = 32,        //武将说话开关
-    ATTR_IS_OPEN_FRIEND = 33,       //好友开关
+    ATTR_IS_OPEN_FRIEND = 30,       //好友开关 (SET_OPEN_CHANGE 只接受 FRIEND..EQUIP_MSG 之间的开关)
+    ATTR_IS_OPEN_MUSIC = 31,        //音乐开关
+    ATTR_IS_OPEN_SOUND = 32,        //音效开关
+    ATTR_IS_OPEN_SPEAK = 33,        //武将说话开关
     ATTR_IS_OPEN_EQUIP_MSG = 34,    //装备消息开关
     ATTR_DAILY_GATE_WIN_NUM = 35,   //每日关卡胜利次数
     ATTR_DAILY_ELITE_WIN_NUM = 36,

@@ -22,4 +22,14 @@ public class HeroBase : MonoBehaviour
         heroLevel.text = arenaHero.mHeroLv.ToString();
         heroStar.spriteName = HeroData.GetStarImgName(arenaHero.mStarLv);
     }
+
+    /// <summary>
+    /// 点头像 向服务器要这个对手的阵容 回来后由 ArenaInManager.ShowHeroDetail 显示这个武将
+    /// </summary>
+    void OnClick()
+    {
+        ArenaInManager.Instance.waitShowArenaHero = arenaHero;
+        ArenaInManager.Instance.waitShowArenaShowData = arenaShowData;
+        Singleton<SendPacket>.Instance.ARENA_BATTLE_ENEMY(arenaShowData.tUserId);
+    }
 }

@@ -232,6 +232,10 @@ public class PacketManager : Singleton<PacketManager>
             case Opcodes.ARENA_EXCHANGE:
                 data.mArenaDataManager.SetArenaExchangeMsg(br);
                 break;
+            // ARENA_CD_DATA(702): i32 下次恢复挑战次数的时间（0 为不在恢复）
+            case Opcodes.ARENA_CD_DATA:
+                data.mArenaDataManager.mArenaAtkNumCd = br.ReadInt32();
+                break;
 
             //---------------- kit bag ----------------
             case Opcodes.KIT_BAG_ITEM_INIT:

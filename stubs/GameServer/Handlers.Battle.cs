@@ -272,11 +272,20 @@ namespace GameServer
                     }
                 case Opcodes.ARENA_BUY_ATK_NUM:
                 case Opcodes.ARENA_ATK_NUM_RECOVER:
-                    AddAttr(AttrType.ATTR_ARENA_ATK_NUM, 1);
-                    Ack(r.Op);
-                    return true;
+                    {
+                        // 恢复一次；不满上限时告诉客户端下次恢复的时间（竞技场挑战恢复时间后）
+                        int max = T.IntPro((int)IntProEnum.INT_ARENA_INIT_ATK_NUM, 10);
+                        if (r.Op == Opcodes.ARENA_BUY_ATK_NUM || P.Attr(AttrType.ATTR_ARENA_ATK_NUM) < max) AddAttr(AttrType.ATTR_ARENA_ATK_NUM, 1);
+                        int cd = P.Attr(AttrType.ATTR_ARENA_ATK_NUM) < max ? World.Now + T.IntPro((int)IntProEnum.INT_ARENA_ATK_CD, 600) : 0;
+                        if (r.Op == Opcodes.ARENA_ATK_NUM_RECOVER) Reply(new Msg(Opcodes.ARENA_CD_DATA).I(cd));
+                        Ack(r.Op);
+                        return true;
+                    }
                 case Opcodes.ARENA_GET_DAILY_REWARD:
+                    // 领自己那条的奖励（与 ArenaMsg 里的银两、荣誉一致），下次领奖推后一天
+                    AddAttr(AttrType.ATTR_SILVER, 100);
                     AddAttr(AttrType.ATTR_PRESTIGE, 10);
+                    P.ArenaRewardCd = World.Now + 86400;
                     Ack(r.Op);
                     return true;
                 case Opcodes.ARENA_EXCHANGE:
@@ -442,13 +451,14 @@ namespace GameServer
         private Msg ArenaMsg()
         {
             List<Player> all = W.Accounts.Values.OrderBy(p => p.UserId).ToList();
+            if (P.ArenaRewardCd == 0) P.ArenaRewardCd = World.Now + 86400;
             Msg m = new Msg(Opcodes.ARENA_ENTER).I(all.Count * 2);
             for (int i = 0; i < all.Count; i++)
             {
                 for (int isRank = 1; isRank >= 0; isRank--)
                 {
                     Player p = all[i];
-                    int rewardCd = isRank == 0 && p == P ? World.Now + 86400 : 0;
+                    int rewardCd = isRank == 0 && p == P ? P.ArenaRewardCd : 0;
                     List<KeyValuePair<int, Seat>> seats = p.Seats.Where(kv => p.Heroes.ContainsKey(kv.Value.HeroId)).ToList();
                     m.I(p.UserId, isRank).S(p.Nick).I(p.Attr(AttrType.ATTR_HEAD_IMG_ID), p.Attr(AttrType.ATTR_LV), p.Attr(AttrType.ATTR_SCORE), BattleEffect(p), p.BanneretProId, i + 1, 100, 10, 10, rewardCd);
                     m.I(seats.Count);

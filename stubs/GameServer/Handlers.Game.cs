@@ -28,9 +28,12 @@ namespace GameServer
                         P.Nick = nick;
                         P.NeedRole = false;
                         P.Country = Tables.Int(role, 1);
-                        Hero h = W.AddHero(P, Tables.Int(role, 2));
-                        if (h != null)
+                        // 注册时给的首个武将换成所选角色的武将
+                        Hero h = P.Heroes.Values.FirstOrDefault();
+                        string[] heroRow = T.Row("HeroPro", Tables.Int(role, 2));
+                        if (h != null && heroRow != null)
                         {
+                            W.SetHeroPro(h, heroRow);
                             HeroChanged(h);
                         }
                         Ack(r.Op);

@@ -65,6 +65,7 @@ namespace GameServer
         public int NewRewardId, IsGetNewReward;
         public int GuideId, GuideFinish;
         public int StarSoulLayer;
+        public int ArenaRewardCd;   // 竞技场下次领每日奖励的时间，0 为还没进过竞技场
         public int[] StarSouls = new int[12];
         public int TeacherUserId;
         public readonly SortedDictionary<int, int> Students = new SortedDictionary<int, int>();    // 徒弟 userId -> 已领奖励等级

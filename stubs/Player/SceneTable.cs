@@ -34,7 +34,20 @@ namespace Player
             counts["FightingManager.speedUpInfoList"] = 3;
             counts["HeroTexManager.selfHeroTexShow"] = 2;
             counts["HeroTexManager.enemyHeroTexShow"] = 2;
+            counts["HeroTexManager.labelTweens"] = 2;
+            // One font a kind of floating number (ShowNumber.Init indexes it by ShowTextType).
+            counts["ShowNumber.fontList"] = Enum.GetValues(typeof(ShowTextType)).Length;
             counts["PlayerBaseInfo.energySprite"] = 8;
+            // Mail list rows: title, sender, time (MailBtnAScript) or text, time (MailBtnB/CScript).
+            counts["MailBtnAScript.mailLab"] = 3;
+            counts["MailBtnBScript.mailLab"] = 2;
+            counts["MailBtnCScript.mailLab"] = 2;
+            // The key-chest wheel: the places the box lands on (LuckGame.spriteList).
+            counts["LuckGame.spriteList"] = 8;
+            // The tavern draw's star effect: ChostScript.Init recolours starP[0..] and stopStar[..]; ChostStarMove pairs starP with stars01.
+            counts["ChostScript.starP"] = 1;
+            counts["ChostScript.stars01"] = 1;
+            counts["ChostScript.stopStar"] = 1;
             // The soldiers of a rank: each troop type's prefab holds five animated soldiers (RankerLeader.SetRankAnim).
             counts["hoursePrefab(Clone):RankerAnimManager"] = 5;
             counts["gunPrefab(Clone):RankerAnimManager"] = 5;
@@ -47,11 +60,17 @@ namespace Player
             counts["FirstPayManager.img"] = 2;
             counts["FirstPayManager.num"] = 2;
             counts["FirstPayManager.pNum"] = 2;
+            // InvitePanel: one gold and one level label per apprentice reward (StudentRewardPro).
+            counts["InviteManager.money"] = 3;
+            counts["InviteManager.Lv"] = 3;
             // Arena: five hero heads on each player's row (ArenaPlayerItem.InitInf fills heroList[0..4]).
             counts["ArenaPlayerItem.heroList"] = 5;
             // Heroes: the two lists of the hero screen (grid[0] seats, grid[1] heroes), the nine cells of the formation.
             counts["SelectHeroManager.grid"] = 2;
             counts["TrooperManager.position"] = 9;
+            // The hero popup's four equipment slots (weapon, armour, mount, book: slot[type - 1]).
+            counts["HeroShowManager.slot"] = 4;
+            counts["HeroShowManger.slot"] = 4;
         }
 
         static GameObject Child(GameObject parent, string name, params Type[] types)
@@ -236,6 +255,10 @@ namespace Player
             // Each side's troop holds a rank leader a seat (1..9); TroopInit reads the seat from the 9th letter of the name.
             fighting.selfInit = BuildTroop(go, fighting.selfInit);
             fighting.enemyInit = BuildTroop(go, fighting.enemyInit);
+            // The scene's effect layers: hp numbers over the ranks, skill effects, hit particles.
+            EngineRuntime.CreatePlaceholder("ShowNumberManager", typeof(ShowNumberManager));
+            EngineRuntime.CreatePlaceholder("EffectManager", typeof(EffectManager));
+            EngineRuntime.CreatePlaceholder("particleManager", typeof(particleManager));
             foreach (HeroFighting hero in fighting.selfHero) BuildHeroCard(hero);
             foreach (HeroFighting hero in fighting.enemyHero) BuildHeroCard(hero);
             // The portraits show the fighting heroes that HeroTexShow.Init hands them; the scene holds none of their own.
@@ -257,6 +280,9 @@ namespace Player
         {
             Replace(show.heroFighting != null ? show.heroFighting.gameObject : null);
             show.heroFighting = null;
+            // The portrait slides in and out by a tween on its child, which HeroTexShow.Awake looks up.
+            Child(show.gameObject, "slide", typeof(TweenPosition));
+            show.SendMessage("Awake");
         }
 
         static TroopInit BuildTroop(GameObject parent, TroopInit old)

@@ -92,6 +92,14 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(Remap(item, map));
                 return copy;
             }
+            // A [Serializable] class held by value (NGUI's EventDelegate): copied, its object references pointing at the copies.
+            if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is string) && !(value is Delegate))
+            {
+                object copy = sMemberwise.Invoke(value, null);
+                foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (typeof(Object).IsAssignableFrom(f.FieldType)) f.SetValue(copy, Remap(f.GetValue(value), map));
+                return copy;
+            }
             return value;
         }
     }

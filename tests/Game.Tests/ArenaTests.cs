@@ -1,52 +1,183 @@
 using System;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
     /// <summary>G: arena, honor shop, plunder, rankings.</summary>
     public class ArenaTests
     {
-        readonly ITestOutputHelper mOut;
-        public ArenaTests(ITestOutputHelper output) { mOut = output; }
+        const string Arena = "PopViewManager/ArenaInPanel/";
 
         [Fact]
-        public void Explore()
+        public void ArenaListsThePlayersTheServerRanks()
         {
-            var err = new System.IO.StringWriter(); Console.SetError(err);
-            try {
             using (Client c = InLobbyAt("arena01", 10))
             {
-                c.Click("LobbyManager/menuScrollView/ArenaBtn");
-                c.Run("wait 30");
-                mOut.WriteLine(c.Run("show"));
-                lock (c.Server.World) c.Server.World.Create("rival01", "pw");
-                c.Click("PopViewManager/ArenaInPanel/ChallengeBtn");
-                c.Until(() => false, 3000);
-                GameObject g = GameObject.Find("PopViewManager/ArenaInPanel/ArenaPop/grid");
-                foreach (Transform t in g.transform) mOut.WriteLine("child " + t.name + " " + t.gameObject.activeSelf);
-                c.UntilShown("grid/001/playerNameLabel");
-                mOut.WriteLine(c.Run("show"));
-                var pre = (GameObject)Resources.Load("PopView/Lobby/EnsureFightingPop");
-                mOut.WriteLine("pos " + string.Join(",", System.Array.ConvertAll(pre.GetComponent<EnsurePopManager>().position, x => x == null ? "null" : x.name)));
-                var inst = (GameObject)UnityEngine.Object.Instantiate(pre);
-                mOut.WriteLine("ipos " + string.Join(",", System.Array.ConvertAll(inst.GetComponent<EnsurePopManager>().position, x => x == null ? "null" : x.name)));
-                mOut.WriteLine("count " + Singleton<UserDataManager>.Instance.mArenaDataManager.mArenaShowData.Count + " " + c.Server.World.Accounts.Count);
-                c.Click("PopViewManager/ArenaInPanel/ArenaPop/grid/001/fightingBtn");
-                c.UntilShown("EnsureFightingPop");
-                mOut.WriteLine("=====");
-                mOut.WriteLine(c.Run("show"));
-                c.Click("PopViewManager/EnsureFightingPop/ensureFightingBtn");
-                c.UntilShown("FightingManager");
-                mOut.WriteLine("=====");
-                mOut.WriteLine(c.Run("show"));
+                OpenArenaList(c);
+                string screen = c.Run("show");
+                Assert.Contains(Arena + "ArenaPop/grid/001/playerNameLabel \"rival01\"", screen);
+                Assert.Contains(Arena + "ArenaPop/grid/001/playerRanklistValueLabel \"2\"", screen);
+                Assert.Contains(Arena + "ArenaPop/currentRanklistLabel \"1\"", screen);
+                // The own row waits for its daily reward: a countdown, no challenge and no reward button yet.
+                Assert.Contains(Arena + "ArenaPop/grid/000/timeBg/timeCountLabel \"2", screen);
+                Assert.DoesNotContain(Arena + "ArenaPop/grid/000/GetRewardBtn", screen);
+                Assert.DoesNotContain(Arena + "ArenaPop/grid/000/fightingBtn", screen);
             }
-            } finally { mOut.WriteLine("STDERR:\n" + err); }
         }
 
-        /// <summary>A new user (its level raised on the server before it enters the game) in the Lobby.</summary>
-        internal static Client InLobbyAt(string account, int lv)
+        [Fact]
+        public void ChallengingAnOpponentFightsHimInTheBattleScene()
+        {
+            using (Client c = InLobbyAt("arena01", 10))
+            {
+                OpenArenaList(c);
+                c.Click(Arena + "ArenaPop/grid/001/fightingBtn");
+                c.UntilShown("PopViewManager/EnsureFightingPop/chapterLabel \"rival01\"");
+                c.Run("wait 2");
+                c.Click("PopViewManager/EnsureFightingPop/ensureFightingBtn");
+                Assert.True(c.Until(() => FightingManager.Instance != null));
+                c.UntilShown("FightingManager/enemyInfo/nameLabel \"rival01\"");
+                // The battle runs on the client and its end is reported: the server counts the attempt.
+                GameServer.Player me = c.Server.World.Accounts["arena01"];
+                Assert.True(c.Until(() => me.Attr(AttrType.ATTR_DAILY_ARENA_ATK_NUM) == 1, 60000), "ARENA_BATTLE_OVER reaches the server");
+                Assert.Equal(9, me.Attr(AttrType.ATTR_ARENA_ATK_NUM));
+            }
+        }
+
+        [Fact]
+        public void ClickingAnOpponentsHeroShowsHisLineup()
+        {
+            using (Client c = InLobbyAt("arena01", 10))
+            {
+                OpenArenaList(c);
+                c.Click(Arena + "ArenaPop/grid/001/heroList0");
+                string screen = c.UntilShown(Arena + "HeroPop/playerNameLabel \"rival01的武将\"");
+                Assert.Contains(Arena + "HeroPop/heroEffect \"1510\"", screen);
+            }
+        }
+
+        [Fact]
+        public void OpeningTheArenaRegainsAnAttemptAndBuyingAddsOne()
+        {
+            using (Client c = InLobbyAt("arena01", 10, p => p.SetAttr(AttrType.ATTR_ARENA_ATK_NUM, 3)))
+            {
+                c.Click("LobbyManager/menuScrollView/ArenaBtn");
+                // The regain's cooldown is over (none known yet): one attempt comes back, the next in 10 minutes.
+                c.UntilShown(Arena + "timeLabel \"4/10  00:09:5");
+                c.Click(Arena + "buyCountBtn");
+                c.UntilShown("确定花费10元宝购买竞技场次数？");
+                c.Run("wait 2");
+                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
+                c.UntilShown(Arena + "timeLabel \"5/10  00:");
+                Assert.Equal(5, c.Server.World.Accounts["arena01"].Attr(AttrType.ATTR_ARENA_ATK_NUM));
+            }
+        }
+
+        [Fact]
+        public void TheDailyRewardIsClaimedOnceItsTimeHasCome()
+        {
+            using (Client c = InLobbyAt("arena01", 10, p => p.ArenaRewardCd = GameServer.World.Now - 1))
+            {
+                OpenArenaList(c);
+                c.Click(Arena + "ArenaPop/grid/000/GetRewardBtn");
+                string screen = c.UntilShown(Arena + "ArenaPop/arenaGetReward/silverLabel \"100\"");
+                Assert.Contains(Arena + "ArenaPop/arenaGetReward/prestigeLabel \"10\"", screen);
+                c.UntilShown(Arena + "ArenaPop/currentPrestigeLabel \"当前荣誉：10\"");
+                Assert.True(c.Server.World.Accounts["arena01"].ArenaRewardCd > GameServer.World.Now + 86000);
+            }
+        }
+
+        [Fact]
+        public void TheHonorShopSellsForPrestige()
+        {
+            using (Client c = InLobbyAt("arena01", 10, p => p.SetAttr(AttrType.ATTR_PRESTIGE, 300)))
+            {
+                c.Click("LobbyManager/menuScrollView/ArenaBtn");
+                c.UntilShown(Arena + "ShopBtn");
+                c.Click(Arena + "ShopBtn");
+                c.UntilShown(Arena + "HonorPop/mGoodsGird/mHonorGoodsObj(Clone)/mCostPrestige \"100(0/5)\"");
+                Assert.Contains(Arena + "HonorPop/HonorNum \"300\"", c.Run("show"));
+                c.Click(Arena + "HonorPop/mGoodsGird/mHonorGoodsObj(Clone)");
+                c.UntilShown("PopViewManager/BuyEnsurePanel/buyBtn");
+                c.Run("wait 2");
+                c.Click("PopViewManager/BuyEnsurePanel/buyBtn");
+                string screen = c.UntilShown("购买成功");
+                Assert.Contains(Arena + "HonorPop/mGoodsGird/mHonorGoodsObj(Clone)/mCostPrestige \"100(1/5)\"", screen);
+            }
+        }
+
+        [Fact]
+        public void PlunderOpensItsPanelOnceItsLevelIsReached()
+        {
+            using (Client c = InLobbyAt("arena01", 10))
+            {
+                c.Click("LobbyManager/menuScrollView/PlunderBtn");
+                // Lobby/PlunderInPanel has no script in src/ and no line names one: the job ends at its empty panel.
+                Assert.True(c.Until(() => GameObject.Find("PopViewManager/PlunderInPanel") != null));
+                GameServer.Player me = c.Server.World.Accounts["arena01"];
+                Assert.True(c.Until(() => me.Features[(int)FeatureEnterProIdEnum.FeatureEnterProIdEnumPlunder] == 1), "the first visit is reported");
+            }
+        }
+
+        [Fact]
+        public void TheRankingListsEveryPlayerByBattleEffect()
+        {
+            using (Client c = InLobbyAt("arena01", 10))
+            {
+                lock (c.Server.World) c.Server.World.Create("rival01", "pw");
+                c.Click("LobbyManager/RankBtn");
+                string screen = c.UntilShown("PopViewManager/RankingPanel/zGrid/zObj(Clone)#2/nameLab \"rival01\"");
+                Assert.Contains("PopViewManager/RankingPanel/zGrid/zObj(Clone)/nameLab \"arena01\"", screen);
+                Assert.Contains("PopViewManager/RankingPanel/zGrid/zObj(Clone)/lvLab \"10\"", screen);
+            }
+        }
+
+        [Fact]
+        public void ArenaAndPlunderStayLockedBelowTheirLevels()
+        {
+            using (Client c = Client.NewUserInLobby("arena02"))
+            {
+                c.Click("LobbyManager/menuScrollView/ArenaBtn");
+                c.UntilShown("等级达到5级后才能够解锁功能");
+                c.Click("LobbyManager/menuScrollView/PlunderBtn");
+                string screen = c.UntilShown("等级达到10后解锁该功能");
+                Assert.DoesNotContain("ArenaInPanel", screen);
+                Assert.DoesNotContain("PlunderInPanel", screen);
+            }
+        }
+
+        [Fact]
+        public void WithoutAttemptsAChallengeOffersToBuyOneInsteadOfFighting()
+        {
+            using (Client c = InLobbyAt("arena01", 10, p => p.SetAttr(AttrType.ATTR_ARENA_ATK_NUM, 10)))
+            {
+                OpenArenaList(c);
+                // At the limit the buy button asks nothing.
+                c.Click(Arena + "buyCountBtn");
+                c.Run("wait 5");
+                Assert.DoesNotContain("WindowTips", c.Run("show"));
+                lock (c.Server.World) c.Server.World.Accounts["arena01"].SetAttr(AttrType.ATTR_ARENA_ATK_NUM, 0);
+                Singleton<UserDataManager>.Instance.mUserAttr.SetAttr(AttrType.ATTR_ARENA_ATK_NUM, 0);
+                c.Click(Arena + "ArenaPop/grid/001/fightingBtn");
+                string screen = c.UntilShown("竞技场挑战次数不足");
+                Assert.DoesNotContain("EnsureFightingPop", screen);
+            }
+        }
+
+        /// <summary>G1 from the lobby menu, with a second player on the server to challenge.</summary>
+        static void OpenArenaList(Client c)
+        {
+            lock (c.Server.World) c.Server.World.Create("rival01", "pw");
+            c.Click("LobbyManager/menuScrollView/ArenaBtn");
+            c.UntilShown(Arena + "ChallengeBtn");
+            c.Click(Arena + "ChallengeBtn");
+            c.UntilShown("grid/001/fightingBtn");
+            c.Run("wait 2");
+        }
+
+        /// <summary>A new user in the Lobby, its level (and more) set on the server before it enters the game.</summary>
+        internal static Client InLobbyAt(string account, int lv, Action<GameServer.Player> setup = null)
         {
             Client c = new Client();
             c.Run("wait 30");
@@ -57,7 +188,12 @@ namespace Game.Tests
             c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
             c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
             Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
-            lock (c.Server.World) c.Server.World.Accounts[account].SetAttr(AttrType.ATTR_LV, lv);
+            lock (c.Server.World)
+            {
+                GameServer.Player p = c.Server.World.Accounts[account];
+                p.SetAttr(AttrType.ATTR_LV, lv);
+                if (setup != null) setup(p);
+            }
             c.Click("LoginManager/enterGameBtn");
             Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
             c.Run("wait 10");

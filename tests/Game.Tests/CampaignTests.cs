@@ -1,52 +1,198 @@
+using System;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
-    /// <summary>F: campaign and battle.</summary>
+    /// <summary>F: campaign and battle, from the Lobby's gate menu through the Fighting scene.</summary>
     public class CampaignTests
     {
-        readonly ITestOutputHelper mOut;
-        public CampaignTests(ITestOutputHelper o) { mOut = o; }
+        const string Gate = "PopViewManager/GateInPanel/GatePanel/";
+        const string Elite = "PopViewManager/GateInPanel/ElitePanel/";
+
+        /// <summary>A new user registers; setup changes the server's player before it enters the game (the progress a job needs).</summary>
+        static Client NewUser(string account, Action<GameServer.Player> setup)
+        {
+            Client c = new Client();
+            c.Run("wait 30");
+            c.Click("PopViewManager/LoginPop/registerAccountBtn");
+            c.Run("wait 5");
+            c.Type("PopViewManager/RegisterPop/registerAccount", account);
+            c.Type("PopViewManager/RegisterPop/registerpwd", "secret1");
+            c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
+            c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
+            Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
+            if (setup != null) setup(c.Server.World.Accounts[account]);
+            c.Click("LoginManager/enterGameBtn");
+            Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
+            c.Run("wait 10");
+            return c;
+        }
+
+        static void Progress(GameServer.Player p, int gateId, int stars, params int[] gates)
+        {
+            p.GateId = gateId;
+            foreach (int g in gates) p.GateStars[g] = stars;
+        }
+
+        /// <summary>Gate menu → main line → chapter 1 → stage 101's confirm popup → fight.</summary>
+        static void EnterStage101(Client c)
+        {
+            c.Click("LobbyManager/menuScrollView/GateBtn");
+            c.Run("wait 20");
+            c.Click("PopViewManager/GateInPanel/MainLineBtn");
+            c.Run("wait 20");
+            c.Click(Gate + "chapterListManger/grid/1");
+            c.Run("wait 20");
+            c.Click(Gate + "levelListManager/grid/" + LastStageName(c));
+            c.UntilShown("PopViewManager/EnsureFightingPop/gateLabel \"黄巾之乱\"");
+            c.Run("wait 5");
+        }
+
+        /// <summary>The stage buttons are named by their place from the end of the chapter (LevelListManager.Init): stage 101 is the chapter's first.</summary>
+        static string LastStageName(Client c)
+        {
+            return Singleton<UserDataManager>.Instance.downLoadDataManager.gateChapterProList[1].gateProPool.Count.ToString("0000");
+        }
+
+        static void Fight(Client c)
+        {
+            c.Click("PopViewManager/EnsureFightingPop/ensureFightingBtn");
+            Assert.True(c.Until(() => FightingManager.Instance != null && GlobalModule.Instance.currentScene == "Fighting"), c.Run("show"));
+        }
+
+        static bool ResultShown(Client c, int timeoutMs = 60000)
+        {
+            return c.Until(() => GameObject.Find("WinOfLosePanel") != null, timeoutMs);
+        }
 
         [Fact]
-        public void Explore()
+        public void F1_BrowseChaptersAndStages()
         {
-            using (Client c = Client.NewUserInLobby("campaign1"))
+            using (Client c = NewUser("campf1", p => Progress(p, 102, 2, 101)))
             {
                 c.Click("LobbyManager/menuScrollView/GateBtn");
-                c.Run("wait 30");
+                c.Run("wait 20");
                 c.Click("PopViewManager/GateInPanel/MainLineBtn");
-                c.Run("wait 30");
-                c.Click("PopViewManager/GateInPanel/GatePanel/chapterListManger/grid/1");
-                c.Run("wait 30");
-                c.Click("PopViewManager/GateInPanel/GatePanel/levelListManager/grid/0003");
-                c.Run("wait 10");
-                mOut.WriteLine(c.Run("show"));
-                c.Click("PopViewManager/EnsureFightingPop/ensureFightingBtn");
-                c.Run("wait 100");
-                mOut.WriteLine(c.Run("show"));
+                string screen = c.UntilShown(Gate + "chapterListManger/grid/1/chapterTitleLabel \"群雄逐鹿\"");
+                Assert.Contains(Gate + "chapterListManger/grid/1/starCountLabel \"[FF0000]2/9\"", screen);
+                c.Click(Gate + "chapterListManger/grid/1");
+                screen = c.UntilShown("titleLabel \"虎牢关\"");
+                Assert.Contains("titleLabel \"黄巾之乱\"", screen);
+                Assert.DoesNotContain("官渡之战", screen);   // stages after the current one stay closed
             }
         }
-    }
-}
-namespace Game.Tests
-{
-    public class DebugF
-    {
-        readonly Xunit.Abstractions.ITestOutputHelper mOut;
-        public DebugF(Xunit.Abstractions.ITestOutputHelper o) { mOut = o; }
-        [Xunit.Fact]
-        public void Pos()
+
+        [Fact]
+        public void F2_F10_FightAStageToItsEndAndSendTheResult()
         {
-            Player.Boot.Start(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dbgf"));
-            UnityEngine.GameObject go = UnityEngine.Resources.Load("PopView/Lobby/EnsureFightingPop") as UnityEngine.GameObject;
-            EnsurePopManager m = go.GetComponent<EnsurePopManager>();
-            mOut.WriteLine("len " + m.position.Length + " " + (m.position[0] == null));
-            UnityEngine.GameObject cp = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(go);
-            EnsurePopManager m2 = cp.GetComponent<EnsurePopManager>();
-            mOut.WriteLine("len " + m2.position.Length + " " + (m2.position[0] == null) + " " + ((object)m2.position[0] == null));
+            using (Client c = NewUser("campf2", null))
+            {
+                UnityEngine.Random.seed = 7;
+                EnterStage101(c);
+                Fight(c);
+                Assert.Contains("FightingManager/enemyInfo/nameLabel \"张角\"", c.Run("show"));
+                Assert.True(ResultShown(c), "the server's answer to GATE_WIN opens the result panel");
+                GameServer.Player p = c.Server.World.Accounts["campf2"];
+                bool won = FightingManager.Instance.IsWin;
+                Assert.Equal(1, p.GateAtkNum);
+                Assert.Equal(won, p.GateStars.ContainsKey(101));
+                // What the server answered with: the stamina cost and, on a win, the next stage and the rewards.
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_MUSCLE) == 54));
+                if (won)
+                {
+                    Assert.Equal(102, Singleton<UserDataManager>.Instance.mGateDataManager.mGateData.tGateId);
+                    Assert.NotEmpty(Singleton<UserDataManager>.Instance.mRewardDataManager.mBattleOverRewardList);
+                }
+            }
+        }
+
+        static void OpenChapter1(Client c)
+        {
+            c.Click("LobbyManager/menuScrollView/GateBtn");
+            c.Run("wait 20");
+            c.Click("PopViewManager/GateInPanel/MainLineBtn");
+            c.Run("wait 20");
+            c.Click(Gate + "chapterListManger/grid/1");
+            c.Run("wait 20");
+        }
+
+        [Fact]
+        public void F3_SweepAClearedStageTenTimes()
+        {
+            using (Client c = NewUser("campf3", p => Progress(p, 103, 3, 101, 102)))
+            {
+                OpenChapter1(c);
+                c.Click(Gate + "levelListManager/grid/0003/sweepBtn");
+                c.UntilShown(Gate + "levelListManager/sweepPop/sweep10CostLabel \"60\"");
+                c.Click(Gate + "levelListManager/sweepPop/sweep10Btn");
+                c.Until(() => c.Run("show").Contains("第10战"), 20000);
+                string screen = c.Run("show");
+                Assert.True(screen.Contains("第10战"), screen);
+                Assert.Contains("PopViewManager/SweepResultPanel/", screen);
+                Assert.Equal(11, Singleton<UserDataManager>.Instance.mRewardDataManager.mSweepRewardDataList.Count);
+                Assert.Equal(0, c.Server.World.Accounts["campf3"].Attr(AttrType.ATTR_MUSCLE));
+            }
+        }
+
+        [Fact]
+        public void F4_ClaimAChapterStarChest()
+        {
+            using (Client c = NewUser("campf4", p => Progress(p, 201, 3, 101, 102, 103)))
+            {
+                OpenChapter1(c);
+                c.UntilShown(Gate + "levelListManager/starRewardManager/countLabel \"9/9\"");
+                c.Click(Gate + "levelListManager/starRewardManager/rewardBtnList0");
+                Assert.True(c.Until(() => c.Server.World.Accounts["campf4"].ChapterRewards.ContainsKey(1)));
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mGateDataManager.mGateChapterRewardDic[1].mGateChapterStarInfoArrr[0].tIsGetReward == 1));
+                Assert.NotEmpty(Singleton<UserDataManager>.Instance.mRewardDataManager.mBattleOverRewardList);
+            }
+        }
+
+        [Fact]
+        public void F9_FleeABattle()
+        {
+            using (Client c = NewUser("campf9", null))
+            {
+                EnterStage101(c);
+                Fight(c);
+                c.Run("wait 30");
+                c.Click("FightingManager/quitFightingBtn");
+                c.UntilShown("PopViewManager/WindowTips/tipsLabel \"您确定要逃跑吗？\"");
+                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
+                Assert.True(ResultShown(c, 8000));
+                GameServer.Player p = c.Server.World.Accounts["campf9"];
+                Assert.Equal(1, p.GateAtkNum);
+                Assert.False(p.GateStars.ContainsKey(101));
+            }
+        }
+
+        [Fact]
+        public void F7_F8_AutoBattleSpeedAndASkillByHand()
+        {
+            using (Client c = NewUser("campf7", p => p.SetAttr(AttrType.ATTR_LV, 5)))
+            {
+                EnterStage101(c);
+                Fight(c);
+                c.Run("wait 5");
+                // Speed: the current speed opens the other two; level 3 opens speed 2.
+                c.Click("FightingManager/speedUpInfoList0");
+                c.UntilShown("FightingManager/speedUpInfoList1/speedLabel \"x2\"");
+                c.Click("FightingManager/speedUpInfoList1");
+                Assert.True(c.Until(() => c.Server.World.Accounts["campf7"].BattleSpeedLv == 2));
+                Assert.Contains("FightingManager/speedUpInfoList0/speedLabel \"x2\"", c.Run("show"));
+                // Auto-battle on, then off: the setting is saved on the server.
+                c.Click("FightingManager/autoFightingBtn");
+                Assert.True(c.Until(() => c.Server.World.Accounts["campf7"].IsOpenAutoBattle == 1));
+                c.Click("FightingManager/autoFightingBtn");
+                Assert.True(c.Until(() => c.Server.World.Accounts["campf7"].IsOpenAutoBattle == 0));
+                Assert.False(FightingManager.Instance.isAutoFighting);
+                // By hand: once the hero's rage is full, a tap queues its skill.
+                HeroFighting hero = FightingManager.Instance.selfHero[0];
+                Assert.True(c.Until(() => hero.CurrentEnergyCount >= hero.needEnergy && hero.needEnergy > 0, 30000), hero.CurrentEnergyCount + "/" + hero.needEnergy + " " + hero.alive + " " + hero.isWaitSkill);
+                c.Click("FightingManager/selfHero0");
+                Assert.True(hero.isWaitSkill || !hero.alive);
+            }
         }
     }
 }

@@ -43,6 +43,14 @@ namespace Game.Tests
             Give(c, p => { p.SetAttr(AttrType.ATTR_LV, lv); return new Msg(Opcodes.USER_ATTR_CHANGE).I(1, (int)AttrType.ATTR_LV, lv); });
         }
 
+        /// <summary>The object's path as `show` prints it (first of its name).</summary>
+        internal static string PathOf(GameObject go)
+        {
+            string path = go.name;
+            for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            return path;
+        }
+
         static HeroDataManager Heroes { get { return Singleton<UserDataManager>.Instance.heroDataManager; } }
         static TroopBattleManager Troop { get { return Singleton<UserDataManager>.Instance.troopDataManager; } }
 
@@ -108,6 +116,143 @@ namespace Game.Tests
                 Assert.True(c.Until(() => Heroes.heroDataList.Values.First().tLv == 2), "the reply raises the level");
                 c.Run("wait 5");
                 Save("d5b", c);
+            }
+        }
+
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(target, args);
+        }
+
+        [Fact]
+        public void D3_DragAHeroToAnotherCellOfTheFormation()
+        {
+            using (Client c = HeroScreen("d3hero"))
+            {
+                int hero = Me(c).Seats[1].HeroId;
+                c.Click("PopViewManager/SelectHeroPop/zhengXing");
+                c.Run("wait 5");
+                TrooperManager troop = (TrooperManager)UnityEngine.Object.FindObjectOfType(typeof(TrooperManager));
+                TroopDropItem from = troop.position[0].GetComponent<TroopDropItem>(), to = troop.position[4].GetComponent<TroopDropItem>();
+                c.Run("wait 2");
+                UICamera.Notify(from.gameObject, "OnDragStart", null);
+                Call(from, "OnDragDropRelease", to.gameObject);
+                Assert.True(c.Until(() => Me(c).Seats[5].HeroId == hero), "the server moves the hero to seat 5");
+                Assert.Equal(hero, Troop.mTroopSeatDataList[5].tHeroId);
+                Assert.Same(Troop.mTroopSeatDataList[5].mHeroData, troop.position[4].data);
+                Save("d3", c);
+            }
+        }
+
+        static Client HeroPop(string account, params int[] heroProIds)
+        {
+            Client c = HeroScreen(account, heroProIds);
+            c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
+            c.Run("wait 5");
+            return c;
+        }
+
+        [Fact]
+        public void D7_PromoteTheStarRank()
+        {
+            using (Client c = HeroPop("d7hero"))
+            {
+                c.Click("PopViewManager/HeroPop/PromotionBtn");
+                c.Run("wait 5");
+                Save("d7a", c);
+                c.Click("PopViewManager/PromotionPop/confirmBtn");
+                Assert.True(c.Until(() => Heroes.heroDataList.Values.First().mOfficerStarPro != null && Heroes.heroDataList.Values.First().mOfficerStarPro.tId == 1), "the reply raises the star rank");
+                c.Run("wait 5");
+                Save("d7b", c);
+            }
+        }
+
+        [Fact]
+        public void D10_SellAHeroThatIsNotSeated()
+        {
+            using (Client c = HeroScreen("d10hero", 1101))
+            {
+                int liu = Me(c).Heroes.Values.Last().Id;
+                c.Click("PopViewManager/SelectHeroPop/wuJiangfuBtn");
+                c.Click("PopViewManager/SelectHeroPop/wuJiangfu/HeroPerfab(Clone)");
+                c.Run("wait 5");
+                c.Click("PopViewManager/HeroPop/sellBtn");
+                c.Run("wait 5");
+                Save("d10a", c);
+                c.Click("PopViewManager/SellHeroPop/confirmBtn");
+                Assert.True(c.Until(() => !Heroes.heroDataList.ContainsKey(liu)), "the hero leaves the client's list");
+                Assert.False(Me(c).Heroes.ContainsKey(liu));
+                c.Run("wait 5");
+                Save("d10b", c);
+            }
+        }
+
+        [Fact]
+        public void D12_EquipAWeaponFromTheBagOntoTheSeatedHero()
+        {
+            using (Client c = Client.NewUserInLobby("d12hero"))
+            {
+                GameServer.Equip sword = null;
+                Give(c, p => { sword = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(sword.ProId, sword.Id, sword.Lv, 0).I(sword.Gems); });
+                c.Click("LobbyManager/menuScrollView/HeroBtn");
+                c.Run("wait 10");
+                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
+                c.Run("wait 5");
+                Save("d12a", c);
+                HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
+                // The prefab's inspector sets each slot's type (slot[type - 1]).
+                for (int i = 0; i < pop.slot.Length; i++) pop.slot[i].type = (EquipType)(i + 1);
+                MySlotEquip weapon = pop.slot[0];
+                c.Click("PopViewManager/HeroPop/slot0");
+                c.Run("wait 5");
+                Save("d12b", c);
+                EquipDropItem item = pop.Bag.transform.GetChild(0).GetComponent<EquipDropItem>();
+                Assert.Same(Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[sword.Id], item.GetComponent<BagSlot>().iCard);
+                UICamera.Notify(item.gameObject, "OnDragStart", null);
+                Call(item, "OnDragDropRelease", weapon.gameObject);
+                Assert.True(c.Until(() => Me(c).Seats[1].Weapon == sword.Id), "the server puts the sword on seat 1");
+                c.Run("wait 5");
+                Save("d12c", c);
+            }
+        }
+
+        [Fact]
+        public void D13_EnhanceTheEquippedWeapon()
+        {
+            using (Client c = Client.NewUserInLobby("d13hero"))
+            {
+                GameServer.Equip sword = null;
+                Give(c, p => { sword = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(sword.ProId, sword.Id, sword.Lv, 0).I(sword.Gems); });
+                Give(c, p => { GameServer.Seat s = p.Seats[1]; s.Weapon = sword.Id; return new Msg(Opcodes.TROOP_CHANGE).I(1).I(1, s.HeroId, s.Weapon, s.Defend, s.HpEquip, s.Ranker, s.RankerNum); });
+                c.Click("LobbyManager/menuScrollView/HeroBtn");
+                c.Run("wait 10");
+                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
+                c.Run("wait 5");
+                c.Click("PopViewManager/HeroPop/slot0");
+                c.Run("wait 5");
+                c.Click("PopViewManager/EquipLevelUp/levelUpBtn");
+                c.Run("wait 5");
+                Save("d13a", c);
+                c.Click("PopViewManager/EquipLevelUp/equipment_LevelUp/ConfirmBtn");
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[sword.Id].tLv == 2), "the reply raises the weapon's level");
+                Assert.Equal(2, Me(c).Equips[sword.Id].Lv);
+                c.Run("wait 5");
+                Save("d13b", c);
+            }
+        }
+
+        [Fact]
+        public void D17_RecruitTroopsByHand()
+        {
+            using (Client c = Client.NewUserInLobby("d17hero"))
+            {
+                c.Click("LobbyManager/menuScrollView/BarrackBtn");
+                c.Run("wait 10");
+                Save("d17a", c);
+                c.Click("PopViewManager/BarrackPanel/manualBtn");
+                Assert.True(c.Until(() => UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_RANKER_POINT) == 1), "the server's recruit arrives");
+                c.Run("wait 5");
+                Save("d17b", c);
             }
         }
     }

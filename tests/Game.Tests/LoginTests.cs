@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,11 @@ namespace Game.Tests
                 c.Click("PopViewManager/LoginPop/registerAccountBtn");
                 string pop = "PopViewManager/RegisterPop/";
                 c.UntilShown(pop + "registerAndLoginBtn");
+                // 屏蔽字表里的词：提示并清空账号
+                c.Type(pop + "registerAccount", "GM1234");
+                c.Click(pop + "registerAndLoginBtn");
+                c.UntilShown("您输入的用户名不合法，请重新输入！");
+                Assert.Contains(pop + "registerAccount [input] \"\"", c.Run("show"));
                 string[][] cases =
                 {
                     new[] { "short", "secret1", "secret1", "账号长度不能小于6位" },
@@ -92,6 +98,24 @@ namespace Game.Tests
                 }
                 Assert.False(PlayerPrefs.HasKey("Account"));
                 Assert.Equal(1, c.Server.World.Accounts.Count);
+            }
+        }
+
+        [Fact]
+        public void WordShieldingStarsEachListedWordOfAChatLine()
+        {
+            Assert.Equal("我是**和***!", Singleton<WordsShielding>.Instance.Shield("我是GM和管理员!"));
+        }
+
+        [Fact]
+        public void A4_OnAndroidThe91SdkSignsIn()
+        {
+            using (Client c = new Client("Android"))
+            {
+                string account = "LOGIN_91_" + Player.Boot.SdkUser;
+                Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
+                c.UntilShown("LoginManager/accountLabel \"" + account + "\"");
+                Assert.True(c.Server.World.Accounts.ContainsKey(account));
             }
         }
 
@@ -153,6 +177,7 @@ namespace Game.Tests
                 GameServer.Player p = c.Server.World.Accounts["player07"];
                 Assert.StartsWith("佳人", p.Nick);
                 Assert.Equal(2, p.Country);
+                Assert.Equal(new[] { 1101 }, p.Heroes.Values.Select(h => h.ProId));
                 c.UntilShown("LobbyManager/nameLabel \"" + p.Nick + "\"");
             }
         }

@@ -8,24 +8,20 @@ namespace Game.Tests
     /// <summary>I: shops and gacha.</summary>
     public class ShopTests
     {
-        static void Dump(Client c, string name)
-        {
-            File.WriteAllText("/tmp/shop/" + name + ".txt", c.Run("show"));
-        }
-
         [Theory]
-        [InlineData("mall", "LobbyManager/menuScrollView/MallBtn")]
-        [InlineData("wine", "LobbyManager/menuScrollView/WineBtn")]
-        [InlineData("lucky", "LobbyManager/menuScrollView/LuckyBoxBtn")]
+        [InlineData("mall", "LobbyManager/menuScrollView/MallBtn;PopViewManager/MallPanel/propsGrid/propsCom(Clone)#4/buyBtn;PopViewManager/BuyEnsurePanel/buyBtn")]
+        [InlineData("wine", "LobbyManager/menuScrollView/WineBtn;PopViewManager/WinePanel/gird/box(Clone)#2/onceBtn")]
+        [InlineData("lucky", "LobbyManager/menuScrollView/LuckyBoxBtn;PopViewManager/LuckyBoxPanel/chestGrid/chestPrefab(Clone)/enterBtn;PopViewManager/LuckyBoxPanel/mLuckGame/AddBtn")]
         [InlineData("mission", "LobbyManager/menuScrollView/MissionBtn")]
         [InlineData("mail", "LobbyManager/menuScrollView/MailBtn")]
         [InlineData("register", "LobbyManager/menuScrollView/RegisterBtn")]
-        [InlineData("online", "LobbyManager/menuScrollView/OnlineRewardBtn")]
-        public void Probe(string name, string path)
+        [InlineData("online", "LobbyManager/menuScrollView/OnlineRewardBtn;PopViewManager/OnLineRewardPanel/dGrid/dailyBtn(Clone)")]
+        public void Probe(string name, string paths)
         {
             StringWriter err = new StringWriter();
             TextWriter old = Console.Error;
             Console.SetError(err);
+            string log = "";
             try
             {
                 using (Client c = Client.NewUserInLobby("shop0001"))
@@ -33,12 +29,15 @@ namespace Game.Tests
                     c.Click("PopViewManager/Announcement/CloseBtn");
                     c.Run("wait 30");
                     err.GetStringBuilder().Clear();
-                    c.Click(path);
-                    c.Run("wait 30");
-                    Dump(c, name);
+                    foreach (string p in paths.Split(';'))
+                    {
+                        log += c.Run("click " + p) + "\n";
+                        c.Run("wait 30");
+                    }
+                    log += c.Run("show");
                 }
             }
-            finally { Console.SetError(old); File.WriteAllText("/tmp/shop/" + name + ".err", err.ToString()); }
+            finally { Console.SetError(old); File.WriteAllText("/tmp/shop/" + name + ".txt", log); File.WriteAllText("/tmp/shop/" + name + ".err", err.ToString()); }
         }
     }
 }

@@ -83,7 +83,7 @@ namespace Game.Tests
                 c.UntilShown("GameSceneManager/504Floor/Menu/twoBtn/BtnTips1/tipsName \"[00FF00]完成\"");
                 c.Click("GameSceneManager/504Floor/Menu/twoBtn/BtnTips1");
                 c.UntilShown("PopViewManager/EnsureSpeedUpPop");
-                c.Click("PopViewManager/EnsureSpeedUpPop");
+                c.Click("PopViewManager/EnsureSpeedUpPop/ensureBtn");
                 c.UntilShown("LobbyManager/workerNumLabel \"0/2\"", 15000);
             }
         }

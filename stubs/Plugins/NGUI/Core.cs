@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>A callback held by a widget: a delegate, or a method name on a target script.</summary>
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();

@@ -1,0 +1,93 @@
+using System.IO;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>E: the bag.</summary>
+    public class BagTests
+    {
+        static KitBagDataManager Bag { get { return Singleton<UserDataManager>.Instance.mKitBagDataManager; } }
+
+        const string Slot = "PopViewManager/KitbagPop/Bag1/Prefab(Clone)";
+
+        /// <summary>A new user gets the item on the server (pushed as a reward is), opens the bag and picks the item.</summary>
+        static Client BagWith(string account, int itemId, int num)
+        {
+            Client c = Client.NewUserInLobby(account);
+            HeroTests.Give(c, p => { p.Items[itemId] = num; return new Msg(Opcodes.KIT_BAG_ITEM_CHANGE).I(1).I(itemId, num, 0); });
+            c.Click("LobbyManager/menuScrollView/KitbagBtn");
+            c.Run("wait 10");
+            c.Click(Slot);
+            c.Run("wait 2");
+            return c;
+        }
+
+        static void Save(string name, Client c)
+        {
+            File.WriteAllText("/tmp/d9/" + name + ".txt", c.Run("show"));
+        }
+
+        [Fact]
+        public void E1_UseASilverBag()
+        {
+            using (Client c = BagWith("e1bagger", 10001, 3))
+            {
+                int silver = UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER);
+                c.Click("PopViewManager/KitbagPop/UseBtn");
+                c.Run("wait 3");
+                Save("e1a", c);
+                if (c.Run("show").Contains("PopViewManager/UsePop/Confirm")) c.Click("PopViewManager/UsePop/Confirm");
+                Assert.True(c.Until(() => Bag.mItemDataList[10001].tNum == 2), "one bag is used");
+                Assert.Equal(silver + 100, UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
+                c.Run("wait 5");
+                Save("e1b", c);
+            }
+        }
+
+        [Fact]
+        public void E2_SellAnItem()
+        {
+            using (Client c = BagWith("e2bagger", 10002, 1))
+            {
+                c.Click("PopViewManager/KitbagPop/SellBtn");
+                c.Run("wait 3");
+                Save("e2a", c);
+                c.Click("PopViewManager/SellPop/confirmBtn");
+                Assert.True(c.Until(() => !Bag.mItemDataList.ContainsKey(10002)), "the item leaves the bag");
+                c.Run("wait 5");
+                Save("e2b", c);
+            }
+        }
+
+        [Fact]
+        public void E4_InspectAnItem()
+        {
+            using (Client c = BagWith("e4bagger", 10002, 1))
+            {
+                Save("e4", c);
+                c.UntilShown("恢复体力");
+            }
+        }
+
+        [Fact]
+        public void D9_ComposeAHeroFromChips()
+        {
+            using (Client c = BagWith("d9bagger", 11101, 20))
+            {
+                int heroes = Singleton<UserDataManager>.Instance.heroDataManager.heroDataList.Count;
+                c.Click("PopViewManager/KitbagPop/ComposeBtn");
+                c.Run("wait 5");
+                Save("d9a", c);
+                HeroComposePosition pos = (HeroComposePosition)Object.FindObjectOfType(typeof(HeroComposePosition));
+                c.Click(HeroTests.PathOf(pos.ComposeBtn));
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.heroDataManager.heroDataList.Count == heroes + 1), "the new hero arrives");
+                Assert.Contains(HeroTests.Me(c).Heroes.Values, h => h.ProId == 1101);
+                c.Run("wait 5");
+                Save("d9b", c);
+            }
+        }
+    }
+}
