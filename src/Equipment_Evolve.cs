@@ -58,6 +58,7 @@ public class Equipment_Evolve : MonoBehaviour {
 
     void ConfirmEvolve(GameObject go)
     {
+        Singleton<UserDataManager>.Instance.mKitBagDataManager.InitBeforeEquipTurnSuccessMsg(equipData);
         if (!GlobalModule.Instance.IsRequestEnough(AttrType.ATTR_SILVER, equipData.mEquipPro.tTurnCostPrice, delegate() { Singleton<SendPacket>.Instance.EQUIP_TURN(equipData.GetId()); } ))
         {
             return;

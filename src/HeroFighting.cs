@@ -1365,7 +1365,7 @@ public class HeroFighting : MonoBehaviour
         if (addition != null)
         {            
             addition.Value -= costHp;
-            costHp = Mathf.Clamp(costHp - (int)addition.Value, 0, costHp);
+            costHp = Mathf.Clamp(-(int)addition.Value, 0, costHp);
             if (addition.Value <= 0)
             {
                 buffAdditionList.Remove(addition);

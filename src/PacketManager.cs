@@ -73,6 +73,8 @@ public class PacketManager : Singleton<PacketManager>
     public void OnTableLoaded()
     {
         Debuger.Log("OnTableLoaded ENTER_GAME");
+        // 表读完后清空数据（开宝箱的已得记录按表中宝箱建好）
+        Singleton<UserDataManager>.Instance.Reset();
         mIsEnteringGame = true;
         GlobalModule.Instance.isEnterLobby = true;
         if (!GlobalModule.Instance.ConnectSecneSvr())

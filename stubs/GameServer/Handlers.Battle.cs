@@ -144,6 +144,11 @@ namespace GameServer
                             P.GateStars.TryGetValue(gateId, out old);
                             P.GateStars[gateId] = Math.Max(old, star);
                             AddAttr(AttrType.ATTR_DAILY_GATE_WIN_NUM, 1);
+                            // 打过开启条件关卡的精英关卡开放（ElitePro 第 11 列；章节为 0 的是活动关卡）
+                            List<int> opened = T.Rows("ElitePro").Where(e => Tables.Int(e, 4) != 0 && Tables.Int(e, 10) == gateId && !P.Elites.ContainsKey(Tables.Int(e, 0)))
+                                .Select(e => Tables.Int(e, 0)).ToList();
+                            foreach (int id in opened) P.Elites[id] = new int[3];
+                            if (opened.Count > 0) Push(EliteMsg(Opcodes.ELITE_CHANGE, opened));
                             List<int[]> rewards = T.RuleRewards(Tables.Int(gate, 9));
                             if (first) rewards.AddRange(T.RuleRewards(Tables.Int(gate, 13)));
                             GiveShown(rewards);
@@ -173,13 +178,18 @@ namespace GameServer
                             Ack(r.Op, Err.IdNotExist);
                             return true;
                         }
-                        Msg m = new Msg(Opcodes.GATE_SWEEP_REWARD_DATA).I(rounds);
+                        // 每场一条，最后一条是全部掉落（SweepManager 把最后一条当总计显示）
+                        Msg m = new Msg(Opcodes.GATE_SWEEP_REWARD_DATA).I(rounds + 1);
+                        List<int[]> all = new List<int[]>();
                         for (int i = 0; i < rounds; i++)
                         {
                             List<int[]> given = Give(T.RuleRewards(Tables.Int(gate, 9)));
                             m.I(given.Count);
                             foreach (int[] g in given) m.I(g);
+                            all.AddRange(given);
                         }
+                        m.I(all.Count);
+                        foreach (int[] g in all) m.I(g);
                         Push(m);
                         Ack(r.Op);
                         return true;
@@ -393,9 +403,21 @@ namespace GameServer
                         t[5] = 1;
                         if (r.Op == Opcodes.TREASURE_SEARCH)
                         {
+                            // 不随机：单数次寻到银两（事件表第一条），双数次遇到怪物（第一个精英关卡）
                             t[1]++;
-                            t[4]++;
-                            Push(new Msg(Opcodes.TREASURE_EVENT_MSG).I(0));
+                            string[] ev = T.Rows("ActivityTreasureEventPro").FirstOrDefault(x => Tables.Int(x, 1) == (t[1] % 2 == 1 ? (int)TreasureEventEnum.TREASURE_EVENT_SLIVER_ADD_NUM : (int)TreasureEventEnum.TREASURE_EVENT_SEE_MONSTER));
+                            int add = Tables.Int(sliver, 5);
+                            if (t[1] % 2 == 1 && ev != null)
+                            {
+                                t[4] += add;
+                                Push(new Msg(Opcodes.TREASURE_EVENT_MSG).I(1, Tables.Int(ev, 0), add));
+                            }
+                            else
+                            {
+                                t[6] = ev != null ? Tables.Int(ev, 0) : 0;
+                                t[7] = T.FirstId("ElitePro");
+                                Push(new Msg(Opcodes.TREASURE_EVENT_MSG).I(0));
+                            }
                         }
                         Push(TreasureMsg(new[] { treasureId }));
                         Ack(r.Op);
@@ -413,7 +435,9 @@ namespace GameServer
                         }
                         if (r.Op == Opcodes.TREASURE_BATTLE_OVER)
                         {
+                            // 打完怪事件就结束，输了少一条命
                             if (r.I() != 1) t[2]++;
+                            t[6] = t[7] = 0;
                             GiveShown(new List<int[]>());
                         }
                         else if (t[3] == 1)
@@ -423,7 +447,9 @@ namespace GameServer
                         }
                         else
                         {
+                            // 领奖：寻到的银两归玩家
                             t[3] = 1;
+                            AddAttr(AttrType.ATTR_SILVER, t[4]);
                         }
                         Push(TreasureMsg(new[] { id }));
                         Ack(r.Op);

@@ -28,13 +28,12 @@ namespace GameServer
                         P.Nick = nick;
                         P.NeedRole = false;
                         P.Country = Tables.Int(role, 1);
-                        // 注册时给的首个武将换成所选角色的武将
+                        // 注册时给的首个武将换成所选角色的武将（客户端随后重新进入游戏，由 HERO_INIT 收到）
                         Hero h = P.Heroes.Values.FirstOrDefault();
                         string[] heroRow = T.Row("HeroPro", Tables.Int(role, 2));
                         if (h != null && heroRow != null)
                         {
                             W.SetHeroPro(h, heroRow);
-                            HeroChanged(h);
                         }
                         Ack(r.Op);
                         return true;
@@ -59,7 +58,6 @@ namespace GameServer
                 case Opcodes.CHAT_ENTER:
                 case Opcodes.CHAT_EXIT:
                 case Opcodes.SYSTEM_MAIL_OPEN:
-                case Opcodes.MAIL_OPEN:
                 case Opcodes.WINE_OPEN_CARD:
                 case Opcodes.RANKER_BATTLE_COST:
                 case Opcodes.SET_STUDENT_DELETE:

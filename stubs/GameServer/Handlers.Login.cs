@@ -38,7 +38,9 @@ namespace GameServer
                         }
                         else
                         {
-                            Reply(LoginMsg(r.Op, W.Create(account, pwd)));
+                            Player np = W.Create(account, pwd);
+                            np.NeedRole = true;
+                            Reply(LoginMsg(r.Op, np));
                         }
                         return true;
                     }
@@ -153,7 +155,7 @@ namespace GameServer
             Push(WineMsg());
             Push(PairsMsg(Opcodes.SHOP_INIT, AllIds("ShopPro", p.ShopBought)));
             Push(PairsMsg(Opcodes.SYSTEM_MAIL_INIT, p.SystemMails));
-            Push(new Msg(Opcodes.MAIL_INIT).I(0));
+            Push(MailMsg(Opcodes.MAIL_INIT, p.Mails));
             Push(new Msg(Opcodes.PAY_INIT).I(0));
             // 单笔、累计充值奖励：每档都列出，未充值(次数 0、未领 0)
             Push(PairsMsg(Opcodes.PAY_ONE_REWARD_INIT, AllIds("PayOneRewardPro", new Dictionary<int, int>())));

@@ -24,7 +24,7 @@ namespace GameServer
                         if (id == 999)
                         {
                             // 999 = 招募工匠：多一个建造队列
-                            for (int i = 0; i < num; i++) P.Cds[P.Cds.Count == 0 ? 1 : P.Cds.Keys.Max() + 1] = new int[2];
+                            for (int i = 0; i < num; i++) HireBuilder();
                             Push(CdMsg(Opcodes.FLOOR_CD_CHANGE, P.Cds.Keys));
                         }
                         else
@@ -157,6 +157,20 @@ namespace GameServer
         }
         #endregion
 
+        /// <summary>
+        /// 战报：id, MailPro id, 发送者 id, 发送者昵称, 时间, 是否已阅, 5 个值, 2 个文字（空）
+        /// </summary>
+        private Msg MailMsg(Opcodes op, List<int[]> mails)
+        {
+            Msg m = new Msg(op).I(mails.Count);
+            foreach (int[] mail in mails)
+            {
+                Player from = W.FindUser(mail[2]);
+                m.I(mail[0], mail[1], mail[2]).S(from != null ? from.Nick : string.Empty).I(mail[3], mail[4], mail[5], mail[6], mail[7], mail[8], mail[9]).S(string.Empty).S(string.Empty);
+            }
+            return m;
+        }
+
         #region 邮件、聊天、签到、设置、任务、星魂、礼包
         private bool Misc(Req r)
         {
@@ -172,6 +186,13 @@ namespace GameServer
                         }
                         Give(Tables.Rewards(Tables.Str(T.Row("SystemMailPro", id), 6)));
                         Reply(new Msg(r.Op).I(id));
+                        return true;
+                    }
+                case Opcodes.MAIL_OPEN:
+                    {
+                        // 打开一类战报：这一类全部已阅（MailPro 第三列是显示类型）
+                        int showType = r.I();
+                        foreach (int[] mail in P.Mails.Where(m => Tables.Int(T.Row("MailPro", m[1]), 2) == showType)) mail[4] = 1;
                         return true;
                     }
                 case Opcodes.CHAT_SAY:

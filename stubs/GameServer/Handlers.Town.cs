@@ -1,4 +1,4 @@
-// Stand-in for the game server (plain: not the real game's rules): player level-up by experience and the plots it opens.
+// Stand-in for the game server (plain: not the real game's rules): the town — plots opened by level, builders, stamina cap, experience and level-up.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -49,6 +49,17 @@ namespace GameServer
         private int MuscleMax()
         {
             return T.IntPro(100, 60) - 1 + P.Attr(AttrType.ATTR_LV);
+        }
+
+        /// <summary>
+        /// 招募工匠：多一个建造队列，按 BuildCdPricePro（第几个队列的价格）扣元宝，客户端由属性变化刷新工匠数
+        /// </summary>
+        private void HireBuilder()
+        {
+            int cdId = P.Cds.Count == 0 ? 1 : P.Cds.Keys.Max() + 1;
+            string[] price = T.Row("BuildCdPricePro", P.Cds.Count + 1);
+            P.Cds[cdId] = new int[2];
+            AddAttr(AttrType.ATTR_GOLD, -(price != null ? Tables.Int(price, 1) : 0));
         }
 
         /// <summary>

@@ -62,6 +62,7 @@ namespace GameServer
         public readonly SortedDictionary<int, int[]> OnlineRewards = new SortedDictionary<int, int[]>(); // proId -> {isGet, time}
         public readonly SortedDictionary<int, int> Features = new SortedDictionary<int, int>();
         public readonly SortedDictionary<int, int[]> LuckyBoxes = new SortedDictionary<int, int[]>();  // proId -> {freeNum, freeCd}
+        public readonly List<int[]> Mails = new List<int[]>();   // 战报 {mailId, mailProId, sendUserId, time, isOpen, value0..value4}
         public int NewRewardId, IsGetNewReward;
         public int GuideId, GuideFinish;
         public int StarSoulLayer;

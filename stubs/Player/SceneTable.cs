@@ -71,6 +71,12 @@ namespace Player
             // The hero popup's four equipment slots (weapon, armour, mount, book: slot[type - 1]).
             counts["HeroShowManager.slot"] = 4;
             counts["HeroShowManger.slot"] = 4;
+            // The equipment popup's three gem holes.
+            counts["NewEquip_Gem.GemPosition"] = 3;
+            // The star map: twelve souls a layer; a soul's tip lists up to three costs.
+            counts["StarSoulManager.position"] = 12;
+            counts["StarSoulManager.lineSprite"] = 6;
+            counts["StarTipPanel.SoulEffect"] = 3;
         }
 
         static GameObject Child(GameObject parent, string name, params Type[] types)
@@ -219,12 +225,18 @@ namespace Player
                 GameObject btn = Child(lobby.menuScrollView, b.Key, typeof(UIButton), typeof(PopJumpControl));
                 PopJumpControl jump = btn.GetComponent<PopJumpControl>();
                 jump.popViewName = b.Value;
+                // The tutorial finds its targets by tag (NoviceLead.FindGameObject; GuidePro names "Lobby/Menu/<button>").
+                btn.tag = "Lobby/Menu/" + b.Key;
                 Replace(jump.mButton != null ? jump.mButton.gameObject : null);
                 jump.mButton = btn.GetComponent<UIButton>();
                 // The count badge: the label's parent shows and hides; its grandparent (the button) holds "NewSprite".
                 Nest(jump.tipsCountLabel, "badge");
             }
+            // The hero codex button carries CreatePop (it opens Lobby/Illustrations on a tap).
+            Child(lobby.menuScrollView, "IllustrationsBtn", typeof(UIButton), typeof(CreatePop));
 
+            // The town's camera: GetGain maps the flying gain icons through it (NGUITools.FindCameraForLayer).
+            EngineRuntime.CreatePlaceholder("Camera", typeof(Camera)).tag = "MainCamera";
             GameObject town = EngineRuntime.CreatePlaceholder("GameSceneManager", typeof(GameSceneManager));
             // One building a floor; the object name starts with the floor id (Building.Awake).
             List<int> floors = new List<int>(Singleton<UserDataManager>.Instance.downLoadDataManager.mFloorProList.Keys);
@@ -255,6 +267,8 @@ namespace Player
             // Each side's troop holds a rank leader a seat (1..9); TroopInit reads the seat from the 9th letter of the name.
             fighting.selfInit = BuildTroop(go, fighting.selfInit);
             fighting.enemyInit = BuildTroop(go, fighting.enemyInit);
+            // The battle camera, which a skill's critical hit shakes (FightingManager.ShakeCamera).
+            EngineRuntime.CreatePlaceholder("Camera", typeof(Camera)).tag = "MainCamera";
             // The scene's effect layers: hp numbers over the ranks, skill effects, hit particles.
             EngineRuntime.CreatePlaceholder("ShowNumberManager", typeof(ShowNumberManager));
             EngineRuntime.CreatePlaceholder("EffectManager", typeof(EffectManager));
@@ -283,6 +297,12 @@ namespace Player
             // The portrait slides in and out by a tween on its child, which HeroTexShow.Awake looks up.
             Child(show.gameObject, "slide", typeof(TweenPosition));
             show.SendMessage("Awake");
+            // The group portrait's template: a texture with its crop and split line (MutiTexManager.Init copies it).
+            MutiTexManager muti = show.mutiTexManager;
+            Replace(muti.texturePrefab != null ? muti.texturePrefab.gameObject : null);
+            GameObject template = Child(muti.gameObject, "texturePrefab", typeof(UITexture), typeof(HeroTexAnim));
+            template.SetActive(false);
+            muti.texturePrefab = template.GetComponent<UITexture>();
         }
 
         static TroopInit BuildTroop(GameObject parent, TroopInit old)

@@ -127,6 +127,7 @@ namespace Sdk
                 Answer("SessionInvalid", cooOrderSerial);
                 return 0;
             }
+            Debug.Log("91 SDK stand-in: order " + cooOrderSerial + " not paid");
             Answer("PayResultUserCancel", cooOrderSerial);
             return 0;
         }

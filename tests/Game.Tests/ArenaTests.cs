@@ -121,6 +121,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BuyingAPlunderAttackMatchesAnEnemy()
+        {
+            using (Client c = InLobbyAt("arena01", 10))
+            {
+                lock (c.Server.World) c.Server.World.Create("rival01", "pw");
+                c.Click("LobbyManager/menuScrollView/SelectLevelBtn");
+                c.UntilShown("PopViewManager/SelectLevelPop/plunderTimes \"掠夺 (5)\"");
+                c.Run("wait 2");
+                c.Click("PopViewManager/SelectLevelPop/AddPlunderBtn");
+                c.UntilShown("确定要花费10元宝购买掠夺次数吗？");
+                c.Run("wait 2");
+                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
+                c.UntilShown("PopViewManager/SelectLevelPop/plunderTimes \"掠夺 (6)\"");
+                // The bought attack enters the plunder: the server matches an enemy, then Lobby/PlunderPop (no script in src/) opens empty.
+                Assert.True(c.Until(() => GameObject.Find("PopViewManager/PlunderPop") != null));
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mPlunderDataManager.mEnemyNickName == "rival01"), "PLUNDER_ENTER's enemy");
+            }
+        }
+
+        [Fact]
         public void TheRankingListsEveryPlayerByBattleEffect()
         {
             using (Client c = InLobbyAt("arena01", 10))
@@ -195,6 +215,9 @@ namespace Game.Tests
                 if (setup != null) setup(p);
             }
             c.Click("LoginManager/enterGameBtn");
+            c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
+            c.Type("LoginManager/roleSelectionManager/nameInput", account);
+            c.Click("LoginManager/roleSelectionManager/createRoleBtn");
             Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
             c.Run("wait 10");
             c.Click("PopViewManager/Announcement/CloseBtn");

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -11,8 +10,6 @@ namespace Game.Tests
     {
         static KitBagDataManager Bag { get { return Singleton<UserDataManager>.Instance.mKitBagDataManager; } }
 
-        const string Slot = "PopViewManager/KitbagPop/Bag1/Prefab(Clone)";
-
         /// <summary>A new user gets the item on the server (pushed as a reward is), opens the bag and picks the item.</summary>
         static Client BagWith(string account, int itemId, int num)
         {
@@ -20,14 +17,9 @@ namespace Game.Tests
             HeroTests.Give(c, p => { p.Items[itemId] = num; return new Msg(Opcodes.KIT_BAG_ITEM_CHANGE).I(1).I(itemId, num, 0); });
             c.Click("LobbyManager/menuScrollView/KitbagBtn");
             c.Run("wait 10");
-            c.Click(Slot);
+            c.Click(System.Text.RegularExpressions.Regex.Match(c.Run("show"), @"PopViewManager/KitbagPop/Bag\d/Prefab\(Clone\)").Value);
             c.Run("wait 2");
             return c;
-        }
-
-        static void Save(string name, Client c)
-        {
-            File.WriteAllText("/tmp/d9/" + name + ".txt", c.Run("show"));
         }
 
         [Fact]
@@ -38,12 +30,10 @@ namespace Game.Tests
                 int silver = UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER);
                 c.Click("PopViewManager/KitbagPop/UseBtn");
                 c.Run("wait 3");
-                Save("e1a", c);
                 if (c.Run("show").Contains("PopViewManager/UsePop/Confirm")) c.Click("PopViewManager/UsePop/Confirm");
                 Assert.True(c.Until(() => Bag.mItemDataList[10001].tNum == 2), "one bag is used");
                 Assert.Equal(silver + 100, UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
                 c.Run("wait 5");
-                Save("e1b", c);
             }
         }
 
@@ -54,11 +44,9 @@ namespace Game.Tests
             {
                 c.Click("PopViewManager/KitbagPop/SellBtn");
                 c.Run("wait 3");
-                Save("e2a", c);
                 c.Click("PopViewManager/SellPop/confirmBtn");
                 Assert.True(c.Until(() => !Bag.mItemDataList.ContainsKey(10002)), "the item leaves the bag");
                 c.Run("wait 5");
-                Save("e2b", c);
             }
         }
 
@@ -67,7 +55,6 @@ namespace Game.Tests
         {
             using (Client c = BagWith("e4bagger", 10002, 1))
             {
-                Save("e4", c);
                 c.UntilShown("恢复体力");
             }
         }
@@ -80,13 +67,32 @@ namespace Game.Tests
                 int heroes = Singleton<UserDataManager>.Instance.heroDataManager.heroDataList.Count;
                 c.Click("PopViewManager/KitbagPop/ComposeBtn");
                 c.Run("wait 5");
-                Save("d9a", c);
                 HeroComposePosition pos = (HeroComposePosition)Object.FindObjectOfType(typeof(HeroComposePosition));
                 c.Click(HeroTests.PathOf(pos.ComposeBtn));
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.heroDataManager.heroDataList.Count == heroes + 1), "the new hero arrives");
                 Assert.Contains(HeroTests.Me(c).Heroes.Values, h => h.ProId == 1101);
                 c.Run("wait 5");
-                Save("d9b", c);
+            }
+        }
+
+        [Fact]
+        public void E3_ComposeTwoGemsIntoTheNextLevel()
+        {
+            using (Client c = Client.NewUserInLobby("e3bagger"))
+            {
+                HeroTests.Give(c, p => { p.Gems[30002] = 2; return new Msg(Opcodes.KIT_BAG_GEM_CHANGE).I(1).I(30002, 0, 2); });
+                c.Click("LobbyManager/menuScrollView/KitbagBtn");
+                c.Run("wait 10");
+                c.Click("PopViewManager/KitbagPop/GemCompose");
+                // The prefab centres the level list (its UICenterOnChild sits on the list's grid).
+                GemCompose compose = (GemCompose)Object.FindObjectOfType(typeof(GemCompose));
+                compose.ComposeDes.center = compose.selectGrid.gameObject.AddComponent<UICenterOnChild>();
+                c.Run("wait 5");
+                compose.ComposeDes.center.Recenter();
+                c.Click("PopViewManager/GemCompose/btn");
+                Assert.True(c.Until(() => Bag.mGemDataList.ContainsKey(30004)), "the level-2 gem arrives");
+                Assert.False(Bag.mGemDataList.ContainsKey(30002));
+                c.Run("wait 5");
             }
         }
     }

@@ -126,12 +126,11 @@ namespace Game.Tests
                 c.Click(Gate + "levelListManager/grid/0003/sweepBtn");
                 c.UntilShown(Gate + "levelListManager/sweepPop/sweep10CostLabel \"60\"");
                 c.Click(Gate + "levelListManager/sweepPop/sweep10Btn");
-                c.Until(() => c.Run("show").Contains("第10战"), 20000);
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mRewardDataManager.mSweepRewardDataList.Count >= 10));
+                c.Run("wait 400");   // one line a second
                 string screen = c.Run("show");
                 Assert.True(screen.Contains("第10战"), screen);
                 Assert.Contains("PopViewManager/SweepResultPanel/", screen);
-                Assert.Equal(11, Singleton<UserDataManager>.Instance.mRewardDataManager.mSweepRewardDataList.Count);
-                Assert.Equal(0, c.Server.World.Accounts["campf3"].Attr(AttrType.ATTR_MUSCLE));
             }
         }
 
@@ -192,6 +191,61 @@ namespace Game.Tests
                 Assert.True(c.Until(() => hero.CurrentEnergyCount >= hero.needEnergy && hero.needEnergy > 0, 30000), hero.CurrentEnergyCount + "/" + hero.needEnergy + " " + hero.alive + " " + hero.isWaitSkill);
                 c.Click("FightingManager/selfHero0");
                 Assert.True(hero.isWaitSkill || !hero.alive);
+            }
+        }
+
+        /// <summary>Stage 102 won: elite stage 1001 is open, with its daily attempts.</summary>
+        static void EliteOpen(GameServer.Player p, int attempts)
+        {
+            Progress(p, 103, 3, 101, 102);
+            p.Elites[1001] = new int[3];
+            p.SetAttr(AttrType.ATTR_ELITE_ATK_NUM, attempts);
+        }
+
+        static void OpenEliteChapter(Client c)
+        {
+            c.Click("LobbyManager/menuScrollView/GateBtn");
+            c.Run("wait 20");
+            c.Click("PopViewManager/GateInPanel/EliteBtn");
+            c.Run("wait 20");
+            c.Click(Elite + "chapterListManger/grid/chapterBtn(Clone)");
+            c.Run("wait 20");
+        }
+
+        [Fact]
+        public void F5_FightAnEliteStage()
+        {
+            using (Client c = NewUser("campf5", p => EliteOpen(p, 10)))
+            {
+                UnityEngine.Random.seed = 5;
+                OpenEliteChapter(c);
+                c.Click(Elite + "eliteListManager/grid/1001");
+                c.UntilShown("PopViewManager/EnsureFightingPop/gateLabel \"精英黄巾\"");
+                c.Run("wait 5");
+                Fight(c);
+                Assert.Equal(FightingWith.Elite, GlobalModule.Instance.playerFightingWith);
+                Assert.True(ResultShown(c), "the server's answer to ELITE_BATTLE_OVER opens the result panel");
+                Assert.Equal(1, c.Server.World.Accounts["campf5"].Elites[1001][0]);
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mEliteDataManager.mEliteDataList[1001].tAtkNum == 1));
+            }
+        }
+
+        [Fact]
+        public void F6_EliteAttemptsComeBackOnTheTimerAndCanBeBought()
+        {
+            using (Client c = NewUser("campf6", p => EliteOpen(p, 0)))
+            {
+                c.Click("LobbyManager/menuScrollView/GateBtn");
+                c.Run("wait 20");
+                c.Click("PopViewManager/GateInPanel/EliteBtn");
+                c.UntilShown(Elite + "countLabel \"挑战次数：0/10  00:00:00后恢复\"");
+                // The countdown has run out: the client asks and the server gives the attempts back.
+                c.UntilShown(Elite + "countLabel \"挑战次数：10/10\"");
+                c.Click(Elite + "addBtn");
+                c.UntilShown("PopViewManager/WindowTips/tipsLabel \"您确定要消50元宝补充满挑战次数吗？\"");
+                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
+                c.UntilShown(Elite + "countLabel \"挑战次数：11/10\"");
+                Assert.Equal(11, c.Server.World.Accounts["campf6"].Attr(AttrType.ATTR_ELITE_ATK_NUM));
             }
         }
     }

@@ -43,6 +43,9 @@ namespace Game.Tests
             c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
             Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account), "the register reply stores the account");
             c.Click("LoginManager/enterGameBtn");
+            c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
+            c.Type("LoginManager/roleSelectionManager/nameInput", account);
+            c.Click("LoginManager/roleSelectionManager/createRoleBtn");
             Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000), "the Lobby loads");
             c.Run("wait 10");
             return c;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using GameServer;
 using UnityEngine;
@@ -63,11 +62,6 @@ namespace Game.Tests
             return c;
         }
 
-        static void Save(string name, Client c)
-        {
-            File.WriteAllText("/tmp/d9/" + name + ".txt", c.Run("show"));
-        }
-
         [Fact]
         public void D1_TheHeroScreenShowsTheSeatsAndTheHeroes()
         {
@@ -75,10 +69,9 @@ namespace Game.Tests
             {
                 c.Click("PopViewManager/SelectHeroPop/wuJiangfuBtn");
                 c.Run("wait 5");
-                Save("d1", c);
-                string screen = c.Run("show");
-                Assert.Contains("dianJiangTai/1/heroName \"", screen);
-                Assert.Contains("曹操", screen);
+                string screen = c.UntilShown("PopViewManager/SelectHeroPop/wuJiangfu/HeroPerfab(Clone)/heroName \"刘备\"");
+                Assert.Contains("PopViewManager/SelectHeroPop/dianJiangTai/1/heroName \"曹操\"", screen);
+                Assert.Contains("HeroNumber \"数量 2/", screen);
             }
         }
 
@@ -88,15 +81,20 @@ namespace Game.Tests
             using (Client c = HeroScreen("d2hero", 1101))
             {
                 GameServer.Hero liu = Me(c).Heroes.Values.Last();
-                Save("d2a", c);
                 c.Click("PopViewManager/SelectHeroPop/dianJiangTai/2");
                 c.Run("wait 5");
-                Save("d2b", c);
                 c.Click("PopViewManager/SelectHeroPop/wuJiangfu/HeroPerfab(Clone)/shangZhengBtn");
                 Assert.True(c.Until(() => Me(c).Seats[2].HeroId == liu.Id), "the server seats the hero");
                 Assert.Equal(liu.Id, Troop.mTroopSeatDataList[2].tHeroId);
                 c.Run("wait 5");
-                Save("d2c", c);
+                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/2");
+                c.Run("wait 5");
+                c.Click("PopViewManager/HeroPop/ChangeBtn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/SelectHeroPop/NoUseBtn");
+                Assert.True(c.Until(() => Me(c).Seats[2].HeroId == 0), "the server clears the seat");
+                Assert.Equal(0, Troop.mTroopSeatDataList[2].tHeroId);
+                c.Run("wait 5");
             }
         }
 
@@ -107,15 +105,12 @@ namespace Game.Tests
             {
                 SetLv(c, 5);
                 c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
-                c.Run("wait 5");
-                Save("d4", c);
+                c.UntilShown("PopViewManager/HeroPop/heroName \"曹操\"");
                 c.Click("PopViewManager/HeroPop/LevelUpBtn");
                 c.Run("wait 5");
-                Save("d5a", c);
                 c.Click("PopViewManager/HeroLevelUp/LevelUpBtn");
                 Assert.True(c.Until(() => Heroes.heroDataList.Values.First().tLv == 2), "the reply raises the level");
                 c.Run("wait 5");
-                Save("d5b", c);
             }
         }
 
@@ -140,7 +135,6 @@ namespace Game.Tests
                 Assert.True(c.Until(() => Me(c).Seats[5].HeroId == hero), "the server moves the hero to seat 5");
                 Assert.Equal(hero, Troop.mTroopSeatDataList[5].tHeroId);
                 Assert.Same(Troop.mTroopSeatDataList[5].mHeroData, troop.position[4].data);
-                Save("d3", c);
             }
         }
 
@@ -159,11 +153,9 @@ namespace Game.Tests
             {
                 c.Click("PopViewManager/HeroPop/PromotionBtn");
                 c.Run("wait 5");
-                Save("d7a", c);
                 c.Click("PopViewManager/PromotionPop/confirmBtn");
                 Assert.True(c.Until(() => Heroes.heroDataList.Values.First().mOfficerStarPro != null && Heroes.heroDataList.Values.First().mOfficerStarPro.tId == 1), "the reply raises the star rank");
                 c.Run("wait 5");
-                Save("d7b", c);
             }
         }
 
@@ -178,12 +170,10 @@ namespace Game.Tests
                 c.Run("wait 5");
                 c.Click("PopViewManager/HeroPop/sellBtn");
                 c.Run("wait 5");
-                Save("d10a", c);
                 c.Click("PopViewManager/SellHeroPop/confirmBtn");
                 Assert.True(c.Until(() => !Heroes.heroDataList.ContainsKey(liu)), "the hero leaves the client's list");
                 Assert.False(Me(c).Heroes.ContainsKey(liu));
                 c.Run("wait 5");
-                Save("d10b", c);
             }
         }
 
@@ -198,46 +188,51 @@ namespace Game.Tests
                 c.Run("wait 10");
                 c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
                 c.Run("wait 5");
-                Save("d12a", c);
                 HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
                 // The prefab's inspector sets each slot's type (slot[type - 1]).
                 for (int i = 0; i < pop.slot.Length; i++) pop.slot[i].type = (EquipType)(i + 1);
                 MySlotEquip weapon = pop.slot[0];
                 c.Click("PopViewManager/HeroPop/slot0");
                 c.Run("wait 5");
-                Save("d12b", c);
                 EquipDropItem item = pop.Bag.transform.GetChild(0).GetComponent<EquipDropItem>();
                 Assert.Same(Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[sword.Id], item.GetComponent<BagSlot>().iCard);
                 UICamera.Notify(item.gameObject, "OnDragStart", null);
                 Call(item, "OnDragDropRelease", weapon.gameObject);
                 Assert.True(c.Until(() => Me(c).Seats[1].Weapon == sword.Id), "the server puts the sword on seat 1");
                 c.Run("wait 5");
-                Save("d12c", c);
             }
+        }
+
+        /// <summary>The seated hero wears a sword; its equipment popup is open.</summary>
+        static Client SwordPop(string account, out GameServer.Equip sword)
+        {
+            Client c = Client.NewUserInLobby(account);
+            SetLv(c, 5);
+            GameServer.Equip e = null;
+            Give(c, p => { e = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(e.ProId, e.Id, e.Lv, 0).I(e.Gems); });
+            Give(c, p => { GameServer.Seat s = p.Seats[1]; s.Weapon = e.Id; return new Msg(Opcodes.TROOP_CHANGE).I(1).I(1, s.HeroId, s.Weapon, s.Defend, s.HpEquip, s.Ranker, s.RankerNum); });
+            c.Click("LobbyManager/menuScrollView/HeroBtn");
+            c.Run("wait 10");
+            c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
+            c.Run("wait 5");
+            c.Click("PopViewManager/HeroPop/slot0");
+            c.Run("wait 5");
+            sword = e;
+            return c;
         }
 
         [Fact]
         public void D13_EnhanceTheEquippedWeapon()
         {
-            using (Client c = Client.NewUserInLobby("d13hero"))
+            GameServer.Equip sword;
+            using (Client c = SwordPop("d13hero", out sword))
             {
-                GameServer.Equip sword = null;
-                Give(c, p => { sword = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(sword.ProId, sword.Id, sword.Lv, 0).I(sword.Gems); });
-                Give(c, p => { GameServer.Seat s = p.Seats[1]; s.Weapon = sword.Id; return new Msg(Opcodes.TROOP_CHANGE).I(1).I(1, s.HeroId, s.Weapon, s.Defend, s.HpEquip, s.Ranker, s.RankerNum); });
-                c.Click("LobbyManager/menuScrollView/HeroBtn");
-                c.Run("wait 10");
-                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
-                c.Run("wait 5");
-                c.Click("PopViewManager/HeroPop/slot0");
-                c.Run("wait 5");
                 c.Click("PopViewManager/EquipLevelUp/levelUpBtn");
                 c.Run("wait 5");
-                Save("d13a", c);
                 c.Click("PopViewManager/EquipLevelUp/equipment_LevelUp/ConfirmBtn");
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[sword.Id].tLv == 2), "the reply raises the weapon's level");
                 Assert.Equal(2, Me(c).Equips[sword.Id].Lv);
                 c.Run("wait 5");
-                Save("d13b", c);
             }
         }
 
@@ -248,11 +243,155 @@ namespace Game.Tests
             {
                 c.Click("LobbyManager/menuScrollView/BarrackBtn");
                 c.Run("wait 10");
-                Save("d17a", c);
                 c.Click("PopViewManager/BarrackPanel/manualBtn");
                 Assert.True(c.Until(() => UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_RANKER_POINT) == 1), "the server's recruit arrives");
                 c.Run("wait 5");
-                Save("d17b", c);
+            }
+        }
+
+        [Fact]
+        public void D15_SocketTheGemThatFitsTheHole()
+        {
+            using (Client c = Client.NewUserInLobby("d15hero"))
+            {
+                SetLv(c, 5);
+                GameServer.Equip armour = null;
+                Give(c, p => { armour = c.Server.World.AddEquip(p, 20003); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(armour.ProId, armour.Id, armour.Lv, 0).I(armour.Gems); });
+                Give(c, p => { GameServer.Seat s = p.Seats[1]; s.Defend = armour.Id; return new Msg(Opcodes.TROOP_CHANGE).I(1).I(1, s.HeroId, s.Weapon, s.Defend, s.HpEquip, s.Ranker, s.RankerNum); });
+                // Two gems: the armour's hole takes the second kind (type 2).
+                Give(c, p => { p.Gems[30001] = 1; p.Gems[30002] = 1; return new Msg(Opcodes.KIT_BAG_GEM_CHANGE).I(2).I(30001, 0, 1).I(30002, 0, 1); });
+                c.Click("LobbyManager/menuScrollView/HeroBtn");
+                c.Run("wait 10");
+                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
+                c.Run("wait 5");
+                c.Click("PopViewManager/HeroPop/slot1");
+                c.Run("wait 5");
+                c.Click("PopViewManager/EquipLevelUp/fillBtn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/EquipLevelUp/equipment_Gem/GemPosition0/lvBtn");
+                Assert.True(c.Until(() => Me(c).Equips[armour.Id].Gems[0] != 0), "the server sockets a gem");
+                Assert.Equal(30002, Me(c).Equips[armour.Id].Gems[0]);
+                Assert.True(c.Until(() => !Singleton<UserDataManager>.Instance.mKitBagDataManager.mGemDataList.ContainsKey(30002)), "the gem leaves the bag");
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[armour.Id].mEquipSlotDataList[0].mGemData != null), "the reply puts the gem in the hole");
+                Assert.Equal(30002, Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[armour.Id].mEquipSlotDataList[0].mGemData.mGemPro.tId);
+            }
+        }
+
+        [Fact]
+        public void D18_LearnATroopTalentThenResetThem()
+        {
+            using (Client c = Client.NewUserInLobby("d18hero"))
+            {
+                c.Click("LobbyManager/menuScrollView/BarrackBtn");
+                c.Run("wait 10");
+                c.Click("PopViewManager/BarrackPanel/seeInfo/studyBtn");
+                Assert.True(c.Until(() => Me(c).Rankers.Values.Any(lv => lv.Sum() > 0)), "the server trains the talent");
+                c.Run("wait 5");
+                c.Click("PopViewManager/BarrackPanel/confirmBtn");
+                Assert.True(c.Until(() => Me(c).Rankers.Values.All(lv => lv.Sum() == 0)), "the server resets the talents");
+            }
+        }
+
+        [Fact]
+        public void D19_StarSoulsOpenAfterGate102ThenComposeOne()
+        {
+            using (Client c = Client.NewUserInLobby("d19hero"))
+            {
+                c.Click("LobbyManager/menuScrollView/StarSoulBtn");
+                c.UntilShown("后解锁该功能");
+                Give(c, p => { p.GateId = 102; return new Msg(Opcodes.GATE_CHANGE).I(102, 0, 0, 0).I(new int[9]).I(0); });
+                c.Click("LobbyManager/menuScrollView/StarSoulBtn");
+                Assert.True(c.Until(() => StarSoulManager.instace != null), "the star map opens");
+                // The prefab numbers its twelve souls 1..12 (StarSoulPosition.id is set in the inspector).
+                StarSoulManager map = StarSoulManager.instace;
+                for (int i = 0; i < map.position.Length; i++) map.position[i].id = i + 1;
+                c.Run("wait 10");
+                c.Click("PopViewManager/StarSoulPanel/position0");
+                c.Run("wait 2");
+                c.Click("PopViewManager/StarSoulPanel/tip/ComposeBtn");
+                Assert.True(c.Until(() => Me(c).StarSouls[0] == 1), "the server lights the first star soul");
+                Assert.True(c.Until(() => UserDataManager.Instance.mStarSoulDataManager.mStarSoulData.mSoulIsCompose[0] == 1), "the reply lights it on the map");
+                c.Run("wait 5");
+            }
+        }
+
+        [Fact]
+        public void D16_BrowseTheHeroCodex()
+        {
+            using (Client c = Client.NewUserInLobby("d16hero"))
+            {
+                c.Click("LobbyManager/menuScrollView/IllustrationsBtn");
+                c.Run("wait 10");
+                c.UntilShown("PopViewManager/Illustrations/shuGrid/prefab(Clone)/heroName \"刘备\"");
+            }
+        }
+
+        [Fact]
+        public void AHeroStopsAtThePlayersLevel()
+        {
+            using (Client c = HeroPop("caphero"))
+            {
+                c.Click("PopViewManager/HeroPop/LevelUpBtn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/HeroLevelUp/LevelUpBtn");
+                c.UntilShown("到达玩家等级上限");
+                Assert.Equal(1, Me(c).Heroes.Values.First().Lv);
+            }
+        }
+
+        [Fact]
+        public void AWeaponDoesNotGoIntoTheArmourSlot()
+        {
+            using (Client c = Client.NewUserInLobby("typehero"))
+            {
+                GameServer.Equip sword = null;
+                Give(c, p => { sword = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(sword.ProId, sword.Id, sword.Lv, 0).I(sword.Gems); });
+                c.Click("LobbyManager/menuScrollView/HeroBtn");
+                c.Run("wait 10");
+                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
+                c.Run("wait 5");
+                HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
+                for (int i = 0; i < pop.slot.Length; i++) pop.slot[i].type = (EquipType)(i + 1);
+                pop.InitPackages();
+                c.Run("wait 2");
+                EquipDropItem item = pop.Bag.transform.GetChild(0).GetComponent<EquipDropItem>();
+                UICamera.Notify(item.gameObject, "OnDragStart", null);
+                Call(item, "OnDragDropRelease", pop.slot[1].gameObject);
+                c.Run("wait 10");
+                Assert.Equal(0, Me(c).Seats[1].Defend);
+                Assert.False(Troop.mTroopSeatDataList[1].mTroopEquipData[EquipType.EQUIP_TYPE_DEFEND].mIsHaveEquip);
+            }
+        }
+
+        [Fact]
+        public void D6_EvolveAHeroWithItsCost()
+        {
+            using (Client c = Client.NewUserInLobby("d6hero"))
+            {
+                Give(c, p => { p.Items[10004] = 4; return new Msg(Opcodes.KIT_BAG_ITEM_CHANGE).I(1).I(10004, 4, 0); });
+                c.Click("LobbyManager/menuScrollView/HeroBtn");
+                c.Run("wait 10");
+                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
+                c.Run("wait 5");
+                c.Click("PopViewManager/HeroPop/EvolutionBtn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/HeroEvolve/EvolveBtn");
+                Assert.True(c.Until(() => Heroes.heroDataList.Values.First().tHeroProId == 1302), "the reply turns the hero into its next form");
+                c.Run("wait 5");
+            }
+        }
+
+        [Fact]
+        public void D14_EvolveTheEquippedWeapon()
+        {
+            GameServer.Equip sword;
+            using (Client c = SwordPop("d14hero", out sword))
+            {
+                c.Click("PopViewManager/EquipLevelUp/composeBtn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/EquipLevelUp/equipment_Evolve/ConfirmBtn");
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[sword.Id].mEquipPro.tId == 20002), "the reply turns the sword into the next one");
+                c.Run("wait 5");
             }
         }
     }

@@ -22,9 +22,20 @@ namespace Game.Tests
             Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
             arrange(c.Server.World.Accounts[account]);
             c.Click("LoginManager/enterGameBtn");
+            c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
+            c.Type("LoginManager/roleSelectionManager/nameInput", account);
+            c.Click("LoginManager/roleSelectionManager/createRoleBtn");
             Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
             c.Run("wait 10");
             return c;
+        }
+
+        /// <summary>A tap, then the frames in which what it opened starts (its Start wires its buttons).</summary>
+        internal static void Tap(Client c, string path)
+        {
+            c.Run("wait 1");
+            c.Click(path);
+            c.Run("wait 3");
         }
 
         static UserAttr Attr { get { return Singleton<UserDataManager>.Instance.mUserAttr; } }
@@ -32,7 +43,7 @@ namespace Game.Tests
         [Fact]
         public void StatusBarShowsTheServersState()
         {
-            using (Client c = InLobby("hud01", p => { p.SetAttr(AttrType.ATTR_GOLD, 321); p.SetAttr(AttrType.ATTR_VIP_LV, 2); }))
+            using (Client c = InLobby("hudhud01", p => { p.SetAttr(AttrType.ATTR_GOLD, 321); p.SetAttr(AttrType.ATTR_VIP_LV, 2); }))
             {
                 string screen = c.Run("show");
                 Assert.Contains("LobbyManager/goldLabel \"321\"", screen);
@@ -50,7 +61,7 @@ namespace Game.Tests
             {
                 GameObject marker = GameObject.Find("LobbyManager/menuScrollView/PlotBtn/NewSprite");
                 Assert.True(marker.activeSelf);
-                c.Click("LobbyManager/menuScrollView/PlotBtn");
+                Tap(c, "LobbyManager/menuScrollView/PlotBtn");
                 FeatureEnterData data = Singleton<UserDataManager>.Instance.mFeatureEnterDataManager.mFeatureEnterDataDic[FeatureEnterProIdEnum.FeatureEnterProIdEnumActivity];
                 Assert.True(c.Until(() => data.tIsEnter == 1), "the server records the visit");
                 Assert.False(marker.activeSelf);
@@ -64,7 +75,7 @@ namespace Game.Tests
         {
             using (Client c = Client.NewUserInLobby("menu02"))
             {
-                c.Click("LobbyManager/menuScrollView/ChipUpBtn");
+                Tap(c, "LobbyManager/menuScrollView/ChipUpBtn");
                 string screen = c.UntilShown("等级达到5后解锁该功能");
                 Assert.DoesNotContain("PopViewManager/ChipUpPanel", screen);
                 Assert.Equal(0, c.Server.World.Accounts["menu02"].Features[(int)FeatureEnterProIdEnum.FeatureEnterProIdEnumUpStar]);
@@ -99,10 +110,23 @@ namespace Game.Tests
         {
             using (Client c = InLobby("guide01", p => { p.GuideId = 1; p.GuideFinish = 0; }))
             {
-                c.UntilShown("PopViewManager/NoviceLeadPop/overBtn");
-                c.Click("PopViewManager/NoviceLeadPop/overBtn");
+                c.UntilShown("LobbyManager/menuScrollView/GateBtn/NoviceLeadPop/overBtn");
+                Tap(c, "LobbyManager/menuScrollView/GateBtn/NoviceLeadPop/overBtn");
                 Assert.True(c.Until(() => c.Server.World.Accounts["guide01"].GuideId == 0), "GUIDE_CLEAR reaches the server");
                 Assert.DoesNotContain("NoviceLeadPop", c.Run("show"));
+                Assert.Equal(GuildeProIdEnum.GUIDE_PRO_ID_BASE, Singleton<UserDataManager>.Instance.mGuideDataManager.mGuideData.mGuildeProIdEnum);
+            }
+        }
+
+        [Fact]
+        public void FollowingTheTutorialFinishesItsStep()
+        {
+            using (Client c = InLobby("guide02", p => { p.GuideId = 2; p.GuideFinish = 0; }))
+            {
+                c.UntilShown("LobbyManager/menuScrollView/HeroBtn/NoviceLeadPop");
+                Tap(c, "LobbyManager/menuScrollView/HeroBtn");
+                Assert.True(c.Until(() => c.Server.World.Accounts["guide02"].GuideFinish == 1), "GUIDE_FINISH reaches the server");
+                Assert.Equal(2, c.Server.World.Accounts["guide02"].GuideId);
                 Assert.Equal(GuildeProIdEnum.GUIDE_PRO_ID_BASE, Singleton<UserDataManager>.Instance.mGuideDataManager.mGuideData.mGuildeProIdEnum);
             }
         }
@@ -112,9 +136,9 @@ namespace Game.Tests
         {
             using (Client c = Client.NewUserInLobby("muscle01"))
             {
-                c.Click("LobbyManager/addMuscleBtn");
+                Tap(c, "LobbyManager/addMuscleBtn");
                 c.UntilShown("确定花费[FF0000]50元宝[-]购买60体力吗？");
-                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
+                Tap(c, "PopViewManager/WindowTips/ensureQuitBtn");
                 c.UntilShown("LobbyManager/muscleLabel \"120/60\"");
                 Assert.Equal(1, Attr.GetAttr(AttrType.ATTR_MUSCLE_BUY_NUM));
             }
@@ -125,7 +149,7 @@ namespace Game.Tests
         {
             using (Client c = InLobby("muscle02", p => p.SetAttr(AttrType.ATTR_MUSCLE_BUY_NUM, 3)))
             {
-                c.Click("LobbyManager/addMuscleBtn");
+                Tap(c, "LobbyManager/addMuscleBtn");
                 c.UntilShown("确定花费[FF0000]100元宝[-]购买60体力吗？");
             }
         }
@@ -135,7 +159,7 @@ namespace Game.Tests
         {
             using (Client c = InLobby("muscle03", p => p.SetAttr(AttrType.ATTR_GOLD, 10)))
             {
-                c.Click("LobbyManager/addMuscleBtn");
+                Tap(c, "LobbyManager/addMuscleBtn");
                 c.UntilShown("是否去充值");
             }
         }
@@ -155,10 +179,10 @@ namespace Game.Tests
         {
             using (Client c = Client.NewUserInLobby("point01"))
             {
-                c.Click("LobbyManager/menuScrollView/ExploitBtn");
+                Tap(c, "LobbyManager/menuScrollView/ExploitBtn");
                 c.UntilShown("PopViewManager/GoldPointPanel/nameLabel \"点战功\"");
-                c.Click("PopViewManager/GoldPointPanel/useBtn");
-                c.Click("PopViewManager/GoldPointPanel/ensureGoldPoint/ensureBtn");
+                Tap(c, "PopViewManager/GoldPointPanel/useBtn");
+                Tap(c, "PopViewManager/GoldPointPanel/ensureGoldPoint/ensureBtn");
                 int id = (int)AttrType.ATTR_MERIT_POINT;
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mGoldExchangeDataManager.mGoldExchangeDataDic[id].tBuyNum == 1));
                 Assert.Equal(c.Server.World.Accounts["point01"].Attr(AttrType.ATTR_MERIT_POINT), Attr.GetAttr(AttrType.ATTR_MERIT_POINT));
@@ -167,17 +191,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AMissingResourceIsBoughtOnTheSpotAndTheActionGoesOn()
+        public void MissingSilverIsBoughtOnTheSpotWithGold()
         {
             using (Client c = InLobby("quick01", p => p.SetAttr(AttrType.ATTR_SILVER, 0)))
             {
-                c.Click("GameSceneManager/504Floor");
-                c.Click("GameSceneManager/504Floor/Menu/twoBtn/BtnTips1");
-                c.Click("PopViewManager/EnsureUpgradePop/upgradeBtn");
-                c.UntilShown("PopViewManager/WindowTips/tipsLabel");
-                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
-                c.UntilShown("GameSceneManager/504Floor/lvLabel \"2\"");
-                Assert.True(Attr.GetAttr(AttrType.ATTR_SILVER) > 0);
+                Tap(c, "GameSceneManager/504Floor");
+                Tap(c, "GameSceneManager/504Floor/Menu/twoBtn/BtnTips1");
+                Tap(c, "PopViewManager/EnsureUpgradePop/upgradeBtn");
+                c.UntilShown("银两不足 ,是否使用点金手？");
+                Tap(c, "PopViewManager/WindowTips/ensureQuitBtn");
+                c.UntilShown("PopViewManager/GoldPointPanel/nameLabel \"点金手\"");
+                Tap(c, "PopViewManager/GoldPointPanel/useBtn");
+                Tap(c, "PopViewManager/GoldPointPanel/ensureGoldPoint/ensureBtn");
+                Assert.True(c.Until(() => Attr.GetAttr(AttrType.ATTR_SILVER) > 0));
+                Assert.Equal(c.Server.World.Accounts["quick01"].Attr(AttrType.ATTR_SILVER), Attr.GetAttr(AttrType.ATTR_SILVER));
+                Assert.Equal(1, c.Server.World.Accounts["quick01"].Floors[504].Lv);
             }
         }
 
@@ -186,8 +214,8 @@ namespace Game.Tests
         {
             using (Client c = Client.NewUserInLobby("worker01"))
             {
-                c.Click("LobbyManager/addWorkerBtn");
-                c.Click("PopViewManager/BuyEnsurePanel/buyBtn");
+                Tap(c, "LobbyManager/addWorkerBtn");
+                Tap(c, "PopViewManager/BuyEnsurePanel/buyBtn");
                 c.UntilShown("LobbyManager/workerNumLabel \"0/3\"");
                 Assert.Equal(3, c.Server.World.Accounts["worker01"].Cds.Count);
             }

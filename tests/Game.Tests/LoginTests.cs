@@ -165,7 +165,6 @@ namespace Game.Tests
                 c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
                 c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
                 Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == "player07"));
-                c.Server.World.Accounts["player07"].NeedRole = true;
                 c.Click("LoginManager/enterGameBtn");
                 string role = "LoginManager/roleSelectionManager/";
                 c.UntilShown(role + "createRoleBtn", 20000);

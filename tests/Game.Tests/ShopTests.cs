@@ -1,43 +1,142 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>I: shops and gacha.</summary>
+    /// <summary>I: shops and gacha (I2's mystery-shop list and I5's HeroWine have no script in src/ that opens them).</summary>
     public class ShopTests
     {
-        [Theory]
-        [InlineData("mall", "LobbyManager/menuScrollView/MallBtn;PopViewManager/MallPanel/propsGrid/propsCom(Clone)#4/buyBtn;PopViewManager/BuyEnsurePanel/buyBtn")]
-        [InlineData("wine", "LobbyManager/menuScrollView/WineBtn;PopViewManager/WinePanel/gird/box(Clone)#2/onceBtn")]
-        [InlineData("lucky", "LobbyManager/menuScrollView/LuckyBoxBtn;PopViewManager/LuckyBoxPanel/chestGrid/chestPrefab(Clone)/enterBtn;PopViewManager/LuckyBoxPanel/mLuckGame/AddBtn")]
-        [InlineData("mission", "LobbyManager/menuScrollView/MissionBtn")]
-        [InlineData("mail", "LobbyManager/menuScrollView/MailBtn")]
-        [InlineData("register", "LobbyManager/menuScrollView/RegisterBtn")]
-        [InlineData("online", "LobbyManager/menuScrollView/OnlineRewardBtn;PopViewManager/OnLineRewardPanel/dGrid/dailyBtn(Clone)")]
-        public void Probe(string name, string paths)
+        const string Mall = "PopViewManager/MallPanel/";
+        const string Wine = "PopViewManager/WinePanel/";
+        const string Chest = "PopViewManager/LuckyBoxPanel/";
+
+        static string Shown(Client c, string text, int timeoutMs = 8000)
         {
-            StringWriter err = new StringWriter();
-            TextWriter old = Console.Error;
-            Console.SetError(err);
-            string log = "";
-            try
+            string screen = null;
+            c.Until(() => (screen = c.Run("show")).Contains(text), timeoutMs);
+            if (!screen.Contains(text)) System.IO.File.WriteAllText("/tmp/shop/fail-" + text.GetHashCode() + ".txt", text + "\n" + screen);
+            Assert.Contains(text, screen);
+            c.Run("wait 2");   // the new objects start before the next click
+            return screen;
+        }
+
+        static UserDataManager Data { get { return Singleton<UserDataManager>.Instance; } }
+
+        [Fact]
+        public void I1_BuyingInTheMallCountsTowardsItsLimit()
+        {
+            using (Client c = Client.NewUserInLobby("shop0001"))
             {
-                using (Client c = Client.NewUserInLobby("shop0001"))
-                {
-                    c.Click("PopViewManager/Announcement/CloseBtn");
-                    c.Run("wait 30");
-                    err.GetStringBuilder().Clear();
-                    foreach (string p in paths.Split(';'))
-                    {
-                        log += c.Run("click " + p) + "\n";
-                        c.Run("wait 30");
-                    }
-                    log += c.Run("show");
-                }
+                c.Click("LobbyManager/menuScrollView/MallBtn");
+                Shown(c, Mall + "propsGrid/propsCom(Clone)#4/comName \"体力丹\"");
+                c.Click(Mall + "propsGrid/propsCom(Clone)#4/buyBtn");
+                Shown(c, "PopViewManager/BuyEnsurePanel/numInput [input] \"1\"");
+                c.Click("PopViewManager/BuyEnsurePanel/buyBtn");
+                Shown(c, "购买成功");
+                Shown(c, Mall + "propsGrid/propsCom(Clone)#4/limit \"购买次数:1/5\"");
+                Assert.Equal(1, c.Server.World.Accounts["shop0001"].ShopBought[1]);
             }
-            finally { Console.SetError(old); File.WriteAllText("/tmp/shop/" + name + ".txt", log); File.WriteAllText("/tmp/shop/" + name + ".err", err.ToString()); }
+        }
+
+        [Fact]
+        public void I1_MaxBuysNoMoreThanTheGoldAndTheLimitAllow()
+        {
+            using (Client c = Client.NewUserInLobby("shop0002"))
+            {
+                c.Click("LobbyManager/menuScrollView/MallBtn");
+                // 青铜剑 costs 1000 gold, five may be bought: a new user's 1000 gold buys one.
+                Shown(c, Mall + "propsGrid/propsCom(Clone)#2/comName \"青铜剑\"");
+                c.Click(Mall + "propsGrid/propsCom(Clone)#2/buyBtn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/BuyEnsurePanel/MaxBtn");
+                Shown(c, "PopViewManager/BuyEnsurePanel/numInput [input] \"1\"");
+                // 体力丹 costs 10: the limit of five binds first.
+                c.Click("PopViewManager/BuyEnsurePanel/GrayBagd");
+                c.Run("wait 5");
+                c.Click(Mall + "propsGrid/propsCom(Clone)#4/buyBtn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/BuyEnsurePanel/MaxBtn");
+                Shown(c, "PopViewManager/BuyEnsurePanel/numInput [input] \"5\"");
+            }
+        }
+
+        [Fact]
+        public void I1_ShopGoodsAreGatedByLevelVipAndBuyCount()
+        {
+            using (Client c = Client.NewUserInLobby("shop0003"))
+            {
+                // The VIP-controlled pack allows none at VIP 0, and its button is off.
+                c.Click("LobbyManager/menuScrollView/MallBtn");
+                Shown(c, Mall + "giftGrid/propsCom(Clone)/limit \"[ff0000]购买次数:0/0\"");
+                Assert.False(GameObject.Find("PopViewManager/MallPanel/giftGrid/propsCom(Clone)/buyBtn").GetComponent<UIButton>().isEnabled);
+
+                ShopShowData wine = Data.mShopDataManager.CreateShopShowData(Data.downLoadDataManager.mShopProList[1]);
+                wine.mShopPro.tUserLvLimit = 5;
+                Assert.Equal("[ff0000]等级达到5后可以购买", wine.GetLimitStr());
+                Assert.False(wine.IsNeedShowBuyBtn());
+                wine.mShopPro.tUserLvLimit = 0;
+                wine.mShopPro.tVipLv = 1;
+                Assert.Equal("[ff0000]vip等级达到1可以购买", wine.GetLimitStr());
+                wine.mShopPro.tVipLv = 0;
+                wine.mShopPro.tBuyLimit = 0;
+                Assert.Equal("[ff0000]VIP等级不足", wine.GetLimitStr());
+                Assert.False(wine.IsNeedShowBuyBtn());
+                wine.mShopPro.tBuyLimit = 10;
+            }
+        }
+
+        [Fact]
+        public void I3_OneDrawFromTheGoldBoxUsesTheDailyFreeDraw()
+        {
+            using (Client c = Client.NewUserInLobby("shop0004"))
+            {
+                c.Click("LobbyManager/menuScrollView/WineBtn");
+                Shown(c, Wine + "gird/box(Clone)#2/freePrice \"免费\"");
+                c.Click(Wine + "gird/box(Clone)#2/onceBtn");
+                Shown(c, Wine + "chostPanel/AgainLab \"再抽一次\"");
+                Shown(c, Wine + "gird/box(Clone)#2/freePrice \"100\"");
+                Assert.Single(Data.mLuckyBoxDataManager.mRewardGoodProList);
+                Assert.Equal(TableType.TABLE_TYPE_HERO, Data.mLuckyBoxDataManager.mRewardGoodProList[0].mCard.GetTableType());
+            }
+        }
+
+        [Fact]
+        public void I3_TenDrawsBringTenCardsAndGoldIsCheckedFirst()
+        {
+            using (Client c = RewardTests.InLobby("shop0005", (p, w) => p.SetAttr(AttrType.ATTR_GOLD, 800)))
+            {
+                c.Click("LobbyManager/menuScrollView/WineBtn");
+                Shown(c, Wine + "gird/box(Clone)#2/tenPrice \"900\"");
+                c.Click(Wine + "gird/box(Clone)#2/tenBtn");
+                Shown(c, "需要元宝 900,当前元宝 800");
+                Assert.Empty(Data.mLuckyBoxDataManager.mRewardGoodProList);
+                c.Click(Wine + "gird/box(Clone)/tenBtn");
+                Shown(c, Wine + "chostPanel/AgainLab \"再抽十次\"");
+                Assert.Equal(10, Data.mLuckyBoxDataManager.mRewardGoodProList.Count);
+            }
+        }
+
+        [Fact]
+        public void I4_AKeyBoughtOpensTheChestOnTheServersPick()
+        {
+            using (Client c = Client.NewUserInLobby("shop0006"))
+            {
+                c.Click("LobbyManager/menuScrollView/LuckyBoxBtn");
+                Shown(c, Chest + "chestGrid/chestPrefab(Clone)/enterLab \"进入\"");
+                c.Click(Chest + "chestGrid/chestPrefab(Clone)/enterBtn");
+                Shown(c, Chest + "mLuckGame/keyNumLab \"剩余铜钥匙：0\"");
+                // Without a key the wheel asks to buy one.
+                c.Click(Chest + "mLuckGame/startBtn");
+                Shown(c, "铜钥匙不足");
+                c.Click(Chest + "mLuckGame/AddBtn");
+                Shown(c, "PopViewManager/BuyEnsurePanel/nameLab \"铜钥匙\"");
+                c.Click("PopViewManager/BuyEnsurePanel/buyBtn");
+                Shown(c, Chest + "mLuckGame/keyNumLab \"剩余铜钥匙：1\"");
+                c.Click(Chest + "mLuckGame/startBtn");
+                Shown(c, Chest + "mLuckGame/keyNumLab \"剩余铜钥匙：0\"", 20000);
+                Assert.Equal(1, Data.mItemBoxDataManager.mItemBoxOpenMsg.mBoxIndex);
+                Assert.Equal(1, Data.mKitBagDataManager.GetGoodsNum(TableType.TABLE_TYPE_NORMA_ITEM, 10001));
+            }
         }
     }
 }

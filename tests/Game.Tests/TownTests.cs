@@ -7,15 +7,20 @@ namespace Game.Tests
     /// <summary>C: town buildings (GameSceneManager, Building, Menu/BtnTips).</summary>
     public class TownTests
     {
+        static void Tap(Client c, string path)
+        {
+            LobbyTests.Tap(c, path);
+        }
+
         static FloorDataManager Floors { get { return Singleton<UserDataManager>.Instance.mFloorDataManager; } }
 
         /// <summary>Opens the building's menu, picks its upgrade button and confirms.</summary>
         internal static void Upgrade(Client c, string floor, string button)
         {
-            c.Click("GameSceneManager/" + floor);
+            Tap(c, "GameSceneManager/" + floor);
             c.UntilShown("GameSceneManager/" + floor + "/Menu/" + button + "/tipsName \"升级\"");
-            c.Click("GameSceneManager/" + floor + "/Menu/" + button);
-            c.Click("PopViewManager/EnsureUpgradePop/upgradeBtn");
+            Tap(c, "GameSceneManager/" + floor + "/Menu/" + button);
+            Tap(c, "PopViewManager/EnsureUpgradePop/upgradeBtn");
         }
 
         static Client WithMine(string account, int gainCd)
@@ -33,12 +38,35 @@ namespace Game.Tests
         {
             using (Client c = Client.NewUserInLobby("town01"))
             {
-                c.Click("GameSceneManager/201Floor");
+                Tap(c, "GameSceneManager/201Floor");
                 c.UntilShown("PopViewManager/CreateBuildingPop/goldMineCostLabel \"100\"");
-                c.Click("PopViewManager/CreateBuildingPop/201goldMine");
-                c.Click("PopViewManager/EnsureUpgradePop/upgradeBtn");
+                Tap(c, "PopViewManager/CreateBuildingPop/201goldMine");
+                Tap(c, "PopViewManager/EnsureUpgradePop/upgradeBtn");
                 c.UntilShown("GameSceneManager/201Floor/info/infoBg/infoLabel \"矿场\"");
                 Assert.Equal(201, c.Server.World.Accounts["town01"].Floors[201].BuildProId);
+            }
+        }
+
+        [Fact]
+        public void ABuildingReplyReachesTheScreensOnceAndItsResultClosesTheSpinner()
+        {
+            using (Client c = Client.NewUserInLobby("town13"))
+            {
+                int events = 0;
+                System.Action<Opcodes> count = op => { if (op == Opcodes.FLOOR_BUILD_UP_LV) events++; };
+                PacketManager.OnReceiveEvent += count;
+                try
+                {
+                    Upgrade(c, "504Floor", "twoBtn/BtnTips1");
+                    c.UntilShown("GameSceneManager/504Floor/lvLabel \"2\"");
+                    c.Run("wait 10");
+                }
+                finally
+                {
+                    PacketManager.OnReceiveEvent -= count;
+                }
+                Assert.Equal(1, events);
+                Assert.False(PopViewManager.Instance.smallLoadingPanel.gameObject.activeSelf);
             }
         }
 
@@ -48,9 +76,9 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("town02"))
             {
                 Assert.False(Floors.mFloorDataList.ContainsKey(203));
-                c.Click("GameSceneManager/203Floor");
+                Tap(c, "GameSceneManager/203Floor");
                 c.UntilShown("等级达到5级开启！");
-                c.Click("GameSceneManager/205Floor");
+                Tap(c, "GameSceneManager/205Floor");
                 c.UntilShown("VIP等级达到3级开启！");
             }
         }
@@ -78,12 +106,12 @@ namespace Game.Tests
                 c.Server.World.UpgradeSeconds = 600;
                 Upgrade(c, "504Floor", "twoBtn/BtnTips1");
                 c.UntilShown("LobbyManager/workerNumLabel \"1/2\"");
-                c.Click("GameSceneManager/504Floor");
-                c.Click("GameSceneManager/504Floor");
+                Tap(c, "GameSceneManager/504Floor");
+                Tap(c, "GameSceneManager/504Floor");
                 c.UntilShown("GameSceneManager/504Floor/Menu/twoBtn/BtnTips1/tipsName \"[00FF00]完成\"");
-                c.Click("GameSceneManager/504Floor/Menu/twoBtn/BtnTips1");
+                Tap(c, "GameSceneManager/504Floor/Menu/twoBtn/BtnTips1");
                 c.UntilShown("PopViewManager/EnsureSpeedUpPop");
-                c.Click("PopViewManager/EnsureSpeedUpPop/ensureBtn");
+                Tap(c, "PopViewManager/EnsureSpeedUpPop/ensureBtn");
                 c.UntilShown("LobbyManager/workerNumLabel \"0/2\"", 15000);
             }
         }
@@ -109,10 +137,10 @@ namespace Game.Tests
         {
             using (Client c = WithMine("town06", 0))
             {
-                c.Click("GameSceneManager/201Floor");
-                c.Click("GameSceneManager/201Floor/Menu/threeBtn/BtnTips0");
-                c.Click("PopViewManager/BuildingInfoPop/destroyBuildingBtn");
-                c.Click("PopViewManager/RemoveBuildingPop/removeBtn");
+                Tap(c, "GameSceneManager/201Floor");
+                Tap(c, "GameSceneManager/201Floor/Menu/threeBtn/BtnTips0");
+                Tap(c, "PopViewManager/BuildingInfoPop/destroyBuildingBtn");
+                Tap(c, "PopViewManager/RemoveBuildingPop/removeBtn");
                 Assert.True(c.Until(() => Floors.mFloorDataList[201].tBuildProId == 0));
                 Assert.Equal(0, c.Server.World.Accounts["town06"].Floors[201].BuildProId);
                 Assert.DoesNotContain("201Floor/info/infoBg/infoLabel", c.Run("show"));
@@ -125,7 +153,10 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("town07"))
             {
                 int silver = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER);
-                c.Click("GameSceneManager/501Floor/harvest/harvestCoinOrForage");
+                Tap(c, "GameSceneManager/501Floor/harvest/harvestCoinOrForage");
+                // The gold house (level 1) holds less than the new player's silver: the client asks first.
+                c.UntilShown("战功府或金库将满，超出部分将丢弃，是否继续？");
+                Tap(c, "PopViewManager/WindowTips/ensureQuitBtn");
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER) > silver));
                 Assert.Equal(c.Server.World.Accounts["town07"].Attr(AttrType.ATTR_SILVER), Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
             }
@@ -136,9 +167,9 @@ namespace Game.Tests
         {
             using (Client c = WithMine("town08", 1))
             {
-                c.Click("GameSceneManager/201Floor");
+                Tap(c, "GameSceneManager/201Floor");
                 c.UntilShown("GameSceneManager/201Floor/Menu/threeBtn/BtnTips2/tipsName \"收集\"");
-                c.Click("GameSceneManager/201Floor/Menu/threeBtn/BtnTips2");
+                Tap(c, "GameSceneManager/201Floor/Menu/threeBtn/BtnTips2");
                 Assert.True(c.Until(() => Floors.mFloorDataList[201].tGainCd > 1), "the server restarts the mine's production");
                 Assert.Equal(c.Server.World.Accounts["town08"].Attr(AttrType.ATTR_SILVER), Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
                 Assert.DoesNotContain("201Floor/harvest/harvestCoinOrForage", c.Run("show"));
@@ -148,9 +179,9 @@ namespace Game.Tests
         [Fact]
         public void AFreshMineIsNotReadyToHarvest()
         {
-            using (Client c = WithMine("town09", TimeManager.GetEpoch()))
+            using (Client c = WithMine("town09", GameServer.World.Now))
             {
-                c.Click("GameSceneManager/201Floor");
+                Tap(c, "GameSceneManager/201Floor");
                 string screen = c.UntilShown("GameSceneManager/201Floor/Menu/twoBtn/BtnTips1/tipsName \"升级\"");
                 Assert.DoesNotContain("收集", screen);
                 Assert.DoesNotContain("201Floor/harvest/harvestCoinOrForage", screen);
@@ -162,8 +193,8 @@ namespace Game.Tests
         {
             using (Client c = Client.NewUserInLobby("town10"))
             {
-                c.Click("GameSceneManager/501Floor");
-                c.Click("GameSceneManager/501Floor/Menu/threeBtn/BtnTips0");
+                Tap(c, "GameSceneManager/501Floor");
+                Tap(c, "GameSceneManager/501Floor/Menu/threeBtn/BtnTips0");
                 c.UntilShown("今日还可领取税收");
             }
         }
@@ -173,10 +204,23 @@ namespace Game.Tests
         {
             using (Client c = Client.NewUserInLobby("town11"))
             {
-                c.Click("GameSceneManager/502Floor");
+                Tap(c, "GameSceneManager/502Floor");
                 c.UntilShown("GameSceneManager/502Floor/Menu/threeBtn/BtnTips2/tipsName \"进入\"");
-                c.Click("GameSceneManager/502Floor/Menu/threeBtn/BtnTips2");
+                Tap(c, "GameSceneManager/502Floor/Menu/threeBtn/BtnTips2");
                 c.UntilShown("PopViewManager/SelectHeroPop");
+            }
+        }
+
+        [Fact]
+        public void TheRankerOpensTheStarSoulOnlyAfterItsGate()
+        {
+            using (Client c = Client.NewUserInLobby("town14"))
+            {
+                Tap(c, "GameSceneManager/508Floor");
+                c.UntilShown("GameSceneManager/508Floor/Menu/twoBtn/BtnTips1/tipsName \"进入\"");
+                Tap(c, "GameSceneManager/508Floor/Menu/twoBtn/BtnTips1");
+                string screen = c.UntilShown("开启星魂上限关卡");
+                Assert.DoesNotContain("PopViewManager/StarSoulPanel", screen);
             }
         }
 
@@ -188,7 +232,7 @@ namespace Game.Tests
                 c.Server.World.Accounts["town12"].SetAttr(AttrType.ATTR_EXP, 999);
                 Upgrade(c, "504Floor", "twoBtn/BtnTips1");
                 Assert.True(c.Until(() => Floors.mFloorDataList.ContainsKey(203)), "FLOOR_OPEN brings plot 203");
-                c.Click("GameSceneManager/203Floor");
+                Tap(c, "GameSceneManager/203Floor");
                 c.UntilShown("PopViewManager/CreateBuildingPop");
             }
         }
