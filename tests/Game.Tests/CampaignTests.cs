@@ -24,6 +24,9 @@ namespace Game.Tests
             Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
             if (setup != null) setup(c.Server.World.Accounts[account]);
             c.Click("LoginManager/enterGameBtn");
+            c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
+            c.Type("LoginManager/roleSelectionManager/nameInput", account);
+            c.Click("LoginManager/roleSelectionManager/createRoleBtn");
             Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
             c.Run("wait 10");
             return c;
@@ -171,6 +174,7 @@ namespace Game.Tests
         {
             using (Client c = NewUser("campf7", p => p.SetAttr(AttrType.ATTR_LV, 5)))
             {
+                UnityEngine.Random.seed = 3;
                 EnterStage101(c);
                 Fight(c);
                 c.Run("wait 5");
@@ -190,7 +194,7 @@ namespace Game.Tests
                 HeroFighting hero = FightingManager.Instance.selfHero[0];
                 Assert.True(c.Until(() => hero.CurrentEnergyCount >= hero.needEnergy && hero.needEnergy > 0, 30000), hero.CurrentEnergyCount + "/" + hero.needEnergy + " " + hero.alive + " " + hero.isWaitSkill);
                 c.Click("FightingManager/selfHero0");
-                Assert.True(hero.isWaitSkill || !hero.alive);
+                Assert.True(hero.isWaitSkill);
             }
         }
 

@@ -106,6 +106,7 @@ namespace Game.Tests
                 SetLv(c, 5);
                 c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
                 c.UntilShown("PopViewManager/HeroPop/heroName \"曹操\"");
+                c.Run("wait 5");
                 c.Click("PopViewManager/HeroPop/LevelUpBtn");
                 c.Run("wait 5");
                 c.Click("PopViewManager/HeroLevelUp/LevelUpBtn");

@@ -78,10 +78,11 @@ namespace Game.Tests
                 wine.mShopPro.tVipLv = 1;
                 Assert.Equal("[ff0000]vip等级达到1可以购买", wine.GetLimitStr());
                 wine.mShopPro.tVipLv = 0;
+                int limit = wine.mShopPro.tBuyLimit;
                 wine.mShopPro.tBuyLimit = 0;
                 Assert.Equal("[ff0000]VIP等级不足", wine.GetLimitStr());
                 Assert.False(wine.IsNeedShowBuyBtn());
-                wine.mShopPro.tBuyLimit = 10;
+                wine.mShopPro.tBuyLimit = limit;
             }
         }
 
