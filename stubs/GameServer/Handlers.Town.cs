@@ -52,14 +52,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 招募工匠：多一个建造队列，按 BuildCdPricePro（第几个队列的价格）扣元宝，客户端由属性变化刷新工匠数
+        /// 招募工匠：多一个建造队列（替身不扣费）；客户端由属性变化刷新工匠数，所以推一次元宝
         /// </summary>
         private void HireBuilder()
         {
             int cdId = P.Cds.Count == 0 ? 1 : P.Cds.Keys.Max() + 1;
-            string[] price = T.Row("BuildCdPricePro", P.Cds.Count + 1);
             P.Cds[cdId] = new int[2];
-            AddAttr(AttrType.ATTR_GOLD, -(price != null ? Tables.Int(price, 1) : 0));
+            AddAttr(AttrType.ATTR_GOLD, 0);
         }
 
         /// <summary>

@@ -199,27 +199,11 @@ namespace Game.Tests
         /// <summary>A new user in the Lobby, its level (and more) set on the server before it enters the game.</summary>
         internal static Client InLobbyAt(string account, int lv, Action<GameServer.Player> setup = null)
         {
-            Client c = new Client();
-            c.Run("wait 30");
-            c.Click("PopViewManager/LoginPop/registerAccountBtn");
-            c.Run("wait 5");
-            c.Type("PopViewManager/RegisterPop/registerAccount", account);
-            c.Type("PopViewManager/RegisterPop/registerpwd", "secret1");
-            c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
-            c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
-            Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
-            lock (c.Server.World)
+            Client c = Client.NewUserInLobby(account, (p, w) =>
             {
-                GameServer.Player p = c.Server.World.Accounts[account];
                 p.SetAttr(AttrType.ATTR_LV, lv);
                 if (setup != null) setup(p);
-            }
-            c.Click("LoginManager/enterGameBtn");
-            c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
-            c.Type("LoginManager/roleSelectionManager/nameInput", account);
-            c.Click("LoginManager/roleSelectionManager/createRoleBtn");
-            Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
-            c.Run("wait 10");
+            });
             c.Click("PopViewManager/Announcement/CloseBtn");
             c.Run("wait 10");
             return c;

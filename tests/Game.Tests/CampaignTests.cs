@@ -13,23 +13,7 @@ namespace Game.Tests
         /// <summary>A new user registers; setup changes the server's player before it enters the game (the progress a job needs).</summary>
         static Client NewUser(string account, Action<GameServer.Player> setup)
         {
-            Client c = new Client();
-            c.Run("wait 30");
-            c.Click("PopViewManager/LoginPop/registerAccountBtn");
-            c.Run("wait 5");
-            c.Type("PopViewManager/RegisterPop/registerAccount", account);
-            c.Type("PopViewManager/RegisterPop/registerpwd", "secret1");
-            c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
-            c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
-            Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
-            if (setup != null) setup(c.Server.World.Accounts[account]);
-            c.Click("LoginManager/enterGameBtn");
-            c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
-            c.Type("LoginManager/roleSelectionManager/nameInput", account);
-            c.Click("LoginManager/roleSelectionManager/createRoleBtn");
-            Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
-            c.Run("wait 10");
-            return c;
+            return Client.NewUserInLobby(account, setup == null ? null : (p, w) => setup(p));
         }
 
         static void Progress(GameServer.Player p, int gateId, int stars, params int[] gates)

@@ -30,8 +30,8 @@ namespace Game.Tests
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", ".."));
         }
 
-        /// <summary>A new user registers on the Login screen, enters the game and waits for the Lobby.</summary>
-        public static Client NewUserInLobby(string account = "player01")
+        /// <summary>A new user registers on the Login screen, creates its character and waits for the Lobby; setup arranges its state on the server before it enters the game.</summary>
+        public static Client NewUserInLobby(string account = "player01", Action<GameServer.Player, GameServer.World> setup = null)
         {
             Client c = new Client();
             c.Run("wait 30");
@@ -42,6 +42,8 @@ namespace Game.Tests
             c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
             c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
             Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account), "the register reply stores the account");
+            if (setup != null)
+                lock (c.Server.World) setup(c.Server.World.Accounts[account], c.Server.World);
             c.Click("LoginManager/enterGameBtn");
             c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
             c.Type("LoginManager/roleSelectionManager/nameInput", account);

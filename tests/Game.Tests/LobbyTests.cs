@@ -11,23 +11,7 @@ namespace Game.Tests
         /// <summary>A new user registers; its state on the server is arranged before it enters the game.</summary>
         internal static Client InLobby(string account, Action<P> arrange)
         {
-            Client c = new Client();
-            c.Run("wait 30");
-            c.Click("PopViewManager/LoginPop/registerAccountBtn");
-            c.Run("wait 5");
-            c.Type("PopViewManager/RegisterPop/registerAccount", account);
-            c.Type("PopViewManager/RegisterPop/registerpwd", "secret1");
-            c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
-            c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
-            Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
-            arrange(c.Server.World.Accounts[account]);
-            c.Click("LoginManager/enterGameBtn");
-            c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
-            c.Type("LoginManager/roleSelectionManager/nameInput", account);
-            c.Click("LoginManager/roleSelectionManager/createRoleBtn");
-            Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
-            c.Run("wait 10");
-            return c;
+            return Client.NewUserInLobby(account, (p, w) => arrange(p));
         }
 
         /// <summary>A tap, then the frames in which what it opened starts (its Start wires its buttons).</summary>

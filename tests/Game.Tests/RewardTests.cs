@@ -16,23 +16,7 @@ namespace Game.Tests
         /// <summary>A new user whose state on the server is arranged before it enters the game.</summary>
         internal static Client InLobby(string account, System.Action<GameServer.Player, GameServer.World> arrange)
         {
-            Client c = new Client();
-            c.Run("wait 30");
-            c.Click("PopViewManager/LoginPop/registerAccountBtn");
-            c.Run("wait 5");
-            c.Type("PopViewManager/RegisterPop/registerAccount", account);
-            c.Type("PopViewManager/RegisterPop/registerpwd", "secret1");
-            c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");
-            c.Click("PopViewManager/RegisterPop/registerAndLoginBtn");
-            Assert.True(c.Until(() => PlayerPrefs.GetString("Account") == account));
-            arrange(c.Server.World.Accounts[account], c.Server.World);
-            c.Click("LoginManager/enterGameBtn");
-            c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
-            c.Type("LoginManager/roleSelectionManager/nameInput", account);
-            c.Click("LoginManager/roleSelectionManager/createRoleBtn");
-            Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
-            c.Run("wait 10");
-            return c;
+            return Client.NewUserInLobby(account, arrange);
         }
 
         static string Shown(Client c, string text, int timeoutMs = 8000)
