@@ -100,6 +100,8 @@ namespace GameServer
         #endregion
 
         #region 武将、阵型、军师
+        private int[] mPendingSkill;   // 炼成未确认的技能：武将 id、孔位、技能 id
+
         private bool Hero(Req r)
         {
             switch (r.Op)
@@ -112,8 +114,18 @@ namespace GameServer
                 case Opcodes.SKILL_CHANGE:
                     break;
                 case Opcodes.SKILL_CONFIRM:
-                    Ack(r.Op);
-                    return true;
+                    {
+                        // 确认：炼成的技能替换到武将的孔位上
+                        Hero to;
+                        if (mPendingSkill != null && P.Heroes.TryGetValue(mPendingSkill[0], out to))
+                        {
+                            to.Skills[mPendingSkill[1] - 1] = mPendingSkill[2];
+                            HeroChanged(to);
+                        }
+                        mPendingSkill = null;
+                        Ack(r.Op);
+                        return true;
+                    }
                 case Opcodes.TROOP_SEAT_CHANGE:
                     {
                         int src = r.I(), des = r.I();
@@ -263,8 +275,8 @@ namespace GameServer
                             Ack(r.Op, Err.HeroNotExist);
                             break;
                         }
-                        h.Skills[slot - 1] = offer.SkillId;
-                        HeroChanged(h);
+                        // 炼化：献祭的武将消失，炼成它的技能，等确认后才替换
+                        mPendingSkill = new[] { h.Id, slot, offer.SkillId };
                         DeleteHero(offer.Id);
                         Reply(new Msg(r.Op).I(offer.SkillId));
                         break;

@@ -73,10 +73,22 @@ namespace Player
             counts["HeroShowManger.slot"] = 4;
             // The equipment popup's three gem holes.
             counts["NewEquip_Gem.GemPosition"] = 3;
+            counts["EquipmentManager.equipGem"] = 3;
             // The star map: twelve souls a layer; a soul's tip lists up to three costs.
             counts["StarSoulManager.position"] = 12;
             counts["StarSoulManager.lineSprite"] = 6;
             counts["StarTipPanel.SoulEffect"] = 3;
+            // A hero's skills: its own skill and the chain skills of seats 1 and 2 (NewHeroSkill_heroShow uses [0..2], the two seat marks greenSelect[0..1]).
+            counts["NewHeroSkillShow.position"] = 3;
+            counts["NewHeroSkill_heroShow.mainHeroSkill"] = 3;
+            counts["NewHeroSkill_heroShow.selectHeroSkill"] = 3;
+            counts["NewHeroSkill_heroShow.greenSelect"] = 2;
+            // The chip strengthening panel's five stars, one a star rank (OfficerStarPro 1..5).
+            counts["ChipUpManager.star"] = 5;
+            // Fields a prefab leaves empty (0): the script loads the popup itself when it is empty (ChipUpManager.ShowSelectHero).
+            counts["ChipUpManager.selectHeroPanel"] = 0;
+            // The hero popup's skill list picks for no skill screen: only the pick list's copy (NewSkillSelectHero) sets manager and BOOL.
+            counts["NewHeroSkillShow.manager"] = 0;
         }
 
         static GameObject Child(GameObject parent, string name, params Type[] types)
@@ -254,7 +266,7 @@ namespace Player
 
             // The mini chat window that openChatMini shows and hides: ChatManager with its ChatInput (the input field and send button).
             ChatManager chat = lobby.openChatWindow.AddComponent<ChatManager>();
-            Replace(chat.mChatInput.mChatManager != null ? chat.mChatInput.mChatManager.gameObject : null);
+            Replace(chat.mChatInput.mChatManager != null && chat.mChatInput.mChatManager != chat ? chat.mChatInput.mChatManager.gameObject : null);
             chat.mChatInput.mChatManager = chat;
             lobby.openChatWindow.SetActive(false);
         }

@@ -69,8 +69,8 @@ namespace UnityEngine
                 object value = f.GetValue(c);
                 if (Fillable(ft))
                 {
-                    if ((value as Object) == null && go.placeholderDepth < MaxDepth && ft != c.GetType())
-                        f.SetValue(c, Make(go, f.Name, ft));
+                    if ((value as Object) == null && go.placeholderDepth < MaxDepth && ft != c.GetType() && !Unset(c.GetType(), f))
+                        f.SetValue(c, (object)Above(go, ft) ?? Make(go, f.Name, ft));
                 }
                 else if (ft.IsArray && ft.GetArrayRank() == 1)
                 {
@@ -108,6 +108,24 @@ namespace UnityEngine
             for (Type t = type; t != null; t = t.BaseType)
                 if (EngineRuntime.Counts.TryGetValue(t.Name + "." + f.Name, out n)) return n;
             return 0;
+        }
+
+        /// <summary>A prefab's back-reference: a field of the type of a component above the object points at that component.</summary>
+        static Component Above(GameObject go, Type type)
+        {
+            if (type == typeof(GameObject) || type == typeof(Transform)) return null;
+            for (Transform t = go.transform.parent; t != null; t = t.parent)
+                foreach (Component c in t.gameObject.components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        /// <summary>A field the prefab leaves empty (count 0 in the scene table): the script fills it itself.</summary>
+        static bool Unset(Type type, FieldInfo f)
+        {
+            int n;
+            for (Type t = type; t != null; t = t.BaseType)
+                if (EngineRuntime.Counts.TryGetValue(t.Name + "." + f.Name, out n)) return n == 0;
+            return false;
         }
 
         /// <summary>The fields Unity would serialize (public or [SerializeField], not [NonSerialized]); with engineState also

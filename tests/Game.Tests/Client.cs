@@ -34,9 +34,9 @@ namespace Game.Tests
         public static Client NewUserInLobby(string account = "player01", Action<GameServer.Player, GameServer.World> setup = null)
         {
             Client c = new Client();
-            c.Run("wait 30");
+            c.UntilShown("PopViewManager/LoginPop/registerAccountBtn");
             c.Click("PopViewManager/LoginPop/registerAccountBtn");
-            c.Run("wait 5");
+            c.UntilShown("PopViewManager/RegisterPop/registerAndLoginBtn");
             c.Type("PopViewManager/RegisterPop/registerAccount", account);
             c.Type("PopViewManager/RegisterPop/registerpwd", "secret1");
             c.Type("PopViewManager/RegisterPop/registerpwd2", "secret1");

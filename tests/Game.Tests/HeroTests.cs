@@ -383,6 +383,57 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void D11_RefineASkillFromAnUnseatedHeroThenConfirmIt()
+        {
+            using (Client c = HeroPop("d11hero", 1201))
+            {
+                GameServer.Hero cao = Me(c).Heroes.Values.First(), guan = Me(c).Heroes.Values.Last();
+                c.Click("PopViewManager/HeroPop/SKillList/btn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/NewSkillChange/clickHero");
+                c.Run("wait 1");
+                // The pick list's hero card hands its hero back to the skill screen (inspector: BOOL, manager).
+                NewHeroSkill_selectSkill pick = GameObject.Find("PopViewManager/NewSkillSelectHero").GetComponent<NewHeroSkill_selectSkill>();
+                pick.heroShow.BOOL = true;
+                pick.heroShow.manager = pick;
+                c.Run("wait 5");
+                c.Click("PopViewManager/NewSkillSelectHero/heroShow/btn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/NewSkillChange/btn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/WindowTips/ensureQuitBtn");
+                Assert.True(c.Until(() => !Me(c).Heroes.ContainsKey(guan.Id)), "the offered hero is gone");
+                c.UntilShown("已经练成技能");
+                Assert.Equal(0, cao.Skills[0]);
+                c.Click("PopViewManager/NewSkillChange/EnseueTip/yes");
+                Assert.True(c.Until(() => cao.Skills[0] == guan.SkillId), "the confirm puts the skill in seat 1");
+                Assert.True(c.Until(() => Heroes.heroDataList[cao.Id].mHeroSkillDataManager.mHeroSkillDataList[1].mSkillPro != null), "the client learns the new skill");
+            }
+        }
+
+        [Fact]
+        public void D8_StrengthenAHeroWithItsChips()
+        {
+            using (Client c = Client.NewUserInLobby("d8hero"))
+            {
+                GameServer.Hero liu = NewHero(c, 1101);
+                Give(c, p => { p.Items[11101] = 5; return new Msg(Opcodes.KIT_BAG_ITEM_CHANGE).I(1).I(11101, 5, 0); });
+                c.Click("LobbyManager/chipUpBtn");
+                c.Run("wait 5");
+                c.Click("PopViewManager/ChipUpPanel/selectHeroBtn");
+                c.UntilShown("ChipSelectpanel(Clone)/grid/prefab(Clone)#2/heroName \"刘备\"");
+                c.Click("PopViewManager/ChipUpPanel/ChipSelectpanel(Clone)/grid/prefab(Clone)#2");
+                c.Run("wait 5");
+                c.Click("PopViewManager/ChipUpPanel/grid/chipPrefab(Clone)");
+                c.Run("wait 5");
+                c.Click("PopViewManager/ChipUpPanel/confirmBtn");
+                Assert.True(c.Until(() => !Me(c).Items.ContainsKey(11101)), "the server eats the chips");
+                Assert.Equal(1, liu.OfficerStar);
+                Assert.True(c.Until(() => Heroes.heroDataList[liu.Id].mOfficerStarPro != null && Heroes.heroDataList[liu.Id].mOfficerStarPro.tId == 1), "the reply raises the hero's star rank");
+            }
+        }
+
+        [Fact]
         public void D14_EvolveTheEquippedWeapon()
         {
             GameServer.Equip sword;
@@ -392,7 +443,7 @@ namespace Game.Tests
                 c.Run("wait 5");
                 c.Click("PopViewManager/EquipLevelUp/equipment_Evolve/ConfirmBtn");
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[sword.Id].mEquipPro.tId == 20002), "the reply turns the sword into the next one");
-                c.Run("wait 5");
+                c.UntilShown("PopViewManager/EquipEvolveSuccess");
             }
         }
     }

@@ -124,7 +124,7 @@ namespace Game.Tests
         {
             using (Client c = SavedAccount("player05"))
             {
-                c.Run("wait 30");
+                c.UntilShown("LoginManager/serverNameLabel \"本地服\"");
                 PlayerPrefs.SetInt("serverId", 0);
                 PlayerPrefs.SetInt("lastServerPort", 0);
                 c.Click("LoginManager/serverListBtn");
