@@ -190,8 +190,6 @@ namespace Game.Tests
                 c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
                 c.Run("wait 5");
                 HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
-                // The prefab's inspector sets each slot's type (slot[type - 1]).
-                for (int i = 0; i < pop.slot.Length; i++) pop.slot[i].type = (EquipType)(i + 1);
                 MySlotEquip weapon = pop.slot[0];
                 c.Click("PopViewManager/HeroPop/slot0");
                 c.Run("wait 5");
@@ -303,9 +301,6 @@ namespace Game.Tests
                 Give(c, p => { p.GateId = 102; return new Msg(Opcodes.GATE_CHANGE).I(102, 0, 0, 0).I(new int[9]).I(0); });
                 c.Click("LobbyManager/menuScrollView/StarSoulBtn");
                 Assert.True(c.Until(() => StarSoulManager.instace != null), "the star map opens");
-                // The prefab numbers its twelve souls 1..12 (StarSoulPosition.id is set in the inspector).
-                StarSoulManager map = StarSoulManager.instace;
-                for (int i = 0; i < map.position.Length; i++) map.position[i].id = i + 1;
                 c.Run("wait 10");
                 c.Click("PopViewManager/StarSoulPanel/position0");
                 c.Run("wait 2");
@@ -352,7 +347,6 @@ namespace Game.Tests
                 c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
                 c.Run("wait 5");
                 HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
-                for (int i = 0; i < pop.slot.Length; i++) pop.slot[i].type = (EquipType)(i + 1);
                 pop.InitPackages();
                 c.Run("wait 2");
                 EquipDropItem item = pop.Bag.transform.GetChild(0).GetComponent<EquipDropItem>();
@@ -392,10 +386,6 @@ namespace Game.Tests
                 c.Run("wait 5");
                 c.Click("PopViewManager/NewSkillChange/clickHero");
                 c.Run("wait 1");
-                // The pick list's hero card hands its hero back to the skill screen (inspector: BOOL, manager).
-                NewHeroSkill_selectSkill pick = GameObject.Find("PopViewManager/NewSkillSelectHero").GetComponent<NewHeroSkill_selectSkill>();
-                pick.heroShow.BOOL = true;
-                pick.heroShow.manager = pick;
                 c.Run("wait 5");
                 c.Click("PopViewManager/NewSkillSelectHero/heroShow/btn");
                 c.Run("wait 5");
