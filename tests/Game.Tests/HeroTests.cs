@@ -139,6 +139,15 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The hero screen, then the hero on seat 1.</summary>
+        static void OpenSeatOne(Client c)
+        {
+            c.Click("LobbyManager/menuScrollView/HeroBtn");
+            c.Run("wait 10");
+            c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
+            c.Run("wait 5");
+        }
+
         static Client HeroPop(string account, params int[] heroProIds)
         {
             Client c = HeroScreen(account, heroProIds);
@@ -185,10 +194,7 @@ namespace Game.Tests
             {
                 GameServer.Equip sword = null;
                 Give(c, p => { sword = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(sword.ProId, sword.Id, sword.Lv, 0).I(sword.Gems); });
-                c.Click("LobbyManager/menuScrollView/HeroBtn");
-                c.Run("wait 10");
-                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
-                c.Run("wait 5");
+                OpenSeatOne(c);
                 HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
                 MySlotEquip weapon = pop.slot[0];
                 c.Click("PopViewManager/HeroPop/slot0");
@@ -210,10 +216,7 @@ namespace Game.Tests
             GameServer.Equip e = null;
             Give(c, p => { e = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(e.ProId, e.Id, e.Lv, 0).I(e.Gems); });
             Give(c, p => { GameServer.Seat s = p.Seats[1]; s.Weapon = e.Id; return new Msg(Opcodes.TROOP_CHANGE).I(1).I(1, s.HeroId, s.Weapon, s.Defend, s.HpEquip, s.Ranker, s.RankerNum); });
-            c.Click("LobbyManager/menuScrollView/HeroBtn");
-            c.Run("wait 10");
-            c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
-            c.Run("wait 5");
+            OpenSeatOne(c);
             c.Click("PopViewManager/HeroPop/slot0");
             c.Run("wait 5");
             sword = e;
@@ -259,10 +262,7 @@ namespace Game.Tests
                 Give(c, p => { GameServer.Seat s = p.Seats[1]; s.Defend = armour.Id; return new Msg(Opcodes.TROOP_CHANGE).I(1).I(1, s.HeroId, s.Weapon, s.Defend, s.HpEquip, s.Ranker, s.RankerNum); });
                 // Two gems: the armour's hole takes the second kind (type 2).
                 Give(c, p => { p.Gems[30001] = 1; p.Gems[30002] = 1; return new Msg(Opcodes.KIT_BAG_GEM_CHANGE).I(2).I(30001, 0, 1).I(30002, 0, 1); });
-                c.Click("LobbyManager/menuScrollView/HeroBtn");
-                c.Run("wait 10");
-                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
-                c.Run("wait 5");
+                OpenSeatOne(c);
                 c.Click("PopViewManager/HeroPop/slot1");
                 c.Run("wait 5");
                 c.Click("PopViewManager/EquipLevelUp/fillBtn");
@@ -342,10 +342,7 @@ namespace Game.Tests
             {
                 GameServer.Equip sword = null;
                 Give(c, p => { sword = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(sword.ProId, sword.Id, sword.Lv, 0).I(sword.Gems); });
-                c.Click("LobbyManager/menuScrollView/HeroBtn");
-                c.Run("wait 10");
-                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
-                c.Run("wait 5");
+                OpenSeatOne(c);
                 HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
                 pop.InitPackages();
                 c.Run("wait 2");
@@ -364,10 +361,7 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("d6hero"))
             {
                 Give(c, p => { p.Items[10004] = 4; return new Msg(Opcodes.KIT_BAG_ITEM_CHANGE).I(1).I(10004, 4, 0); });
-                c.Click("LobbyManager/menuScrollView/HeroBtn");
-                c.Run("wait 10");
-                c.Click("PopViewManager/SelectHeroPop/dianJiangTai/1");
-                c.Run("wait 5");
+                OpenSeatOne(c);
                 c.Click("PopViewManager/HeroPop/EvolutionBtn");
                 c.Run("wait 5");
                 c.Click("PopViewManager/HeroEvolve/EvolveBtn");
