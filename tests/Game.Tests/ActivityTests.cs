@@ -79,7 +79,7 @@ namespace Game.Tests
                 c.Run("wait 2");
                 c.Click(Detail + "getReward/confirmBtn");
                 Assert.True(c.Until(() => me.Treasures[1][3] == 1), "TREASURE_GET_REWARD reaches the server");
-                Assert.Equal(silver + 100, me.Attr(AttrType.ATTR_SILVER));
+                lock (c.Server.World) Assert.Equal(silver + 100, me.Attr(AttrType.ATTR_SILVER));   // the server handles a request under this lock
             }
         }
 
