@@ -90,6 +90,8 @@ public class GameSceneManager : MonoBehaviour
         if (setFloorId != 0)
         {
             buildingDic[setFloorId].Init(mgr.mFloorDataList[setFloorId]);
+            //菜单开在这个建筑上时跟着刷新（升级开始、完成后按钮随之变化）
+            ((Menu)FindObjectOfType(typeof(Menu))).Refresh(buildingDic[setFloorId]);
         }
     }
 

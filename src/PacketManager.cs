@@ -171,6 +171,7 @@ public class PacketManager : Singleton<PacketManager>
             case Opcodes.USER_UP_LV:
                 data.mUserAttr.mSrcLv = br.ReadInt32();
                 data.mUserAttr.SetAttr(AttrType.ATTR_LV, br.ReadInt32());
+                data.mGuideDataManager.GuideTriggerLv(data.mUserAttr.mSrcLv, data.mUserAttr.GetAttr(AttrType.ATTR_LV));
                 break;
             // USER_MUSCLE_RECOVER(112): i32 muscle, i32 muscleCdTime
             case Opcodes.USER_MUSCLE_RECOVER:

@@ -23,6 +23,7 @@ namespace GameServer
                             return true;
                         }
                         f.Lv++;
+                        AddAttr(AttrType.ATTR_DAILY_BUILD_LV_UP_NUM, 1);
                         int cdId = P.Cds.Where(kv => kv.Value[0] == 0).Select(kv => kv.Key).FirstOrDefault();
                         if (cdId == 0) cdId = P.Cds.Keys.FirstOrDefault();
                         if (cdId != 0) P.Cds[cdId] = new int[] { floorId, World.Now + W.UpgradeSeconds };
@@ -120,6 +121,8 @@ namespace GameServer
         #endregion
 
         #region 战斗：关卡、精英、竞技场、掠夺、活动
+        private int mArenaEnemyId;   // 竞技场这一战的对手
+
         private bool Battle(Req r)
         {
             switch (r.Op)
@@ -259,6 +262,7 @@ namespace GameServer
                     {
                         r.I();
                         int userId = r.I();
+                        mArenaEnemyId = userId;
                         PushEnemy(Enemy(userId), r.I());
                         Ack(r.Op);
                         return true;
@@ -277,6 +281,10 @@ namespace GameServer
                         AddAttr(AttrType.ATTR_DAILY_ARENA_ATK_NUM, 1);
                         AddAttr(AttrType.ATTR_ARENA_ATK_NUM, -Math.Min(1, P.Attr(AttrType.ATTR_ARENA_ATK_NUM)));
                         GiveShown(isWin == 1 ? new List<int[]> { new[] { (int)TableType.TABLE_TYPE_ATTR, (int)AttrType.ATTR_PRESTIGE, 10 } } : new List<int[]>());
+                        // 防守方的战报；替身的排名不互换，输了的排名前后相同
+                        Player enemy = Enemy(mArenaEnemyId);
+                        int rank = W.Accounts.Values.OrderBy(p => p.UserId).ToList().IndexOf(enemy) + 1;
+                        BattleReport(enemy, isWin == 1 ? MailTypeEnum.MAIL_TYPE_ARENA_DEFEND_LOSE : MailTypeEnum.MAIL_TYPE_ARENA_DEFEND_WIN, rank, rank);
                         Ack(r.Op);
                         return true;
                     }
@@ -295,7 +303,7 @@ namespace GameServer
                     // 领自己那条的奖励（与 ArenaMsg 里的银两、荣誉一致），下次领奖推后一天
                     AddAttr(AttrType.ATTR_SILVER, 100);
                     AddAttr(AttrType.ATTR_PRESTIGE, 10);
-                    P.ArenaRewardCd = World.Now + 86400;
+                    P.ArenaRewardCd = World.Now + W.ArenaRewardSeconds;
                     Ack(r.Op);
                     return true;
                 case Opcodes.ARENA_EXCHANGE:
@@ -330,6 +338,7 @@ namespace GameServer
                         AddAttr(AttrType.ATTR_EXPLOIT, exploit);
                         AddAttr(AttrType.ATTR_PLUNDER_HAS_ATK_NUM, 1);
                         AddAttr(AttrType.ATTR_DAILY_PLUNDER_ATK_NUM, 1);
+                        BattleReport(Enemy(0), isWin == 1 ? MailTypeEnum.MAIL_TYPE_PLUNDER_DEFEND_LOSE : MailTypeEnum.MAIL_TYPE_PLUNDER_DEFEND_WIN, sliver, 0, exploit, 0);
                         Reply(new Msg(r.Op).I(isWin, sliver, score, exploit));
                         return true;
                     }
@@ -477,7 +486,7 @@ namespace GameServer
         private Msg ArenaMsg()
         {
             List<Player> all = W.Accounts.Values.OrderBy(p => p.UserId).ToList();
-            if (P.ArenaRewardCd == 0) P.ArenaRewardCd = World.Now + 86400;
+            if (P.ArenaRewardCd == 0) P.ArenaRewardCd = World.Now + W.ArenaRewardSeconds;
             Msg m = new Msg(Opcodes.ARENA_ENTER).I(all.Count * 2);
             for (int i = 0; i < all.Count; i++)
             {

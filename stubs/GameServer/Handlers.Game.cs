@@ -49,9 +49,12 @@ namespace GameServer
                     Ack(r.Op);
                     return true;
                 case Opcodes.USER_PAUSE_BACK:
+                    P.Paused = false;
                     Push(new Msg(Opcodes.TIME_SYNC).I(World.Now));
                     return true;
                 case Opcodes.USER_PAUSE:
+                    P.Paused = true;
+                    return true;
                 case Opcodes.USER_DEVICE_INFO:
                 case Opcodes.USER_BUG_REPORT:
                 case Opcodes.GM_NEW_CMD:
@@ -60,7 +63,6 @@ namespace GameServer
                 case Opcodes.SYSTEM_MAIL_OPEN:
                 case Opcodes.WINE_OPEN_CARD:
                 case Opcodes.RANKER_BATTLE_COST:
-                case Opcodes.SET_STUDENT_DELETE:
                     return true;
                 case Opcodes.SET_HEAD_IMG:
                     P.SetAttr(AttrType.ATTR_HEAD_IMG_ID, r.I());
@@ -79,9 +81,15 @@ namespace GameServer
                     P.BattleSpeedLv = r.I();
                     return true;
                 case Opcodes.GUIDE_FINISH:
-                    P.GuideId = r.I();
-                    P.GuideFinish = 1;
-                    return true;
+                    {
+                        // 做完一个引导：记到下一个引导（未完成）；最后一个做完才记为完成（同客户端 GuideProFinish）
+                        int done = r.I();
+                        List<int> ids = T.Ids("GuidePro");
+                        int i = ids.IndexOf(done);
+                        P.GuideId = i >= 0 && i + 1 < ids.Count ? ids[i + 1] : done;
+                        P.GuideFinish = P.GuideId == done ? 1 : 0;
+                        return true;
+                    }
                 case Opcodes.GUIDE_CLEAR:
                     P.GuideId = 0;
                     P.GuideFinish = 1;
@@ -248,9 +256,16 @@ namespace GameServer
                         break;
                     }
                 case Opcodes.HERO_SEND:
-                    DeleteHero(h.Id);
-                    Ack(r.Op);
-                    break;
+                    {
+                        // 出售、分解：得 HeroPro 的出售碎片数加官阶(OfficerStarPro)加的碎片，碎片是武将名(HeroNamePro)的碎片道具
+                        string[] pro = T.Row("HeroPro", h.ProId);
+                        int chipId = Tables.Int(T.Row("HeroNamePro", Tables.Int(pro, 35)), 2);
+                        int chips = Tables.Int(pro, 36) + Tables.Int(T.Row("OfficerStarPro", h.OfficerStar), 6);
+                        if (T.Has("ItemPro", chipId) && chips > 0) AddItem(chipId, chips);
+                        DeleteHero(h.Id);
+                        Ack(r.Op);
+                        break;
+                    }
                 case Opcodes.HERO_UP_STAR:
                 case Opcodes.HERO_UP_STAR_2:
                     {

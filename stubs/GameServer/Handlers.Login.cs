@@ -242,6 +242,51 @@ namespace GameServer
             return P.TaskDaily;
         }
 
+        /// <summary>
+        /// 每日任务的计数：客户端 TaskDailyData.GetProcessStr 按类型读的每日属性（下标为 TaskDailyTypeEnum）
+        /// </summary>
+        private static readonly AttrType[] DailyTaskAttrs =
+        {
+            0, AttrType.ATTR_DAILY_ELITE_WIN_NUM, AttrType.ATTR_DAILY_ARENA_ATK_NUM, AttrType.ATTR_DAILY_PLUNDER_ATK_NUM, AttrType.ATTR_DAILY_EQUIP_LV_UP_NUM,
+            AttrType.ATTR_DAILY_BUILD_LV_UP_NUM, AttrType.ATTR_DAILY_ACTIVITY_JOIN_NUM, 0, AttrType.ATTR_DAILY_ITEM_BOX_USE_NUM, 0, AttrType.ATTR_DAILY_GATE_WIN_NUM,
+        };
+
+        /// <summary>
+        /// 任务做到就可领：每日任务的计数达到 TaskDailyPro 的值；主线任务达到 TaskMainPro 末列的目标（等级、打过的关卡）。
+        /// 每个请求之后查一次，变了的推 TASK_DAILY_CHANGE / TASK_MAIN_CHANGE
+        /// </summary>
+        private void UpdateTasks()
+        {
+            SortedDictionary<int, int[]> daily = new SortedDictionary<int, int[]>();
+            foreach (KeyValuePair<int, int[]> kv in TaskDaily())
+            {
+                string[] row = T.Row("TaskDailyPro", kv.Key);
+                int type = Tables.Int(row, 1), target = Tables.Int(Tables.Str(row, 8).Split('|'), 0);
+                int count = type < DailyTaskAttrs.Length && DailyTaskAttrs[type] != 0 ? P.Attr(DailyTaskAttrs[type]) : 0;
+                if (kv.Value[0] == 0 && target > 0 && count >= target)
+                {
+                    kv.Value[0] = 1;
+                    daily[kv.Key] = kv.Value;
+                }
+            }
+            if (daily.Count > 0) Push(ListMsg(Opcodes.TASK_DAILY_CHANGE, daily));
+
+            TaskMainMsg(Opcodes.TASK_MAIN_CHANGE);   // 补齐每个类型的当前任务
+            SortedDictionary<int, int[]> main = new SortedDictionary<int, int[]>();
+            foreach (KeyValuePair<int, int[]> kv in P.TaskMain)
+            {
+                int target = Tables.Int(T.Row("TaskMainPro", kv.Value[0]), 5);
+                bool done = kv.Key == (int)TaskMainTypeEnum.TASK_MAIN_TYPE_USER_LV ? P.Attr(AttrType.ATTR_LV) >= target
+                    : kv.Key == (int)TaskMainTypeEnum.TASK_MAIN_TYPE_GATE_ID && P.GateStars.ContainsKey(target);
+                if (kv.Value[1] == 0 && kv.Value[2] == 0 && target > 0 && done)
+                {
+                    kv.Value[1] = 1;
+                    main[kv.Key] = kv.Value;
+                }
+            }
+            if (main.Count > 0) Push(ListMsg(Opcodes.TASK_MAIN_CHANGE, main));
+        }
+
         private SortedDictionary<int, int[]> OnlineRewards()
         {
             foreach (string[] row in T.Rows("OnlineRewardPro"))
@@ -257,7 +302,7 @@ namespace GameServer
             foreach (string[] row in T.Rows("LuckyBoxPro"))
             {
                 int id = Tables.Int(row, 0);
-                if (!P.LuckyBoxes.ContainsKey(id)) P.LuckyBoxes[id] = new int[] { Tables.Int(row, 7), 0 };
+                if (!P.LuckyBoxes.ContainsKey(id)) P.LuckyBoxes[id] = new int[2];   // 今日已用免费次数、上次免费抽的时间
             }
             return P.LuckyBoxes;
         }

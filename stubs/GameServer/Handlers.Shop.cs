@@ -52,9 +52,14 @@ namespace GameServer
                         return true;
                     }
                 case Opcodes.SECRET_SHOP_ENTER:
-                    Push(PairsMsg(Opcodes.SECRET_SHOP_INIT, AllIds("SecretShopPro", P.SecretBought)));
-                    Reply(new Msg(r.Op).I(T.FirstId("SecretShopRefreshPro"), 0));
-                    return true;
+                    {
+                        // 下次自动刷新：今天还没到的第一个刷新时间；都过了就是明天的第一个
+                        string now = DateTime.Now.ToString("HH:mm");
+                        string[] next = T.Rows("SecretShopRefreshPro").FirstOrDefault(x => string.CompareOrdinal(Tables.Str(x, 1), now) > 0);
+                        Push(PairsMsg(Opcodes.SECRET_SHOP_INIT, AllIds("SecretShopPro", P.SecretBought)));
+                        Reply(new Msg(r.Op).I(next != null ? Tables.Int(next, 0) : T.FirstId("SecretShopRefreshPro"), next != null ? 0 : 1));
+                        return true;
+                    }
                 case Opcodes.SECRET_SHOP_REFRESH_HAND:
                     P.SecretBought.Clear();
                     Push(PairsMsg(Opcodes.SECRET_SHOP_INIT, AllIds("SecretShopPro", P.SecretBought)));
@@ -109,9 +114,12 @@ namespace GameServer
                             Ack(r.Op, Err.IdNotExist);
                             return true;
                         }
-                        if (box[0] > 0)
+                        // 单抽免费：上次免费抽过了冷却，银两箱还要今日免费次数没用完；用掉一次（已用次数 +1），记下这次的时间
+                        string[] pro = T.Row("LuckyBoxPro", id);
+                        bool silver = Tables.Int(pro, 3) == (int)AttrType.ATTR_SILVER;
+                        if (r.Op == Opcodes.LUCKY_BOX_GET_REWARD_ONE && box[1] + Tables.Int(pro, 6) <= World.Now && (!silver || box[0] < Tables.Int(pro, 7)))
                         {
-                            box[0]--;
+                            box[0]++;
                             box[1] = World.Now;
                         }
                         // 不抽奖：依次给可招募的武将
@@ -169,6 +177,22 @@ namespace GameServer
                 m.I(mail[0], mail[1], mail[2]).S(from != null ? from.Nick : string.Empty).I(mail[3], mail[4], mail[5], mail[6], mail[7], mail[8], mail[9]).S(string.Empty).S(string.Empty);
             }
             return m;
+        }
+
+        /// <summary>
+        /// 战报：竞技场、掠夺的防守方收到一封 MailPro 该类型的邮件（发送者为进攻方，5 个值），在线时推 MAIL_CHANGE
+        /// </summary>
+        private void BattleReport(Player defender, MailTypeEnum type, params int[] values)
+        {
+            string[] pro = T.Rows("MailPro").FirstOrDefault(x => Tables.Int(x, 1) == (int)type);
+            if (pro == null) return;
+            int[] mail = new int[10];
+            new[] { defender.NewId(), Tables.Int(pro, 0), P.UserId, World.Now }.CopyTo(mail, 0);
+            values.CopyTo(mail, 5);
+            defender.Mails.Add(mail);
+            Msg m = MailMsg(Opcodes.MAIL_CHANGE, new List<int[]> { mail });
+            if (defender == P) Push(m);
+            else foreach (Session s in mSession.Server.Sessions.Where(s => s.Player == defender)) s.Send(new[] { m });
         }
 
         #region 邮件、聊天、签到、设置、任务、星魂、礼包
@@ -256,6 +280,20 @@ namespace GameServer
                         }
                         P.Students[s.UserId] = s.Attr(AttrType.ATTR_LV);
                         Push(StudentMsg(Opcodes.SET_STUDENT_CHANGE, new[] { s.UserId }));
+                        Ack(r.Op);
+                        return true;
+                    }
+                case Opcodes.SET_STUDENT_DELETE:
+                    {
+                        // 解除师徒：徒弟从名单上去掉，徒弟的师傅清空
+                        Player s = W.FindUser(r.I());
+                        if (s == null || !P.Students.Remove(s.UserId))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        s.TeacherUserId = 0;
+                        s.SetAttr(AttrType.ATTR_TEACH_USER_ID, 0);
                         Ack(r.Op);
                         return true;
                     }

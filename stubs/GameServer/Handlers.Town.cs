@@ -44,6 +44,18 @@ namespace GameServer
         }
 
         /// <summary>
+        /// 爵位跟着积分：积分落在 BanneretPro 的最小、最大积分之间的那一行；变了推 USER_BASE_INFO（客户端升爵时弹 BanLvUpPanel）
+        /// </summary>
+        private void UpdateBanneret()
+        {
+            int score = P.Attr(AttrType.ATTR_SCORE);
+            string[] row = T.Rows("BanneretPro").FirstOrDefault(b => score >= Tables.Int(b, 1) && score <= Tables.Int(b, 2));
+            if (row == null || Tables.Int(row, 0) == P.BanneretProId) return;
+            P.BanneretProId = Tables.Int(row, 0);
+            Push(new Msg(Opcodes.USER_BASE_INFO).I(P.BanneretProId));
+        }
+
+        /// <summary>
         /// 体力上限：初始值 - 1 + 等级（同客户端 LobbyManager 显示的上限）
         /// </summary>
         private int MuscleMax()

@@ -54,6 +54,7 @@ namespace GameServer
                     {
                         Ack(r.Op);
                     }
+                    if (P != null && !P.NeedRole) UpdateTasks();
                 }
             }
             catch (Exception e)
@@ -120,8 +121,14 @@ namespace GameServer
         #region 状态变化
         private void AddAttr(AttrType t, int num)
         {
+            if (t == AttrType.ATTR_EXP)
+            {
+                AddExp(num);   // 经验满了就升级
+                return;
+            }
             P.SetAttr(t, P.Attr(t) + num);
             mAttrs.Add((int)t);
+            if (t == AttrType.ATTR_SCORE) UpdateBanneret();
         }
 
         private void SetAttr(AttrType t, int value)

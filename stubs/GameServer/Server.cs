@@ -117,9 +117,19 @@ namespace GameServer
         {
             int port = DefaultPort;
             string tables = null;
-            for (int i = 0; i + 1 < args.Length; i++)
+            int wait = -1;
+            bool tutorial = false;
+            for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--port")
+                if (args[i] == "--tutorial")
+                {
+                    tutorial = true;
+                }
+                else if (i + 1 >= args.Length)
+                {
+                    break;
+                }
+                else if (args[i] == "--port")
                 {
                     port = int.Parse(args[++i]);
                 }
@@ -127,8 +137,19 @@ namespace GameServer
                 {
                     tables = args[++i];
                 }
+                else if (args[i] == "--wait-seconds")
+                {
+                    wait = int.Parse(args[++i]);
+                }
             }
             Server server = new Server(tables);
+            server.World.Tutorial = tutorial;
+            if (wait >= 0)
+            {
+                // 建筑升级和竞技场每日奖励的等待都改为 wait 秒
+                server.World.UpgradeSeconds = wait;
+                server.World.ArenaRewardSeconds = wait;
+            }
             server.Start(port);
             Console.WriteLine("GameServer stand-in on 127.0.0.1:" + server.Port + ", tables " + server.World.Tables.Url);
             Thread.Sleep(Timeout.Infinite);

@@ -65,6 +65,7 @@ namespace GameServer
         public readonly List<int[]> Mails = new List<int[]>();   // 战报 {mailId, mailProId, sendUserId, time, isOpen, value0..value4}
         public int NewRewardId, IsGetNewReward;
         public int GuideId, GuideFinish;
+        public bool Paused;   // 客户端切到后台(USER_PAUSE)，回来(USER_PAUSE_BACK)时清掉
         public int StarSoulLayer;
         public int ArenaRewardCd;   // 竞技场下次领每日奖励的时间，0 为还没进过竞技场
         public int[] StarSouls = new int[12];
@@ -96,6 +97,14 @@ namespace GameServer
         public readonly Tables Tables;
         public readonly Dictionary<string, Player> Accounts = new Dictionary<string, Player>();
         public int ChatMsgId;
+        /// <summary>
+        /// --tutorial：新账号从新手引导的第一步开始，否则记为已完成
+        /// </summary>
+        public bool Tutorial;
+        /// <summary>
+        /// 竞技场每日奖励的倒计时秒数（--wait-seconds 改短）
+        /// </summary>
+        public int ArenaRewardSeconds = 86400;
         private int mNextUserId = 10001;
 
         public World(Tables tables)
@@ -187,9 +196,9 @@ namespace GameServer
 
             p.GateId = t.FirstId("GatePro");
             p.StarSoulLayer = t.FirstId("StarSoulLayerPro");
-            // 新手引导记为已完成（最后一个引导 id, 1），不走脚本化的首战
-            p.GuideId = t.Ids("GuidePro").DefaultIfEmpty(0).Max();
-            p.GuideFinish = 1;
+            // 新手引导记为已完成（最后一个引导 id, 1），不走脚本化的首战；--tutorial 时从第一个引导开始（未完成）
+            p.GuideId = Tutorial ? t.FirstId("GuidePro") : t.Ids("GuidePro").DefaultIfEmpty(0).Max();
+            p.GuideFinish = Tutorial ? 0 : 1;
             p.NewRewardId = t.FirstId("NewRewardPro");
             foreach (int id in t.Ids("ActivityDevilPro"))
             {

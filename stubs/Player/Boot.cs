@@ -57,7 +57,7 @@ namespace Player
             }
         }
 
-        /// <summary>Applies one typed command: click PATH, type PATH TEXT, key NAME, show, wait N. Returns what it prints.</summary>
+        /// <summary>Applies one typed command: click PATH, type PATH TEXT, key NAME, pause, resume, show, wait N. Returns what it prints.</summary>
         public static string Run(string command)
         {
             if (command == null) return string.Empty;
@@ -94,10 +94,15 @@ namespace Player
                         EngineRuntime.Step(1);
                         return "pressed " + key;
                     }
+                case "pause":
+                case "resume":
+                    // The host sends the app to the background and back (OnApplicationPause).
+                    EngineRuntime.ApplicationPause(verb == "pause");
+                    return verb == "pause" ? "paused" : "resumed";
                 case "quit":
                     return string.Empty;
                 default:
-                    return "unknown command: " + verb + " (click PATH, type PATH TEXT, key NAME, show, wait N, quit)";
+                    return "unknown command: " + verb + " (click PATH, type PATH TEXT, key NAME, pause, resume, show, wait N, quit)";
             }
         }
     }

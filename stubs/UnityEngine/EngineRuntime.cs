@@ -77,9 +77,21 @@ namespace UnityEngine
             inFrame = false; endOfFrame = false;
         }
 
+        /// <summary>The host sends the app to the background (true) or brings it back (false): every active script gets OnApplicationPause.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (MonoBehaviour mb in Running())
+            {
+                System.Reflection.MethodInfo m = Messages.FindMethod(mb.GetType(), "OnApplicationPause");
+                if (m != null && Alive(mb)) Messages.Call(mb, m, paused);
+            }
+        }
+
         static void Begin(MonoBehaviour mb)
         {
             mb.started = true;
+            // As a script starts, after Awake, Unity calls OnApplicationPause(false).
+            Messages.CallHook(mb, "OnApplicationPause");
             object r = Messages.CallHook(mb, "Start");
             if (r is System.Collections.IEnumerator) mb.StartCoroutine((System.Collections.IEnumerator)r);
         }

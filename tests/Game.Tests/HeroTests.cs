@@ -183,6 +183,8 @@ namespace Game.Tests
                 c.Click("PopViewManager/SellHeroPop/confirmBtn");
                 Assert.True(c.Until(() => !Heroes.heroDataList.ContainsKey(liu)), "the hero leaves the client's list");
                 Assert.False(Me(c).Heroes.ContainsKey(liu));
+                // 刘备 sells for HeroPro's 5 chips of his name.
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mKitBagDataManager.GetGoodsNum(TableType.TABLE_TYPE_NORMA_ITEM, 11101) == 5), "the chips land in the bag");
                 c.Run("wait 5");
             }
         }

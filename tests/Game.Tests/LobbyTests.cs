@@ -94,11 +94,78 @@ namespace Game.Tests
         {
             using (Client c = InLobby("guide01", p => { p.GuideId = 1; p.GuideFinish = 0; }))
             {
-                c.UntilShown("LobbyManager/menuScrollView/GateBtn/NoviceLeadPop/overBtn");
-                Tap(c, "LobbyManager/menuScrollView/GateBtn/NoviceLeadPop/overBtn");
+                c.UntilShown("LobbyManager/menuScrollView/WineBtn/NoviceLeadPop/overBtn");
+                Tap(c, "LobbyManager/menuScrollView/WineBtn/NoviceLeadPop/overBtn");
                 Assert.True(c.Until(() => c.Server.World.Accounts["guide01"].GuideId == 0), "GUIDE_CLEAR reaches the server");
                 Assert.DoesNotContain("NoviceLeadPop", c.Run("show"));
                 Assert.Equal(GuildeProIdEnum.GUIDE_PRO_ID_BASE, Singleton<UserDataManager>.Instance.mGuideDataManager.mGuideData.mGuildeProIdEnum);
+            }
+        }
+
+        [Fact]
+        public void FollowingTheFirstGuideRecruitsAHeroAndLeadsToTheNext()
+        {
+            using (Client c = InLobby("guide03", p => { p.GuideId = 1; p.GuideFinish = 0; }))
+            {
+                c.UntilShown("LobbyManager/menuScrollView/WineBtn/NoviceLeadPop/laber2 \"点击酒馆\"");
+                Tap(c, "LobbyManager/menuScrollView/WineBtn");
+                c.UntilShown("PopViewManager/WinePanel/gird/box(Clone)/onceBtn/NoviceLeadPop/laber2 \"抽一次武将\"");
+                Tap(c, "PopViewManager/WinePanel/gird/box(Clone)/onceBtn");
+                c.UntilShown("LobbyManager/menuScrollView/HeroBtn/NoviceLeadPop/laber2 \"查看武将\"");
+                // The server keeps the next guide, not finished, as the client moved on to it.
+                GameServer.Player me = c.Server.World.Accounts["guide03"];
+                Assert.True(c.Until(() => me.GuideId == 2), "GUIDE_FINISH reaches the server");
+                Assert.Equal(0, me.GuideFinish);
+                Assert.Equal(2, me.Heroes.Count);
+            }
+        }
+
+        [Fact]
+        public void ReachingLevelFiveCompletesItsMainTaskAndTriggersItsGuide()
+        {
+            using (Client c = InLobby("lvup02", p => { p.SetAttr(AttrType.ATTR_LV, 4); p.SetAttr(AttrType.ATTR_EXP, 390); }))
+            {
+                TownTests.Upgrade(c, "504Floor", "twoBtn/BtnTips1");
+                c.UntilShown("LobbyManager/menuScrollView/HeroBtn/NoviceLeadPop/laber2 \"查看武将\"");
+                Assert.Equal(5, Attr.GetAttr(AttrType.ATTR_LV));
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mTaskDataManager.mTaskMainDataList[TaskMainTypeEnum.TASK_MAIN_TYPE_USER_LV].IsCanGetReward()), "the main task can be claimed");
+                Assert.Equal(0, c.Server.World.Accounts["lvup02"].TaskMain[(int)TaskMainTypeEnum.TASK_MAIN_TYPE_GATE_ID][1]);
+            }
+        }
+
+        [Fact]
+        public void AScoreThatCrossesItsTitlesMaximumPromotesTheTitle()
+        {
+            using (Client c = InLobby("title01", p => p.SetAttr(AttrType.ATTR_SCORE, 95)))
+            {
+                // A plunder win brings 10 score: 105 lies in 校尉's range (BanneretPro 100-499).
+                Singleton<SendPacket>.Instance.PLUNDER_BATTLE_OVER(1, 1);
+                c.UntilShown("PopViewManager/BanLvUpPanel/BanneretLv \"校尉\"");
+                Assert.Equal(2, Attr.mBanneretPro.tId);
+                Assert.Equal(2, c.Server.World.Accounts["title01"].BanneretProId);
+            }
+        }
+
+        [Fact]
+        public void PauseAndResumeTellTheServer()
+        {
+            using (Client c = Client.NewUserInLobby("pause01"))
+            {
+                GameServer.Player me = c.Server.World.Accounts["pause01"];
+                Assert.Equal("paused", c.Run("pause"));
+                Assert.True(c.Until(() => me.Paused), "USER_PAUSE reaches the server");
+                bool synced = false;
+                Action<Opcodes> sync = op => synced |= op == Opcodes.TIME_SYNC;
+                PacketManager.OnReceiveEvent += sync;
+                try
+                {
+                    Assert.Equal("resumed", c.Run("resume"));
+                    Assert.True(c.Until(() => !me.Paused && synced), "USER_PAUSE_BACK is answered with the time");
+                }
+                finally
+                {
+                    PacketManager.OnReceiveEvent -= sync;
+                }
             }
         }
 

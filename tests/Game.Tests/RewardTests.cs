@@ -78,6 +78,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void J2_ADailyTaskCanBeClaimedOnceItsCountIsReachedAndItsExperienceRaisesTheLevel()
+        {
+            using (Client c = InLobby("rew0009", (p, w) => p.SetAttr(AttrType.ATTR_EXP, 60)))
+            {
+                // 升级建筑2次: two upgrades of 110 experience each (level 2, 180 of its 200).
+                TownTests.Upgrade(c, "504Floor", "twoBtn/BtnTips1");
+                c.UntilShown("GameSceneManager/504Floor/lvLabel \"2\"");
+                Assert.False(Data.mTaskDataManager.mTaskDailyDataList[3].IsCanGetReward());
+                TownTests.Upgrade(c, "505Floor", "twoBtn/BtnTips1");
+                Assert.True(c.Until(() => Data.mTaskDataManager.mTaskDailyDataList[3].IsCanGetReward()), "the second upgrade completes the task");
+                c.UntilShown("LobbyManager/expInfo/valueLabel \"180\"");
+                c.Click("LobbyManager/menuScrollView/MissionBtn");
+                Shown(c, Mission + "dGrid/003/nameLab \"建筑\"");
+                c.Click(Mission + "dGrid/003");
+                Shown(c, Mission + "missionTip/title \"完成:建筑\"");
+                c.Click(Mission + "missionTip/confirmBtn");
+                // The reward's 50 experience crosses level 2's 200.
+                Shown(c, "LobbyManager/levelLabel \"3\"");
+                Assert.Equal(2, Data.mUserAttr.mSrcLv);
+                Assert.Equal(30, c.Server.World.Accounts["rew0009"].Attr(AttrType.ATTR_EXP));
+            }
+        }
+
+        [Fact]
         public void J2_AnUnfinishedTaskOffersNoReward()
         {
             using (Client c = Client.NewUserInLobby("rew0003"))
@@ -139,6 +163,23 @@ namespace Game.Tests
                 screen = Shown(c, "领取成功");
                 Assert.DoesNotContain(Mail + "sGrid/mailA(Clone)", screen);
                 Assert.Empty(c.Server.World.Accounts["rew0006"].SystemMails);
+            }
+        }
+
+        [Fact]
+        public void J4_ArenaAndPlunderBattlesLeaveAReportInTheDefendersMail()
+        {
+            GameServer.Player rival = null;
+            using (Client c = InLobby("rew0010", (p, w) => rival = w.Create("rival002", "secret1")))
+            {
+                Singleton<SendPacket>.Instance.ARENA_BATTLE_OVER(0);
+                Singleton<SendPacket>.Instance.PLUNDER_BATTLE_OVER(1, 2);
+                Assert.True(c.Until(() => rival.Mails.Count == 2), "the rival gets both reports");
+                GameServer.Player me = c.Server.World.Accounts["rew0010"];
+                // 武力防守成功 from the attacker; 掠夺防守失败 with the silver and exploit taken.
+                Assert.Equal(new[] { 1, me.UserId }, new[] { rival.Mails[0][1], rival.Mails[0][2] });
+                Assert.Equal(new[] { 4, 200, 0, 20 }, new[] { rival.Mails[1][1], rival.Mails[1][5], rival.Mails[1][6], rival.Mails[1][7] });
+                Assert.Empty(me.Mails);
             }
         }
 

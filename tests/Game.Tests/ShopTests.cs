@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>I: shops and gacha (I2's mystery-shop list and I5's HeroWine have no script in src/ that opens them).</summary>
+    /// <summary>I: shops and gacha (I5's HeroWine has no script in src/ that opens it).</summary>
     public class ShopTests
     {
         const string Mall = "PopViewManager/MallPanel/";
@@ -83,6 +83,43 @@ namespace Game.Tests
                 Assert.Equal("[ff0000]VIP等级不足", wine.GetLimitStr());
                 Assert.False(wine.IsNeedShowBuyBtn());
                 wine.mShopPro.tBuyLimit = limit;
+            }
+        }
+
+        [Fact]
+        public void I2_AMysteryShopPurchaseShowsAsBoughtAndLandsInTheBag()
+        {
+            const string Store = "PopViewManager/StorePanel/";
+            using (Client c = Client.NewUserInLobby("shop0007"))
+            {
+                LobbyTests.Tap(c, "GameSceneManager/501Floor");
+                Shown(c, "GameSceneManager/501Floor/Menu/threeBtn/BtnTips2/tipsName \"神秘商店\"");
+                c.Click("GameSceneManager/501Floor/Menu/threeBtn/BtnTips2");
+                Shown(c, Store + "goodsGrid/goodsObj(Clone)/nameLab \"星魂石\"");
+                Assert.NotEqual("", GameObject.Find(Store + "refreshTimeLab").GetComponent<UILabel>().text);
+                c.Click(Store + "goodsGrid/goodsObj(Clone)");
+                Shown(c, Store + "buyTips/goodsName \"星魂石\"");
+                c.Click(Store + "buyTips/buyBtn");
+                string screen = Shown(c, Store + "goodsGrid/goodsObj(Clone)/tips \"已购买\"");
+                Assert.DoesNotContain(Store + "buyTips", screen);
+                Assert.DoesNotContain(Store + "goodsGrid/goodsObj(Clone)#2/tips", screen);
+                Assert.Equal(5, Data.mKitBagDataManager.GetGoodsNum(TableType.TABLE_TYPE_NORMA_ITEM, 10003));
+                c.Click(Store + "closeBtn");
+                Assert.True(c.Until(() => !c.Run("show").Contains(Store)), "the shop closes");
+            }
+        }
+
+        [Fact]
+        public void I3_ANewUserHasTheSilverBoxsFiveFreeDrawsAndADrawUsesOne()
+        {
+            using (Client c = Client.NewUserInLobby("shop0008"))
+            {
+                c.Click("LobbyManager/menuScrollView/WineBtn");
+                Shown(c, Wine + "gird/box(Clone)/freeCD \"免费次数:5/5\"");
+                c.Click(Wine + "gird/box(Clone)/onceBtn");
+                // The free draw starts its cooldown (LuckyBoxPro: 600 s).
+                Shown(c, Wine + "gird/box(Clone)/freeCD \"00:09:");
+                Assert.Equal(1, c.Server.World.Accounts["shop0008"].LuckyBoxes[1][0]);
             }
         }
 

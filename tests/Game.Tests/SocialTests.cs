@@ -122,6 +122,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MasterRemovesAnApprentice()
+        {
+            GameServer.Player pupil = null;
+            using (Client c = Client.NewUserInLobby("master02", (p, w) =>
+            {
+                pupil = w.Create("pupil002", "secret1");
+                pupil.TeacherUserId = p.UserId;
+                pupil.SetAttr(AttrType.ATTR_TEACH_USER_ID, p.UserId);
+                p.Students[pupil.UserId] = 0;
+            }))
+            {
+                OpenSetup(c);
+                c.Click("PopViewManager/SetupPanel/friendBtn");
+                c.UntilShown("PopViewManager/InvitePanel/heroNum \"徒弟：1\"");
+                c.Run("wait 2");
+                c.Click("PopViewManager/InvitePanel/grid/heroCase(Clone)/breakBtn");
+                c.UntilShown("PopViewManager/InvitePanel/heroNum \"徒弟：0\"");
+                Assert.True(c.Until(() => c.Server.World.Accounts["master02"].Students.Count == 0), "the server removes the apprentice");
+                Assert.Equal(0, pupil.TeacherUserId);
+                Assert.Equal(0, pupil.Attr(AttrType.ATTR_TEACH_USER_ID));
+            }
+        }
+
+        [Fact]
         public void BugReportIsSentOnlyWithText()
         {
             using (Client c = Client.NewUserInLobby("tester01"))

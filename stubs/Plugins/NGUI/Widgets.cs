@@ -128,7 +128,7 @@ public class UI2DSprite : UIBasicSprite
 
 public class UILabel : UIWidget
 {
-	string mText = "";
+	[SerializeField] string mText = "";
 	public int fontSize = 16;
 	public UIFont bitmapFont;
 	public int maxLineCount;
