@@ -97,7 +97,7 @@ public class SelectLevelManager : MonoBehaviour
             SendPacket.Instance.PLUNDER_BUY_ATK_NUM();
         }
     }
-    public void PillageFunc()
+    public static void PillageFunc()
     {
         int openLv = UserDataManager.Instance.downLoadDataManager.GetIntProValue(IntProEnum.PLUNDER_OPEN_LV);
         if (UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_LV) < openLv)
@@ -129,7 +129,7 @@ public class SelectLevelManager : MonoBehaviour
 
         PopViewManager.CreatePopPanel("Lobby/PlunderPop");
     }
-    void ContinuePlunder()
+    static void ContinuePlunder()
     {
         bool ignoreErr = true;
         Errcode err = SendPacket.Instance.PLUNDER_ENTER(ref ignoreErr);

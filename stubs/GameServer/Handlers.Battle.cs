@@ -120,6 +120,8 @@ namespace GameServer
         #endregion
 
         #region 战斗：关卡、精英、竞技场、掠夺、活动
+        private int mPlunderEnemyId;   // 掠夺匹配到的敌人
+
         private bool Battle(Req r)
         {
             switch (r.Op)
@@ -268,7 +270,7 @@ namespace GameServer
                     Ack(r.Op);
                     return true;
                 case Opcodes.PLUNDER_BATTLE_START:
-                    PushEnemy(Enemy(0));
+                    PushEnemy(Enemy(mPlunderEnemyId));
                     Ack(r.Op);
                     return true;
                 case Opcodes.ARENA_BATTLE_OVER:
@@ -317,7 +319,11 @@ namespace GameServer
                 case Opcodes.PLUNDER_ENTER:
                 case Opcodes.PLUNDER_REFRESH_ENEMY:
                     {
-                        Player e = Enemy(0);
+                        // 匹配：按 userId 轮流取下一个别的玩家（没有时是自己），连同他的阵容一起发
+                        List<Player> others = W.Accounts.Values.Where(p => p != P).OrderBy(p => p.UserId).ToList();
+                        Player e = others.FirstOrDefault(p => p.UserId > mPlunderEnemyId) ?? others.FirstOrDefault() ?? P;
+                        mPlunderEnemyId = e.UserId;
+                        PushEnemy(e);
                         Reply(new Msg(r.Op).S(e.Nick).I(e.Attr(AttrType.ATTR_LV), e.Attr(AttrType.ATTR_SCORE), e.BanneretProId, 100, 100, 10, 10));
                         return true;
                     }
@@ -328,6 +334,7 @@ namespace GameServer
                         AddAttr(AttrType.ATTR_SILVER, sliver);
                         AddAttr(AttrType.ATTR_SCORE, score);
                         AddAttr(AttrType.ATTR_EXPLOIT, exploit);
+                        AddAttr(AttrType.ATTR_PLUNDER_ATK_NUM, -Math.Min(1, P.Attr(AttrType.ATTR_PLUNDER_ATK_NUM)));
                         AddAttr(AttrType.ATTR_PLUNDER_HAS_ATK_NUM, 1);
                         AddAttr(AttrType.ATTR_DAILY_PLUNDER_ATK_NUM, 1);
                         Reply(new Msg(r.Op).I(isWin, sliver, score, exploit));

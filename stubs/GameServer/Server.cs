@@ -117,6 +117,7 @@ namespace GameServer
         {
             int port = DefaultPort;
             string tables = null;
+            int level = 0;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--port")
@@ -127,8 +128,13 @@ namespace GameServer
                 {
                     tables = args[++i];
                 }
+                else if (args[i] == "--level")
+                {
+                    level = int.Parse(args[++i]);
+                }
             }
             Server server = new Server(tables);
+            server.World.StartLevel = level;
             server.Start(port);
             Console.WriteLine("GameServer stand-in on 127.0.0.1:" + server.Port + ", tables " + server.World.Tables.Url);
             Thread.Sleep(Timeout.Infinite);

@@ -96,6 +96,7 @@ namespace GameServer
         public readonly Tables Tables;
         public readonly Dictionary<string, Player> Accounts = new Dictionary<string, Player>();
         public int ChatMsgId;
+        public int StartLevel;   // 运行参数 --level：新账号的等级（表里有的）
         private int mNextUserId = 10001;
 
         public World(Tables tables)
@@ -130,7 +131,7 @@ namespace GameServer
             p.BanneretProId = t.FirstId("BanneretPro");
 
             int headImg = t.Has("HeroPro", 1101) ? 1101 : t.FirstId("HeroPro");
-            p.SetAttr(AttrType.ATTR_LV, Math.Max(1, t.FirstId("LevelInfoPro")));
+            p.SetAttr(AttrType.ATTR_LV, t.Has("LevelInfoPro", StartLevel) ? StartLevel : Math.Max(1, t.FirstId("LevelInfoPro")));
             p.SetAttr(AttrType.ATTR_HEAD_IMG_ID, headImg);
             p.SetAttr(AttrType.ATTR_GOLD, 1000);
             p.SetAttr(AttrType.ATTR_SILVER, 10000);

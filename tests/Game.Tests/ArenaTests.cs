@@ -108,15 +108,32 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PlunderOpensItsPanelOnceItsLevelIsReached()
+        public void PlunderFromTheLobbyFightsTheMatchedEnemyAndComesBack()
         {
             using (Client c = InLobbyAt("arena01", 10))
             {
+                lock (c.Server.World) { c.Server.World.Create("rival01", "pw"); c.Server.World.Create("rival02", "pw"); }
                 c.Click("LobbyManager/menuScrollView/PlunderBtn");
-                // Lobby/PlunderInPanel has no script in src/ and no line names one: the job ends at its empty panel.
-                Assert.True(c.Until(() => GameObject.Find("PopViewManager/PlunderInPanel") != null));
+                c.UntilShown("PopViewManager/PlunderInPanel/plunderTimes \"掠夺次数：5\"");
                 GameServer.Player me = c.Server.World.Accounts["arena01"];
                 Assert.True(c.Until(() => me.Features[(int)FeatureEnterProIdEnum.FeatureEnterProIdEnumPlunder] == 1), "the first visit is reported");
+                c.Click("PopViewManager/PlunderInPanel/plunderBtn");
+                string screen = c.UntilShown("PopViewManager/PlunderPop/nameLabel \"rival01\"");
+                Assert.Contains("PopViewManager/PlunderPop/banneretLabel \"白身\"", screen);
+                Assert.Contains("PopViewManager/PlunderPop/robSliverLabel \"100\"", screen);
+                // A refresh matches the next player; the attack fights his troop.
+                c.Click("PopViewManager/PlunderPop/refreshBtn");
+                c.UntilShown("PopViewManager/PlunderPop/nameLabel \"rival02\"");
+                c.Click("PopViewManager/PlunderPop/attackBtn");
+                Assert.True(c.Until(() => FightingManager.Instance != null && GlobalModule.Instance.currentScene == "Fighting"));
+                Assert.Equal(FightingWith.Plunder, GlobalModule.Instance.playerFightingWith);
+                c.UntilShown("FightingManager/enemyInfo/nameLabel \"rival02\"");
+                Assert.True(c.Until(() => GameObject.Find("WinOfLosePanel") != null, 60000), "the answer to PLUNDER_BATTLE_OVER opens the result");
+                bool won = FightingManager.Instance.IsWin;
+                screen = c.UntilShown("PopViewManager/WinOfLosePanel/resultLabel \"" + (won ? "胜利" : "失败") + "\"");
+                Assert.Contains(won ? "银两+100  积分+10  战功+10" : "没有获得奖励", screen);
+                c.Click("PopViewManager/WinOfLosePanel/backBtn");
+                c.UntilShown("PopViewManager/PlunderInPanel/plunderTimes \"掠夺次数：4\"", 20000);
             }
         }
 
@@ -134,9 +151,8 @@ namespace Game.Tests
                 c.Run("wait 2");
                 c.Click("PopViewManager/WindowTips/ensureQuitBtn");
                 c.UntilShown("PopViewManager/SelectLevelPop/plunderTimes \"掠夺 (6)\"");
-                // The bought attack enters the plunder: the server matches an enemy, then Lobby/PlunderPop (no script in src/) opens empty.
-                Assert.True(c.Until(() => GameObject.Find("PopViewManager/PlunderPop") != null));
-                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mPlunderDataManager.mEnemyNickName == "rival01"), "PLUNDER_ENTER's enemy");
+                // The bought attack enters the plunder: the server matches an enemy, whom Lobby/PlunderPop shows.
+                c.UntilShown("PopViewManager/PlunderPop/nameLabel \"rival01\"");
             }
         }
 

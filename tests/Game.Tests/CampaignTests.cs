@@ -91,6 +91,12 @@ namespace Game.Tests
                     Assert.Equal(102, Singleton<UserDataManager>.Instance.mGateDataManager.mGateData.tGateId);
                     Assert.NotEmpty(Singleton<UserDataManager>.Instance.mRewardDataManager.mBattleOverRewardList);
                 }
+                string screen = c.UntilShown("PopViewManager/WinOfLosePanel/resultLabel \"" + (won ? "胜利" : "失败") + "\"");
+                if (won) Assert.Contains("银两+100", screen);
+                // Back to the Lobby: FightingJump reopens the stage list the battle came from.
+                c.Click("PopViewManager/WinOfLosePanel/backBtn");
+                Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
+                c.UntilShown(Gate + "levelListManager/grid/" + LastStageName(c) + "/titleLabel \"黄巾之乱\"");
             }
         }
 
@@ -147,6 +153,8 @@ namespace Game.Tests
                 c.UntilShown("PopViewManager/WindowTips/tipsLabel \"您确定要逃跑吗？\"");
                 c.Click("PopViewManager/WindowTips/ensureQuitBtn");
                 Assert.True(ResultShown(c, 8000));
+                c.UntilShown("PopViewManager/WinOfLosePanel/rewardLabel \"没有获得奖励\"");
+                Assert.Contains("PopViewManager/WinOfLosePanel/resultLabel \"失败\"", c.Run("show"));
                 GameServer.Player p = c.Server.World.Accounts["campf9"];
                 Assert.Equal(1, p.GateAtkNum);
                 Assert.False(p.GateStars.ContainsKey(101));
