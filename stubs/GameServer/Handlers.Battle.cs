@@ -122,6 +122,7 @@ namespace GameServer
 
         #region 战斗：关卡、精英、竞技场、掠夺、活动
         private int mArenaEnemyId;   // 竞技场这一战的对手
+        private int mPlunderEnemyId;   // 掠夺匹配到的敌人
 
         private bool Battle(Req r)
         {
@@ -272,7 +273,7 @@ namespace GameServer
                     Ack(r.Op);
                     return true;
                 case Opcodes.PLUNDER_BATTLE_START:
-                    PushEnemy(Enemy(0));
+                    PushEnemy(Enemy(mPlunderEnemyId));
                     Ack(r.Op);
                     return true;
                 case Opcodes.ARENA_BATTLE_OVER:
@@ -325,7 +326,11 @@ namespace GameServer
                 case Opcodes.PLUNDER_ENTER:
                 case Opcodes.PLUNDER_REFRESH_ENEMY:
                     {
-                        Player e = Enemy(0);
+                        // 匹配：按 userId 轮流取下一个别的玩家（没有时是自己），连同他的阵容一起发
+                        List<Player> others = W.Accounts.Values.Where(p => p != P).OrderBy(p => p.UserId).ToList();
+                        Player e = others.FirstOrDefault(p => p.UserId > mPlunderEnemyId) ?? others.FirstOrDefault() ?? P;
+                        mPlunderEnemyId = e.UserId;
+                        PushEnemy(e);
                         Reply(new Msg(r.Op).S(e.Nick).I(e.Attr(AttrType.ATTR_LV), e.Attr(AttrType.ATTR_SCORE), e.BanneretProId, 100, 100, 10, 10));
                         return true;
                     }
@@ -336,9 +341,10 @@ namespace GameServer
                         AddAttr(AttrType.ATTR_SILVER, sliver);
                         AddAttr(AttrType.ATTR_SCORE, score);
                         AddAttr(AttrType.ATTR_EXPLOIT, exploit);
+                        AddAttr(AttrType.ATTR_PLUNDER_ATK_NUM, -Math.Min(1, P.Attr(AttrType.ATTR_PLUNDER_ATK_NUM)));
                         AddAttr(AttrType.ATTR_PLUNDER_HAS_ATK_NUM, 1);
                         AddAttr(AttrType.ATTR_DAILY_PLUNDER_ATK_NUM, 1);
-                        BattleReport(Enemy(0), isWin == 1 ? MailTypeEnum.MAIL_TYPE_PLUNDER_DEFEND_LOSE : MailTypeEnum.MAIL_TYPE_PLUNDER_DEFEND_WIN, sliver, 0, exploit, 0);
+                        BattleReport(Enemy(mPlunderEnemyId), isWin == 1 ? MailTypeEnum.MAIL_TYPE_PLUNDER_DEFEND_LOSE : MailTypeEnum.MAIL_TYPE_PLUNDER_DEFEND_WIN, sliver, 0, exploit, 0);
                         Reply(new Msg(r.Op).I(isWin, sliver, score, exploit));
                         return true;
                     }

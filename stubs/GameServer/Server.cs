@@ -119,6 +119,7 @@ namespace GameServer
             string tables = null;
             int wait = -1;
             bool tutorial = false;
+            int level = 0;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--tutorial")
@@ -137,6 +138,10 @@ namespace GameServer
                 {
                     tables = args[++i];
                 }
+                else if (args[i] == "--level")
+                {
+                    level = int.Parse(args[++i]);
+                }
                 else if (args[i] == "--wait-seconds")
                 {
                     wait = int.Parse(args[++i]);
@@ -144,6 +149,7 @@ namespace GameServer
             }
             Server server = new Server(tables);
             server.World.Tutorial = tutorial;
+            server.World.StartLevel = level;
             if (wait >= 0)
             {
                 // 建筑升级和竞技场每日奖励的等待都改为 wait 秒
