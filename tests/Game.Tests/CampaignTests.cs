@@ -84,6 +84,7 @@ namespace Game.Tests
                 bool won = FightingManager.Instance.IsWin;
                 Assert.Equal(1, p.GateAtkNum);
                 Assert.Equal(won, p.GateStars.ContainsKey(101));
+                if (won) Assert.Equal(3, p.GateStars[101]);   // FightingScorePro: one hero, none fallen
                 // What the server answered with: the stamina cost and, on a win, the next stage and the rewards.
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_MUSCLE) == 54));
                 if (won)
@@ -170,7 +171,11 @@ namespace Game.Tests
                 EnterStage101(c);
                 Fight(c);
                 c.Run("wait 5");
-                // Speed: the current speed opens the other two; level 3 opens speed 2.
+                // Speed: the current speed opens the other two; VIP 3 opens speed 3, level 3 opens speed 2.
+                c.Click("FightingManager/speedUpInfoList0");
+                c.UntilShown("FightingManager/speedUpInfoList2/speedLabel \"x3\"");
+                c.Click("FightingManager/speedUpInfoList2");
+                c.UntilShown("VIP等级达到3级开启3级加速！");
                 c.Click("FightingManager/speedUpInfoList0");
                 c.UntilShown("FightingManager/speedUpInfoList1/speedLabel \"x2\"");
                 c.Click("FightingManager/speedUpInfoList1");

@@ -314,6 +314,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AStarLineLightsOnceItsFourSoulsAre()
+        {
+            using (Client c = Client.NewUserInLobby("d19line", (p, w) => { p.GateId = 102; for (int i = 0; i < 4; i++) p.StarSouls[i] = 1; }))
+            {
+                c.Click("LobbyManager/menuScrollView/StarSoulBtn");
+                Assert.True(c.Until(() => StarSoulManager.instace != null), "the star map opens");
+                c.Run("wait 10");
+                // StarSoulLinePro: line 1 joins souls 1-4, line 2 souls 3-6.
+                Assert.True(StarSoulManager.instace.lineSprite[0].sprite.enabled);
+                Assert.False(StarSoulManager.instace.lineSprite[1].sprite.enabled);
+            }
+        }
+
+        [Fact]
         public void D16_BrowseTheHeroCodex()
         {
             using (Client c = Client.NewUserInLobby("d16hero"))

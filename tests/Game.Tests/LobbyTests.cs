@@ -242,6 +242,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterVipZerosThreeExchangesTheNextAsksForAHigherVip()
+        {
+            int id = (int)AttrType.ATTR_MERIT_POINT;
+            using (Client c = InLobby("point02", p => p.GoldExchangeBought[id] = 3))
+            {
+                Tap(c, "LobbyManager/menuScrollView/ExploitBtn");
+                c.UntilShown("PopViewManager/GoldPointPanel/canUsedTimeLabel \"今日可用0/3\"");
+                Tap(c, "PopViewManager/GoldPointPanel/useBtn");
+                c.UntilShown("点金次数不足！请提升您的VIP等级");
+                Assert.Equal(3, c.Server.World.Accounts["point02"].GoldExchangeBought[id]);
+            }
+        }
+
+        [Fact]
         public void MissingSilverIsBoughtOnTheSpotWithGold()
         {
             using (Client c = InLobby("quick01", p => p.SetAttr(AttrType.ATTR_SILVER, 0)))
