@@ -136,9 +136,9 @@ namespace Game.Tests
         [Fact]
         public void AScoreThatCrossesItsTitlesMaximumPromotesTheTitle()
         {
-            using (Client c = InLobby("title01", p => p.SetAttr(AttrType.ATTR_SCORE, 95)))
+            using (Client c = Client.NewUserInLobby("title01"))
             {
-                // A plunder win brings 10 score: 105 lies in 校尉's range (BanneretPro 100-499).
+                // A plunder win brings 10 score: 10 lies in 校尉's range (BanneretPro 10-499).
                 Singleton<SendPacket>.Instance.PLUNDER_BATTLE_OVER(1, 1);
                 c.UntilShown("PopViewManager/BanLvUpPanel/BanneretLv \"校尉\"");
                 Assert.Equal(2, Attr.mBanneretPro.tId);
