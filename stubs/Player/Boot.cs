@@ -57,7 +57,7 @@ namespace Player
             }
         }
 
-        /// <summary>Applies one typed command: click PATH, type PATH TEXT, key NAME, show, wait N. Returns what it prints.</summary>
+        /// <summary>Applies one typed command: click PATH, type PATH TEXT, drag PATH TARGETPATH, key NAME, show, wait N. Returns what it prints.</summary>
         public static string Run(string command)
         {
             if (command == null) return string.Empty;
@@ -72,6 +72,11 @@ namespace Player
                     return Terminal.Show();
                 case "click":
                     return Terminal.Click(rest);
+                case "drag":
+                    {
+                        string[] paths = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        return paths.Length == 2 ? Terminal.Drag(paths[0], paths[1]) : "usage: drag PATH TARGETPATH";
+                    }
                 case "type":
                     {
                         int p = rest.IndexOf(' ');
@@ -97,7 +102,7 @@ namespace Player
                 case "quit":
                     return string.Empty;
                 default:
-                    return "unknown command: " + verb + " (click PATH, type PATH TEXT, key NAME, show, wait N, quit)";
+                    return "unknown command: " + verb + " (click PATH, type PATH TEXT, drag PATH TARGETPATH, key NAME, show, wait N, quit)";
             }
         }
     }

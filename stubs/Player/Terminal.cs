@@ -1,4 +1,4 @@
-// The start program standing in for the Unity player: its screen and input device (show, click, type), by object path from the root.
+// The start program standing in for the Unity player: its screen and input device (show, click, type, drag), by object path from the root.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -24,13 +24,14 @@ namespace Player
             return roots;
         }
 
+        /// <summary>The active children that can be seen: NGUI draws nothing, and its touches hit nothing, under a scale of zero (a popup tweened shut).</summary>
         static List<Transform> ActiveChildren(Transform t)
         {
             List<Transform> list = new List<Transform>();
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform c = t.GetChild(i);
-                if (c.gameObject.activeSelf) list.Add(c);
+                if (c.gameObject.activeSelf && c.localScale.x != 0f && c.localScale.y != 0f) list.Add(c);
             }
             return list;
         }
@@ -97,7 +98,14 @@ namespace Player
             return false;
         }
 
-        /// <summary>Each active object that shows text or can be clicked, one a line: PATH [click] [input] "text".</summary>
+        /// <summary>A button set off (UIButton.isEnabled = false): NGUI turns its collider off, so a tap reaches nothing.</summary>
+        static bool Disabled(List<Component> comps)
+        {
+            UIButton button = Get<UIButton>(comps);
+            return button != null && button.enabled && !button.isEnabled;
+        }
+
+        /// <summary>Each active object that shows text or can be clicked or dragged, one a line: PATH [click] [off] [drag] [input] "text".</summary>
         public static string Show()
         {
             StringBuilder sb = new StringBuilder();
@@ -113,12 +121,16 @@ namespace Player
             List<Component> comps = Components(t.gameObject);
             UILabel label = Get<UILabel>(comps);
             UIInput input = Get<UIInput>(comps);
-            bool click = IsClickable(comps);
+            bool off = Disabled(comps);
+            bool click = !off && IsClickable(comps);
+            bool drag = Get<UIDragDropItem>(comps) != null;
             string text = label != null ? label.text : null;
-            if (input != null || click || !string.IsNullOrEmpty(text))
+            if (input != null || click || off || drag || !string.IsNullOrEmpty(text))
             {
                 sb.Append(path);
                 if (click) sb.Append(" [click]");
+                if (off) sb.Append(" [off]");
+                if (drag) sb.Append(" [drag]");
                 if (input != null) sb.Append(" [input] \"").Append(Escape(input.value)).Append('"');
                 else if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(Escape(text)).Append('"');
                 sb.Append('\n');
@@ -139,13 +151,34 @@ namespace Player
         {
             GameObject go = Find(path);
             if (go == null) return "no active object at " + path;
+            if (Disabled(Components(go))) return "clicked " + path + " (the button is off: nothing happens)";
             UICamera.Notify(go, "OnPress", true);
             UICamera.Notify(go, "OnPress", false);
             UICamera.Notify(go, "OnClick", null);
+            EngineRuntime.EndInput();
             return "clicked " + path;
         }
 
-        /// <summary>Typing into an input field sets its value (NGUI raises onChange/onSubmit).</summary>
+        /// <summary>A drag of the object onto the target: NGUI sends it OnPress(true) and OnDragStart, then, with the target under the touch,
+        /// OnDragEnd (UIDragDropItem drops onto the hovered object), OnPress(false), and OnDrop to the target.</summary>
+        public static string Drag(string path, string targetPath)
+        {
+            GameObject go = Find(path), target = Find(targetPath);
+            if (go == null) return "no active object at " + path;
+            if (target == null) return "no active object at " + targetPath;
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnDragStart", null);
+            GameObject hovered = UICamera.hoveredObject;
+            UICamera.hoveredObject = target;
+            try { go.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver); }
+            finally { UICamera.hoveredObject = hovered; }
+            UICamera.Notify(go, "OnPress", false);
+            UICamera.Notify(target, "OnDrop", go);
+            EngineRuntime.EndInput();
+            return "dragged " + path + " to " + targetPath;
+        }
+
+        /// <summary>Typing into an input field sets its value (NGUI raises onChange), and the keyboard's Done submits it (onSubmit).</summary>
         public static string Type(string path, string text)
         {
             GameObject go = Find(path);
@@ -153,6 +186,8 @@ namespace Player
             UIInput input = Get<UIInput>(Components(go));
             if (input == null) return "no input at " + path;
             input.value = text;
+            input.Submit();
+            EngineRuntime.EndInput();
             return "typed " + path;
         }
     }

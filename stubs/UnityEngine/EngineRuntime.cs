@@ -206,6 +206,9 @@ namespace UnityEngine
             sDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + Math.Max(0f, delay)));
         }
 
+        /// <summary>Input comes in during a frame (NGUI reads it in an Update): what it destroyed is gone at that frame's end, before the next.</summary>
+        public static void EndInput() { RunDestroys(); }
+
         static void RunDestroys()
         {
             List<KeyValuePair<Object, float>> due = sDestroys.FindAll(d => d.Value <= Time.time + 1e-4f);

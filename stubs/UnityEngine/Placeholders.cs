@@ -70,22 +70,26 @@ namespace UnityEngine
                 if (Fillable(ft))
                 {
                     if ((value as Object) == null && go.placeholderDepth < MaxDepth && ft != c.GetType() && !Unset(c.GetType(), f))
-                        f.SetValue(c, (object)Above(go, ft) ?? Make(go, f.Name, ft));
+                    {
+                        // A popup's own script is made when its prefab is loaded: a scene or another prefab holds none of it.
+                        object v = (object)Above(go, ft) ?? (Resources.IsPopupScript(ft) ? null : Make(go, f.Name, ft));
+                        if (v != null) f.SetValue(c, v);
+                    }
                 }
                 else if (ft.IsArray && ft.GetArrayRank() == 1)
                 {
                     int n = Count(c.GetType(), f);
                     Type et = ft.GetElementType();
-                    if (value != null && ((Array)value).Length >= n)
+                    if (value != null && (n < 0 || ((Array)value).Length == n))
                     {
-                        // An array the script sizes itself (new UISprite[4]): the prefab sets each element.
+                        // An array the script sizes itself (new UISprite[4]): the prefab sets each element; a count in the scene table is the prefab's own length.
                         Array have = (Array)value;
                         for (int i = 0; i < have.Length; i++)
                             if (Fillable(et) && (have.GetValue(i) as Object) == null && go.placeholderDepth < MaxDepth) have.SetValue(Make(go, f.Name + i, et), i);
                         continue;
                     }
-                    Array a = Array.CreateInstance(et, n);
-                    for (int i = 0; i < n; i++)
+                    Array a = Array.CreateInstance(et, Math.Max(n, 0));
+                    for (int i = 0; i < a.Length; i++)
                         if (Fillable(et) && go.placeholderDepth < MaxDepth) a.SetValue(Make(go, f.Name + i, et), i);
                         else if (et == typeof(string)) a.SetValue("", i);
                     f.SetValue(c, a);
@@ -102,12 +106,13 @@ namespace UnityEngine
             return type == typeof(Transform) ? (object)child.transform : EngineRuntime.AddComponent(child, type, true);
         }
 
+        /// <summary>The array's length in the scene table, or -1 when it holds none.</summary>
         static int Count(Type type, FieldInfo f)
         {
             int n;
             for (Type t = type; t != null; t = t.BaseType)
                 if (EngineRuntime.Counts.TryGetValue(t.Name + "." + f.Name, out n)) return n;
-            return 0;
+            return -1;
         }
 
         /// <summary>A prefab's back-reference: a field of the type of a component above the object points at that component.</summary>
