@@ -83,12 +83,22 @@ namespace Player
             counts["NewHeroSkill_heroShow.mainHeroSkill"] = 3;
             counts["NewHeroSkill_heroShow.selectHeroSkill"] = 3;
             counts["NewHeroSkill_heroShow.greenSelect"] = 2;
+            // The barracks: one troop bar a seat of the battle line (BarrackManager.Init fills [0..4] and hides the rest).
+            counts["BarrackManager.heroBarrackList"] = 5;
+            // The equipment tip's three gem holes; the sell popup's skills: the hero's own [0] and its three skill seats [1..3] (HeroSkillDataManager).
+            counts["Equip_Show.equipGem"] = 3;
+            counts["SellHeroManager.heroSkillPic"] = 4;
+            counts["SellHeroManager.heroSkillText"] = 4;
+            // A star soul has one effect (StarSoulPro's effect ids): one label on each popup that lists them.
+            counts["StarComposeSuccess.effect"] = 1;
+            counts["StarShowPanel.EffectLabel"] = 1;
+            counts["StarTipPanel.EffectLabel"] = 1;
             // The chip strengthening panel's five stars, one a star rank (OfficerStarPro 1..5).
             counts["ChipUpManager.star"] = 5;
             // Fields a prefab leaves empty (0): the script loads the popup itself when it is empty (ChipUpManager.ShowSelectHero).
             counts["ChipUpManager.selectHeroPanel"] = 0;
-            // The hero popup's skill list picks for no skill screen: only the pick list's copy (NewSkillSelectHero) sets manager and BOOL.
-            counts["NewHeroSkillShow.manager"] = 0;
+            // A cost cell points back at the equipment evolve screen only when that screen fills it (Equipment_Evolve.Init): the hero evolve popup's cells hold none.
+            counts["EvolvePosition.equipment_Evolve"] = 0;
         }
 
         static GameObject Child(GameObject parent, string name, params Type[] types)
@@ -144,7 +154,7 @@ namespace Player
             fade.from = 1f;
             fade.to = 0f;
             fade.duration = 10f;
-            fade.onFinished.Add(new EventDelegate(info.OnFinished));
+            fade.onFinished.Add(new EventDelegate(info, "OnFinished"));
             info.tweener = fade;
             Replace(tips.textLabel);
             tips.textLabel = template;
@@ -224,13 +234,6 @@ namespace Player
             Nest(lobby.funcBtnTipsLabel, "funcBtnTips");
             Nest(lobby.fightingBtnTipsLabel, "fightingBtnTips");
             Nest(lobby.heroBtnTipsLabel, "heroBtnTips");
-            // These three are set at run time by the popups that create them, not in the scene.
-            Replace(lobby.selectLevelManager != null ? lobby.selectLevelManager.gameObject : null);
-            Replace(lobby.wineManager != null ? lobby.wineManager.gameObject : null);
-            Replace(lobby.arenaManager != null ? lobby.arenaManager.gameObject : null);
-            lobby.selectLevelManager = null;
-            lobby.wineManager = null;
-            lobby.arenaManager = null;
             // The lobby menu: one button a feature, each carrying PopJumpControl with the popup set in the inspector.
             foreach (KeyValuePair<string, PopViewEnum> b in MenuButtons)
             {
@@ -260,9 +263,18 @@ namespace Player
                 // Building shows and hides infoLabel's grandparent and harvestCoinOrForage's parent.
                 Nest(building.infoLabel, "info", "infoBg");
                 Nest(building.harvestCoinOrForage, "harvest");
+                // The gain label prefab: a label with the tween that floats it (Building.ShowGain destroys the copy after the tween).
+                Replace(building.gainLabel);
+                building.gainLabel = Child(b, "gainLabel", typeof(UILabel), typeof(TweenPosition));
             }
             // The building menu: its three button groups (see the counts; Menu.Awake caches them while active), moved onto a building when shown.
-            Child(town, "Menu", typeof(Menu));
+            // It grows in and shrinks away by its own scale tween (Menu.Show / Hide), and starts shrunk.
+            Menu menu = Child(town, "Menu", typeof(TweenScale), typeof(Menu)).GetComponent<Menu>();
+            Replace(menu.scale != null && menu.scale.gameObject != menu.gameObject ? menu.scale.gameObject : null);
+            menu.scale = menu.GetComponent<TweenScale>();
+            menu.scale.from = new Vector3(0, 0, 1);
+            menu.scale.enabled = false;
+            menu.transform.localScale = menu.scale.from;
 
             // The mini chat window that openChatMini shows and hides: ChatManager with its ChatInput (the input field and send button).
             ChatManager chat = lobby.openChatWindow.AddComponent<ChatManager>();

@@ -46,6 +46,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BackLeavesTheListForTheMenuThenClosesTheArena()
+        {
+            using (Client c = InLobbyAt("arena03", 10))
+            {
+                OpenArenaList(c);
+                c.Click(Arena + "backBtn");
+                c.UntilShown(Arena + "centerPanel/ChallengeBtn");
+                c.Run("wait 20");
+                c.Click(Arena + "backBtn");
+                Assert.True(c.Until(() => !c.Run("show").Contains("ArenaInPanel")), "the arena closes");
+            }
+        }
+
+        [Fact]
         public void ClickingAnOpponentsHeroShowsHisLineup()
         {
             using (Client c = InLobbyAt("arena01", 10))
@@ -94,8 +108,8 @@ namespace Game.Tests
             using (Client c = InLobbyAt("arena01", 10, p => p.SetAttr(AttrType.ATTR_PRESTIGE, 300)))
             {
                 c.Click("LobbyManager/menuScrollView/ArenaBtn");
-                c.UntilShown(Arena + "ShopBtn");
-                c.Click(Arena + "ShopBtn");
+                c.UntilShown(Arena + "centerPanel/ShopBtn");
+                c.Click(Arena + "centerPanel/ShopBtn");
                 c.UntilShown(Arena + "HonorPop/mGoodsGird/mHonorGoodsObj(Clone)/mCostPrestige \"100(0/5)\"");
                 Assert.Contains(Arena + "HonorPop/HonorNum \"300\"", c.Run("show"));
                 c.Click(Arena + "HonorPop/mGoodsGird/mHonorGoodsObj(Clone)");
@@ -190,8 +204,8 @@ namespace Game.Tests
         {
             lock (c.Server.World) c.Server.World.Create("rival01", "pw");
             c.Click("LobbyManager/menuScrollView/ArenaBtn");
-            c.UntilShown(Arena + "ChallengeBtn");
-            c.Click(Arena + "ChallengeBtn");
+            c.UntilShown(Arena + "centerPanel/ChallengeBtn");
+            c.Click(Arena + "centerPanel/ChallengeBtn");
             c.UntilShown("grid/001/fightingBtn");
             c.Run("wait 2");
         }

@@ -84,11 +84,10 @@ namespace Game.Tests
                 c.Click("LobbyManager/menuScrollView/KitbagBtn");
                 c.Run("wait 10");
                 c.Click("PopViewManager/KitbagPop/GemCompose");
-                // The prefab centres the level list (its UICenterOnChild sits on the list's grid).
-                GemCompose compose = (GemCompose)Object.FindObjectOfType(typeof(GemCompose));
-                compose.ComposeDes.center = compose.selectGrid.gameObject.AddComponent<UICenterOnChild>();
-                c.Run("wait 5");
-                compose.ComposeDes.center.Recenter();
+                // It opens on the attack gems; a tap on the blood gem in the bag turns the list to its kind.
+                c.UntilShown("PopViewManager/GemCompose/ComposeDes/GemAfterName \"攻击宝石\"");
+                c.Click("PopViewManager/GemCompose/bagGrid/IconPrefab(Clone)");
+                c.UntilShown("PopViewManager/GemCompose/ComposeDes/GemBeforeNum \"2/2\"");
                 c.Click("PopViewManager/GemCompose/btn");
                 Assert.True(c.Until(() => Bag.mGemDataList.ContainsKey(30004)), "the level-2 gem arrives");
                 Assert.False(Bag.mGemDataList.ContainsKey(30002));

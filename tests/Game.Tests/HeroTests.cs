@@ -115,11 +115,6 @@ namespace Game.Tests
             }
         }
 
-        static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(target, args);
-        }
-
         [Fact]
         public void D3_DragAHeroToAnotherCellOfTheFormation()
         {
@@ -127,15 +122,13 @@ namespace Game.Tests
             {
                 int hero = Me(c).Seats[1].HeroId;
                 c.Click("PopViewManager/SelectHeroPop/zhengXing");
-                c.Run("wait 5");
-                TrooperManager troop = (TrooperManager)UnityEngine.Object.FindObjectOfType(typeof(TrooperManager));
-                TroopDropItem from = troop.position[0].GetComponent<TroopDropItem>(), to = troop.position[4].GetComponent<TroopDropItem>();
+                const string Nine = "PopViewManager/SelectHeroPop/troopPosition/NineTroopPop(Clone)/";
+                c.UntilShown(Nine + "position4 [drag]");
                 c.Run("wait 2");
-                UICamera.Notify(from.gameObject, "OnDragStart", null);
-                Call(from, "OnDragDropRelease", to.gameObject);
+                Assert.StartsWith("dragged", c.Run("drag " + Nine + "position0 " + Nine + "position4"));
                 Assert.True(c.Until(() => Me(c).Seats[5].HeroId == hero), "the server moves the hero to seat 5");
                 Assert.Equal(hero, Troop.mTroopSeatDataList[5].tHeroId);
-                Assert.Same(Troop.mTroopSeatDataList[5].mHeroData, troop.position[4].data);
+                c.UntilShown(Nine + "position4/heroLevel \"1\"");
             }
         }
 
@@ -195,14 +188,9 @@ namespace Game.Tests
                 GameServer.Equip sword = null;
                 Give(c, p => { sword = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(sword.ProId, sword.Id, sword.Lv, 0).I(sword.Gems); });
                 OpenSeatOne(c);
-                HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
-                MySlotEquip weapon = pop.slot[0];
                 c.Click("PopViewManager/HeroPop/slot0");
-                c.Run("wait 5");
-                EquipDropItem item = pop.Bag.transform.GetChild(0).GetComponent<EquipDropItem>();
-                Assert.Same(Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[sword.Id], item.GetComponent<BagSlot>().iCard);
-                UICamera.Notify(item.gameObject, "OnDragStart", null);
-                Call(item, "OnDragDropRelease", weapon.gameObject);
+                c.UntilShown("PopViewManager/HeroPop/Bag/prefab(Clone) [click] [drag]");
+                Assert.StartsWith("dragged", c.Run("drag PopViewManager/HeroPop/Bag/prefab(Clone) PopViewManager/HeroPop/slot0"));
                 Assert.True(c.Until(() => Me(c).Seats[1].Weapon == sword.Id), "the server puts the sword on seat 1");
                 c.Run("wait 5");
             }
@@ -244,7 +232,8 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("d17hero"))
             {
                 c.Click("LobbyManager/menuScrollView/BarrackBtn");
-                c.Run("wait 10");
+                c.UntilShown("PopViewManager/BarrackPanel/heroBarrackList0/soldierNumLab \"0/");
+                c.Run("wait 2");
                 c.Click("PopViewManager/BarrackPanel/manualBtn");
                 Assert.True(c.Until(() => UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_RANKER_POINT) == 1), "the server's recruit arrives");
                 c.Run("wait 5");
@@ -343,12 +332,9 @@ namespace Game.Tests
                 GameServer.Equip sword = null;
                 Give(c, p => { sword = c.Server.World.AddEquip(p, 20001); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(sword.ProId, sword.Id, sword.Lv, 0).I(sword.Gems); });
                 OpenSeatOne(c);
-                HeroShowManger pop = GameObject.Find("PopViewManager/HeroPop").GetComponent<HeroShowManger>();
-                pop.InitPackages();
-                c.Run("wait 2");
-                EquipDropItem item = pop.Bag.transform.GetChild(0).GetComponent<EquipDropItem>();
-                UICamera.Notify(item.gameObject, "OnDragStart", null);
-                Call(item, "OnDragDropRelease", pop.slot[1].gameObject);
+                c.Click("PopViewManager/HeroPop/slot0");
+                c.UntilShown("PopViewManager/HeroPop/Bag/prefab(Clone) [click] [drag]");
+                c.Run("drag PopViewManager/HeroPop/Bag/prefab(Clone) PopViewManager/HeroPop/slot1");
                 c.Run("wait 10");
                 Assert.Equal(0, Me(c).Seats[1].Defend);
                 Assert.False(Troop.mTroopSeatDataList[1].mTroopEquipData[EquipType.EQUIP_TYPE_DEFEND].mIsHaveEquip);
@@ -389,6 +375,7 @@ namespace Game.Tests
                 Assert.True(c.Until(() => !Me(c).Heroes.ContainsKey(guan.Id)), "the offered hero is gone");
                 c.UntilShown("已经练成技能");
                 Assert.Equal(0, cao.Skills[0]);
+                c.Run("wait 2");   // the tip that just opened starts before the next click
                 c.Click("PopViewManager/NewSkillChange/EnseueTip/yes");
                 Assert.True(c.Until(() => cao.Skills[0] == guan.SkillId), "the confirm puts the skill in seat 1");
                 Assert.True(c.Until(() => Heroes.heroDataList[cao.Id].mHeroSkillDataManager.mHeroSkillDataList[1].mSkillPro != null), "the client learns the new skill");

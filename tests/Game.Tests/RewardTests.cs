@@ -42,6 +42,8 @@ namespace Game.Tests
                 Assert.Contains(Sign + "tips/tipsLab", screen);
                 Assert.Equal(1, Data.mUserAttr.GetAttr(AttrType.ATTR_IS_GET_SIGN_IN_REWARD));
                 Assert.Equal(1, c.Server.World.Accounts["rew0001"].Attr(AttrType.ATTR_IS_GET_SIGN_IN_REWARD));
+                c.Click(Sign + "closeBtn");
+                Assert.True(c.Until(() => !c.Run("show").Contains("RegisterPanel")), "the close tween's end closes the panel");
             }
         }
 
@@ -59,6 +61,8 @@ namespace Game.Tests
                 Assert.True(c.Until(() => Data.mUserAttr.GetAttr(AttrType.ATTR_SILVER) == silver + 100), "the reward arrives");
                 Assert.Equal(1, Data.mTaskDataManager.mTaskMainDataList[TaskMainTypeEnum.TASK_MAIN_TYPE_USER_LV].tIsGetReward);
                 Assert.DoesNotContain(Mission + "mGrid/001/", c.Run("show"));
+                c.Click(Mission + "closeBtn");
+                Assert.True(c.Until(() => !c.Run("show").Contains("MissionPanel")), "the close tween's end closes the panel");
             }
         }
 

@@ -69,6 +69,10 @@ namespace Game.Tests
                 c.Click("LobbyManager/menuScrollView/MallBtn");
                 Shown(c, Mall + "giftGrid/propsCom(Clone)/limit \"[ff0000]购买次数:0/0\"");
                 Assert.False(GameObject.Find("PopViewManager/MallPanel/giftGrid/propsCom(Clone)/buyBtn").GetComponent<UIButton>().isEnabled);
+                // A tap on the button that is off reaches nothing: no buying popup.
+                c.Click(Mall + "giftGrid/propsCom(Clone)/buyBtn");
+                c.Run("wait 5");
+                Assert.DoesNotContain("BuyEnsurePanel", c.Run("show"));
 
                 ShopShowData wine = Data.mShopDataManager.CreateShopShowData(Data.downLoadDataManager.mShopProList[1]);
                 wine.mShopPro.tUserLvLimit = 5;

@@ -115,6 +115,7 @@ namespace Game.Tests
                 c.Run("wait 2");
                 c.Type("PopViewManager/InvitePanel/masterPanel/inPutBtn", master.UserId.ToString());
                 c.UntilShown("PopViewManager/InvitePanel/masterPanel/masterNameLab \"master01\"");
+                Assert.DoesNotContain("输入ID格式错误", c.Run("show"));
                 c.Click("PopViewManager/InvitePanel/masterPanel/defineBtn");
                 Assert.True(c.Until(() => Data.mUserAttr.GetAttr(AttrType.ATTR_TEACH_USER_ID) == master.UserId), "the server binds the master");
                 Assert.True(master.Students.ContainsKey(c.Server.World.Accounts["pupil01"].UserId));

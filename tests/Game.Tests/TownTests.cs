@@ -159,6 +159,9 @@ namespace Game.Tests
                 Tap(c, "PopViewManager/WindowTips/ensureQuitBtn");
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER) > silver));
                 Assert.Equal(c.Server.World.Accounts["town07"].Attr(AttrType.ATTR_SILVER), Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
+                // The gain floats up by its tween and goes.
+                c.UntilShown("GameSceneManager/501Floor/gainLabel(Clone)");
+                Assert.True(c.Until(() => !c.Run("show").Contains("gainLabel(Clone)")), "the gain label goes after its tween");
             }
         }
 
