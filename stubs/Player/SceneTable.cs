@@ -93,6 +93,8 @@ namespace Player
             counts["StarComposeSuccess.effect"] = 1;
             counts["StarShowPanel.EffectLabel"] = 1;
             counts["StarTipPanel.EffectLabel"] = 1;
+            // A lit soul's popup lists no costs: StarShowPanel.Init fills none of its cost cells.
+            counts["StarShowPanel.SoulEffect"] = 0;
             // The chip strengthening panel's five stars, one a star rank (OfficerStarPro 1..5).
             counts["ChipUpManager.star"] = 5;
             // Fields a prefab leaves empty (0): the script loads the popup itself when it is empty (ChipUpManager.ShowSelectHero).
