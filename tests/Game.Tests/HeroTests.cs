@@ -303,7 +303,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AStarLineLightsOnceItsFourSoulsAre()
+        public void D19_AStarLineLightsOnceItsFourSoulsAreAndACostListsItsStages()
         {
             using (Client c = Client.NewUserInLobby("d19line", (p, w) => { p.GateId = 102; for (int i = 0; i < 4; i++) p.StarSouls[i] = 1; }))
             {
@@ -313,6 +313,14 @@ namespace Game.Tests
                 // StarSoulLinePro: line 1 joins souls 1-4, line 2 souls 3-6.
                 Assert.True(StarSoulManager.instace.lineSprite[0].sprite.enabled);
                 Assert.False(StarSoulManager.instace.lineSprite[1].sprite.enabled);
+                // A lit soul shows what it gives; an unlit one lists its costs, and a cost lists the stages that drop it.
+                c.Click("PopViewManager/StarSoulPanel/position0");
+                c.UntilShown("PopViewManager/StarSoulPanel/tip2/SoulName \"星魂1\"");
+                c.Click("PopViewManager/StarSoulPanel/tip2/back");
+                c.Click("PopViewManager/StarSoulPanel/position4");
+                c.Run("wait 2");
+                c.Click("PopViewManager/StarSoulPanel/tip/needs/SoulEffect2");
+                c.UntilShown("PopViewManager/StarSoulPanel/tip/grid/prefab(Clone)/chapterName \"黄巾之乱\"");
             }
         }
 
