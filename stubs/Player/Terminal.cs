@@ -24,14 +24,16 @@ namespace Player
             return roots;
         }
 
-        /// <summary>The active children that can be seen: NGUI draws nothing, and its touches hit nothing, under a scale of zero (a popup tweened shut).</summary>
+        /// <summary>The active children that can be seen: NGUI draws nothing, and its touches hit nothing, under a scale of zero (a popup tweened shut)
+        /// or in a panel faded out to alpha zero.</summary>
         static List<Transform> ActiveChildren(Transform t)
         {
             List<Transform> list = new List<Transform>();
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform c = t.GetChild(i);
-                if (c.gameObject.activeSelf && c.localScale.x != 0f && c.localScale.y != 0f) list.Add(c);
+                UIPanel panel = Get<UIPanel>(Components(c.gameObject));
+                if (c.gameObject.activeSelf && c.localScale.x != 0f && c.localScale.y != 0f && (panel == null || panel.alpha > 0.001f)) list.Add(c);
             }
             return list;
         }
