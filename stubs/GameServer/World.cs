@@ -105,7 +105,10 @@ namespace GameServer
         /// 竞技场每日奖励的倒计时秒数（--wait-seconds 改短）
         /// </summary>
         public int ArenaRewardSeconds = 86400;
-        public int StartLevel;   // 运行参数 --level：新账号的等级（表里有的）
+        /// <summary>
+        /// --level：新账号的等级（LevelInfoPro 里有的），否则从第一级开始
+        /// </summary>
+        public int StartLevel;
         private int mNextUserId = 10001;
 
         public World(Tables tables)
