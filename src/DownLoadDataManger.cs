@@ -404,6 +404,11 @@ public class DownLoadDataManger : MonoBehaviour
 				mMaxGuideProId = pro.tId;
 			}
 		}
+		// 道具使用所得（RuleRewardPro 在道具表之后读）
+		foreach (ItemPro pro in mItemProList.Values)
+		{
+			pro.mRewardGoodProList = GetRuleRewardList(pro.tRuleId);
+		}
 		mMaxPaySumGold = 0;
 		foreach (PaySumRewardPro pro in mPaySumRewardProDic.Values)
 		{

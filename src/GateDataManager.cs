@@ -3,7 +3,8 @@
  * fight cd and remaining enemy hp, then the star level of each gate fought; every gate up to the
  * current one gets an entry (0 stars when the server sent none), since the gate list indexes
  * mGateDataDic without a check. GATE_CHAPTER_INIT carries which chapter star boxes were taken
- * (every chapter of the table gets its three boxes); the stars themselves are summed from mGateDataDic on each call.
+ * (every chapter of the table gets its three boxes, kept across inits, since the stage list holds them); the stars
+ * themselves are summed from mGateDataDic on each call.
  */
 using System.Collections.Generic;
 using System.IO;
@@ -158,21 +159,25 @@ public class GateDataManager
 	public void InitGateChapterData(BinaryReader br)
 	{
 		// i32 n; n×{i32 gateChapterId, 3×i32 isGetReward}
-		// 表中每章都有宝箱信息，服务器只发有领取记录的章
-		mGateChapterRewardDic.Clear();
+		// 表中每章都有宝箱信息，服务器只发有领取记录的章；已有的章就地更新（界面拿着它们）
 		foreach (GateChapterPro chapterPro in Singleton<UserDataManager>.Instance.downLoadDataManager.gateChapterProList.Values)
 		{
-			GateChapterReward reward = new GateChapterReward();
+			GateChapterReward reward;
+			if (!mGateChapterRewardDic.TryGetValue(chapterPro.tId, out reward))
+			{
+				reward = new GateChapterReward();
+				mGateChapterRewardDic[chapterPro.tId] = reward;
+			}
 			reward.mGateChapterPro = chapterPro;
 			for (int j = 0; j < 3; ++j)
 			{
-				GateChapterStarInfo info = new GateChapterStarInfo();
+				GateChapterStarInfo info = reward.mGateChapterStarInfoArrr[j] ?? new GateChapterStarInfo();
 				info.tStarId = j + 1;
+				info.tIsGetReward = 0;
 				info.mReardPro = chapterPro.mStarRewardArr[j];
 				info.mGateChapterReward = reward;
 				reward.mGateChapterStarInfoArrr[j] = info;
 			}
-			mGateChapterRewardDic[chapterPro.tId] = reward;
 		}
 
 		int num = br.ReadInt32();

@@ -239,6 +239,10 @@ public class PacketManager : Singleton<PacketManager>
             case Opcodes.ARENA_CD_DATA:
                 data.mArenaDataManager.mArenaAtkNumCd = br.ReadInt32();
                 break;
+            // ARENA_GET_DAILY_REWARD(705): i32 下次领每日奖励的时间
+            case Opcodes.ARENA_GET_DAILY_REWARD:
+                data.mArenaDataManager.selfArenaShowData.mRewardCd = br.ReadInt32();
+                break;
 
             //---------------- kit bag ----------------
             case Opcodes.KIT_BAG_ITEM_INIT:

@@ -209,6 +209,13 @@ namespace GameServer
                         }
                         int got;
                         P.ChapterRewards.TryGetValue(chapterId, out got);
+                        // 已领过的箱子、本章星数不够 tNeedStar 的箱子都不给
+                        int stars = P.GateStars.Where(kv => Tables.Int(T.Row("GatePro", kv.Key), 4) == chapterId).Sum(kv => kv.Value);
+                        if ((got & (1 << (index - 1))) != 0 || stars < Tables.Int(chapter, 2 + index * 2))
+                        {
+                            Ack(r.Op, (got & (1 << (index - 1))) != 0 ? Err.HasGetReward : Err.StarNotEnough);
+                            return true;
+                        }
                         P.ChapterRewards[chapterId] = got | (1 << (index - 1));
                         GiveShown(T.RuleRewards(Tables.Int(chapter, 3 + index * 2)));
                         Push(ChapterMsg(Opcodes.GATE_CHAPTER_INIT));
@@ -216,14 +223,20 @@ namespace GameServer
                         return true;
                     }
                 case Opcodes.ELITE_START_BATTLE:
-                case Opcodes.ADVANCE_START_BATTLE:
                 case Opcodes.TREASURE_START_BATTLE:
                     {
                         int id = r.I();
-                        bool known = r.Op == Opcodes.ELITE_START_BATTLE ? T.Has("ElitePro", id)
-                            : r.Op == Opcodes.ADVANCE_START_BATTLE ? T.Rows("ActivityAdvanceElitePro").Any(x => Tables.Int(x, 1) == id)
-                            : T.Has("ActivityTreasurePro", id);
+                        bool known = r.Op == Opcodes.ELITE_START_BATTLE ? T.Has("ElitePro", id) : T.Has("ActivityTreasurePro", id);
                         Ack(r.Op, known ? 0 : Err.IdNotExist);
+                        return true;
+                    }
+                case Opcodes.ADVANCE_START_BATTLE:
+                    {
+                        // 通关次数（ActivityAdvanceElitePro 第 6 列）用完了不能再打
+                        int advanceId = r.I(), eliteId = r.I();
+                        string[] row = T.Rows("ActivityAdvanceElitePro").FirstOrDefault(x => Tables.Int(x, 1) == advanceId && Tables.Int(x, 0) == eliteId);
+                        int[] advance;
+                        Ack(r.Op, row == null ? Err.IdNotExist : P.Advance.TryGetValue(eliteId, out advance) && advance[1] >= Tables.Int(row, 5) ? Err.NumNotEnough : 0);
                         return true;
                     }
                 case Opcodes.DEVIL_START_BATTLE:
@@ -281,6 +294,7 @@ namespace GameServer
                         int isWin = r.I();
                         AddAttr(AttrType.ATTR_DAILY_ARENA_ATK_NUM, 1);
                         AddAttr(AttrType.ATTR_ARENA_ATK_NUM, -Math.Min(1, P.Attr(AttrType.ATTR_ARENA_ATK_NUM)));
+                        if (P.ArenaAtkCd == 0) P.ArenaAtkCd = World.Now + W.ArenaAtkSeconds;   // 从满次数打下来：开始恢复计时
                         GiveShown(isWin == 1 ? new List<int[]> { new[] { (int)TableType.TABLE_TYPE_ATTR, (int)AttrType.ATTR_PRESTIGE, 10 } } : new List<int[]>());
                         // 防守方的战报；替身的排名不互换，输了的排名前后相同
                         Player enemy = Enemy(mArenaEnemyId);
@@ -292,20 +306,27 @@ namespace GameServer
                 case Opcodes.ARENA_BUY_ATK_NUM:
                 case Opcodes.ARENA_ATK_NUM_RECOVER:
                     {
-                        // 恢复一次；不满上限时告诉客户端下次恢复的时间（竞技场挑战恢复时间后）
+                        // 买一次；恢复只在恢复时间到了之后，一次一个，不满上限时接着计时（竞技场挑战恢复时间），告诉客户端下次恢复的时间
                         int max = T.IntPro((int)IntProEnum.INT_ARENA_INIT_ATK_NUM, 10);
-                        if (r.Op == Opcodes.ARENA_BUY_ATK_NUM || P.Attr(AttrType.ATTR_ARENA_ATK_NUM) < max) AddAttr(AttrType.ATTR_ARENA_ATK_NUM, 1);
-                        int cd = P.Attr(AttrType.ATTR_ARENA_ATK_NUM) < max ? World.Now + T.IntPro((int)IntProEnum.INT_ARENA_ATK_CD, 600) : 0;
-                        if (r.Op == Opcodes.ARENA_ATK_NUM_RECOVER) Reply(new Msg(Opcodes.ARENA_CD_DATA).I(cd));
+                        bool due = P.Attr(AttrType.ATTR_ARENA_ATK_NUM) < max && P.ArenaAtkCd <= World.Now;
+                        if (r.Op == Opcodes.ARENA_BUY_ATK_NUM || due) AddAttr(AttrType.ATTR_ARENA_ATK_NUM, 1);
+                        if (P.Attr(AttrType.ATTR_ARENA_ATK_NUM) >= max) P.ArenaAtkCd = 0;
+                        else if (due || P.ArenaAtkCd == 0) P.ArenaAtkCd = World.Now + W.ArenaAtkSeconds;
+                        if (r.Op == Opcodes.ARENA_ATK_NUM_RECOVER) Reply(new Msg(Opcodes.ARENA_CD_DATA).I(P.ArenaAtkCd));
                         Ack(r.Op);
                         return true;
                     }
                 case Opcodes.ARENA_GET_DAILY_REWARD:
-                    // 领自己那条的奖励（与 ArenaMsg 里的银两、荣誉一致），下次领奖推后一天
+                    // 领自己那条的奖励（与 ArenaMsg 里的银两、荣誉一致），倒计时没到不给；下次领奖推后一天，回新的倒计时
+                    if (P.ArenaRewardCd > World.Now)
+                    {
+                        Ack(r.Op, Err.TimeNotReach);
+                        return true;
+                    }
                     AddAttr(AttrType.ATTR_SILVER, 100);
                     AddAttr(AttrType.ATTR_PRESTIGE, 10);
                     P.ArenaRewardCd = World.Now + W.ArenaRewardSeconds;
-                    Ack(r.Op);
+                    Reply(new Msg(r.Op).I(P.ArenaRewardCd));
                     return true;
                 case Opcodes.ARENA_EXCHANGE:
                     {

@@ -94,10 +94,12 @@ namespace GameServer
                             Ack(r.Op, Err.IdNotExist);
                             return true;
                         }
-                        int gain = Tables.Int(row, 2) * num;
-                        AddAttr((AttrType)id, gain);
-                        int n;
+                        // 每次得多少按客户端显示的 GoldExchangePro.GetNum(等级, 第几次)
+                        GoldExchangePro pro = new GoldExchangePro(string.Join("\t", row));
+                        int n, gain = 0;
                         P.GoldExchangeBought.TryGetValue(id, out n);
+                        for (int i = 1; i <= num; i++) gain += pro.GetNum(P.Attr(AttrType.ATTR_LV), n + i);
+                        AddAttr((AttrType)id, gain);
                         P.GoldExchangeBought[id] = n + num;
                         Push(new Msg(Opcodes.GOLD_EXCHANGE_CHANGE).I(1, id, P.GoldExchangeBought[id]));
                         Ack(r.Op);
@@ -278,7 +280,15 @@ namespace GameServer
                             Ack(r.Op, Err.IdNotExist);
                             return true;
                         }
-                        P.Students[s.UserId] = s.Attr(AttrType.ATTR_LV);
+                        // 领下一档（StudentRewardPro 里比已领等级高的最低一档），徒弟等级要到；记下这一档的等级
+                        string[] reward = T.Rows("StudentRewardPro").Where(x => Tables.Int(x, 0) > P.Students[s.UserId]).OrderBy(x => Tables.Int(x, 0)).FirstOrDefault();
+                        if (reward == null || s.Attr(AttrType.ATTR_LV) < Tables.Int(reward, 0))
+                        {
+                            Ack(r.Op, Err.IdNotExist);
+                            return true;
+                        }
+                        Give(Tables.Rewards(Tables.Str(reward, 1)));
+                        P.Students[s.UserId] = Tables.Int(reward, 0);
                         Push(StudentMsg(Opcodes.SET_STUDENT_CHANGE, new[] { s.UserId }));
                         Ack(r.Op);
                         return true;

@@ -18,6 +18,11 @@ namespace GameServer
         public const int NotPaid = (int)Errcode.ERR_PAY_NOT_FINISH;
         public const int IdNotExist = (int)Errcode.ERR_ID_NOT_EXIST;
         public const int NotLogin = (int)Errcode.ERR_USER_NOT_LOGIN;
+        // 客户端自己不判断、只由服务器回的（ErrCode.txt 里有文字）
+        public const int StarNotEnough = 23;
+        public const int HasGetReward = 24;
+        public const int TimeNotReach = 25;
+        public const int NumNotEnough = 26;
     }
 
     /// <summary>

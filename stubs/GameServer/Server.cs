@@ -152,9 +152,10 @@ namespace GameServer
             server.World.StartLevel = level;
             if (wait >= 0)
             {
-                // 建筑升级和竞技场每日奖励的等待都改为 wait 秒
+                // 建筑升级、竞技场每日奖励和挑战次数恢复的等待都改为 wait 秒
                 server.World.UpgradeSeconds = wait;
                 server.World.ArenaRewardSeconds = wait;
+                server.World.ArenaAtkSeconds = wait;
             }
             server.Start(port);
             Console.WriteLine("GameServer stand-in on 127.0.0.1:" + server.Port + ", tables " + server.World.Tables.Url);

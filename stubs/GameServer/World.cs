@@ -68,6 +68,7 @@ namespace GameServer
         public bool Paused;   // 客户端切到后台(USER_PAUSE)，回来(USER_PAUSE_BACK)时清掉
         public int StarSoulLayer;
         public int ArenaRewardCd;   // 竞技场下次领每日奖励的时间，0 为还没进过竞技场
+        public int ArenaAtkCd;   // 竞技场下次恢复一次挑战的时间，0 为次数满、不在恢复
         public int[] StarSouls = new int[12];
         public int TeacherUserId;
         public readonly SortedDictionary<int, int> Students = new SortedDictionary<int, int>();    // 徒弟 userId -> 已领奖励等级
@@ -106,6 +107,10 @@ namespace GameServer
         /// </summary>
         public int ArenaRewardSeconds = 86400;
         /// <summary>
+        /// 竞技场恢复一次挑战的秒数：IntPro 竞技场挑战恢复时间（--wait-seconds 改短）
+        /// </summary>
+        public int ArenaAtkSeconds;
+        /// <summary>
         /// --level：新账号的等级（LevelInfoPro 里有的），否则从第一级开始
         /// </summary>
         public int StartLevel;
@@ -114,6 +119,7 @@ namespace GameServer
         public World(Tables tables)
         {
             Tables = tables;
+            ArenaAtkSeconds = tables.IntPro((int)IntProEnum.INT_ARENA_ATK_CD, 600);
         }
 
         public static int Now

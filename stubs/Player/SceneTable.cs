@@ -61,8 +61,10 @@ namespace Player
             counts["FirstPayManager.num"] = 2;
             counts["FirstPayManager.pNum"] = 2;
             // InvitePanel: one gold and one level label per apprentice reward (StudentRewardPro).
-            counts["InviteManager.money"] = 3;
-            counts["InviteManager.Lv"] = 3;
+            counts["InviteManager.money"] = 4;
+            counts["InviteManager.Lv"] = 4;
+            // An apprentice's row: the four reward boxes along its level bar (StudentScript.RewardBox, after rewards taken at 0/15/30/45).
+            counts["StudentScript.box"] = 4;
             // Arena: five hero heads on each player's row (ArenaPlayerItem.InitInf fills heroList[0..4]).
             counts["ArenaPlayerItem.heroList"] = 5;
             // Heroes: the two lists of the hero screen (grid[0] seats, grid[1] heroes), the nine cells of the formation.
@@ -282,6 +284,8 @@ namespace Player
             ChatManager chat = lobby.openChatWindow.AddComponent<ChatManager>();
             Replace(chat.mChatInput.mChatManager != null && chat.mChatInput.mChatManager != chat ? chat.mChatInput.mChatManager.gameObject : null);
             chat.mChatInput.mChatManager = chat;
+            // The input field's submit (the keyboard's Done) sends, as returnBtn does.
+            chat.mChatInput.GetComponent<UIInput>().onSubmit.Add(new EventDelegate(chat.mChatInput, "Submit"));
             lobby.openChatWindow.SetActive(false);
         }
 

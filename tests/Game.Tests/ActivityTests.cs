@@ -25,14 +25,19 @@ namespace Game.Tests
         [Fact]
         public void AnAdvanceStageIsFoughtAndReported()
         {
-            using (Client c = OpenHub())
+            using (Client c = OpenHub(p => p.Advance[1] = new[] { 1, 3 }))
             {
                 c.Click(Plot + "fGrid/plotBtn(Clone)/enterBtn");
-                c.UntilShown(Plot + "AdvancePanel/grid/plotBtn2(Clone)/timeLab \"剩余通关次数：3/3\"");
+                c.UntilShown(Plot + "AdvancePanel/grid/plotBtn2(Clone)/timeLab \"剩余通关次数：0/3\"");
                 c.Run("wait 2");
                 c.Click(Plot + "AdvancePanel/grid/plotBtn2(Clone)/enterBtn");
                 c.UntilShown("PopViewManager/EnsureFightingPop/gateLabel \"关羽进阶\"");
                 c.Run("wait 2");
+                // No clears left: the server refuses the battle.
+                c.Click("PopViewManager/EnsureFightingPop/ensureFightingBtn");
+                c.UntilShown("次数不足");
+                Assert.Null(FightingManager.Instance);
+                lock (c.Server.World) c.Server.World.Accounts["plot01"].Advance[1][1] = 0;
                 c.Click("PopViewManager/EnsureFightingPop/ensureFightingBtn");
                 c.UntilShown("FightingManager/enemyInfo/nameLabel \"关羽\"");
                 Assert.Equal(1, Singleton<UserDataManager>.Instance.mActivityDataManager.mEnterActivityId);

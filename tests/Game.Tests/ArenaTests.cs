@@ -42,6 +42,12 @@ namespace Game.Tests
                 GameServer.Player me = c.Server.World.Accounts["arena01"];
                 Assert.True(c.Until(() => me.Attr(AttrType.ATTR_DAILY_ARENA_ATK_NUM) == 1, 60000), "ARENA_BATTLE_OVER reaches the server");
                 Assert.Equal(9, me.Attr(AttrType.ATTR_ARENA_ATK_NUM));
+                // Back in the arena the attempt is not regained before its cooldown, which the fight started.
+                c.UntilShown("PopViewManager/WinOfLosePanel/backBtn", 20000);
+                c.Run("wait 2");
+                c.Click("PopViewManager/WinOfLosePanel/backBtn");
+                c.UntilShown(Arena + "timeLabel \"9/10  00:09:5", 20000);
+                Assert.Equal(9, me.Attr(AttrType.ATTR_ARENA_ATK_NUM));
             }
         }
 
@@ -99,6 +105,12 @@ namespace Game.Tests
                 Assert.Contains(Arena + "ArenaPop/arenaGetReward/prestigeLabel \"10\"", screen);
                 c.UntilShown(Arena + "ArenaPop/currentPrestigeLabel \"当前荣誉：10\"");
                 Assert.True(c.Server.World.Accounts["arena01"].ArenaRewardCd > GameServer.World.Now + 86000);
+                // The own row counts down to the next claim again; a claim before then is refused.
+                screen = c.UntilShown(Arena + "ArenaPop/grid/000/timeBg/timeCountLabel \"23:59:5");
+                Assert.DoesNotContain(Arena + "ArenaPop/grid/000/GetRewardBtn", screen);
+                Singleton<SendPacket>.Instance.ARENA_GET_DAILY_REWARD();
+                c.UntilShown("领奖时间未到");
+                Assert.Equal(10, c.Server.World.Accounts["arena01"].Attr(AttrType.ATTR_PRESTIGE));
             }
         }
 

@@ -29,10 +29,14 @@ namespace Game.Tests
             {
                 int silver = UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER);
                 c.Click("PopViewManager/KitbagPop/UseBtn");
-                c.Run("wait 3");
-                if (c.Run("show").Contains("PopViewManager/UsePop/Confirm")) c.Click("PopViewManager/UsePop/Confirm");
-                Assert.True(c.Until(() => Bag.mItemDataList[10001].tNum == 2), "one bag is used");
-                Assert.Equal(silver + 100, UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
+                // Three bags: the quantity popup asks how many (the item's rule reward sizes it); two are used.
+                c.UntilShown("PopViewManager/UsePop/Num \"1\"");
+                c.Run("wait 2");
+                c.Click("PopViewManager/UsePop/Add");
+                c.UntilShown("PopViewManager/UsePop/Num \"2\"");
+                c.Click("PopViewManager/UsePop/Confirm");
+                Assert.True(c.Until(() => Bag.mItemDataList[10001].tNum == 1), "two bags are used");
+                Assert.Equal(silver + 200, UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
                 c.Run("wait 5");
             }
         }

@@ -131,14 +131,19 @@ namespace Game.Tests
         [Fact]
         public void F4_ClaimAChapterStarChest()
         {
-            using (Client c = NewUser("campf4", p => Progress(p, 201, 3, 101, 102, 103)))
+            using (Client c = NewUser("campf4", p => Progress(p, 201, 1, 101, 102, 103)))
             {
                 OpenChapter1(c);
-                c.UntilShown(Gate + "levelListManager/starRewardManager/countLabel \"9/9\"");
+                c.UntilShown(Gate + "levelListManager/starRewardManager/countLabel \"3/9\"");
                 c.Click(Gate + "levelListManager/starRewardManager/rewardBtnList0");
                 Assert.True(c.Until(() => c.Server.World.Accounts["campf4"].ChapterRewards.ContainsKey(1)));
-                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mGateDataManager.mGateChapterRewardDic[1].mGateChapterStarInfoArrr[0].tIsGetReward == 1));
+                // The taken chest shows as taken at once.
+                c.UntilShown(Gate + "levelListManager/starRewardManager/rewardBtnList0 [off]");
                 Assert.NotEmpty(Singleton<UserDataManager>.Instance.mRewardDataManager.mBattleOverRewardList);
+                // The second chest needs 6 stars: refused.
+                c.Click(Gate + "levelListManager/starRewardManager/rewardBtnList1");
+                c.UntilShown("星数不足");
+                Assert.Equal(1, c.Server.World.Accounts["campf4"].ChapterRewards[1]);
             }
         }
 

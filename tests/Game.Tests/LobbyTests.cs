@@ -231,13 +231,13 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("point01"))
             {
                 Tap(c, "LobbyManager/menuScrollView/ExploitBtn");
-                c.UntilShown("PopViewManager/GoldPointPanel/nameLabel \"点战功\"");
+                c.UntilShown("PopViewManager/GoldPointPanel/getNumLabel \"1100\"");   // GoldExchangePro.GetNum at level 1, the first exchange
                 Tap(c, "PopViewManager/GoldPointPanel/useBtn");
                 Tap(c, "PopViewManager/GoldPointPanel/ensureGoldPoint/ensureBtn");
                 int id = (int)AttrType.ATTR_MERIT_POINT;
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mGoldExchangeDataManager.mGoldExchangeDataDic[id].tBuyNum == 1));
                 Assert.Equal(c.Server.World.Accounts["point01"].Attr(AttrType.ATTR_MERIT_POINT), Attr.GetAttr(AttrType.ATTR_MERIT_POINT));
-                Assert.True(Attr.GetAttr(AttrType.ATTR_MERIT_POINT) > 0);
+                Assert.Equal(1100, Attr.GetAttr(AttrType.ATTR_MERIT_POINT));
             }
         }
 

@@ -14,7 +14,6 @@ namespace Game.Tests
         {
             string screen = null;
             c.Until(() => (screen = c.Run("show")).Contains(text), timeoutMs);
-            if (!screen.Contains(text)) System.IO.File.WriteAllText("/tmp/shop/fail-" + text.GetHashCode() + ".txt", text + "\n" + screen);
             Assert.Contains(text, screen);
             c.Run("wait 2");   // the new objects start before the next click
             return screen;

@@ -24,8 +24,7 @@ namespace Game.Tests
                 c.Click("LobbyManager/openChatMini");
                 c.UntilShown("LobbyManager/openChatWindow/mChatInput/returnBtn");
                 c.Run("wait 2");
-                c.Type("LobbyManager/openChatWindow/mChatInput", "我是GM");
-                c.Click("LobbyManager/openChatWindow/mChatInput/returnBtn");
+                c.Type("LobbyManager/openChatWindow/mChatInput", "我是GM");   // the keyboard's Done sends
                 string screen = c.UntilShown("我是**");
                 Assert.DoesNotContain("我是GM", screen);
                 Assert.Contains("LobbyManager/openChatWindow/mChatInput [input] \"\"", screen);
@@ -129,6 +128,7 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("master02", (p, w) =>
             {
                 pupil = w.Create("pupil002", "secret1");
+                pupil.SetAttr(AttrType.ATTR_LV, 15);
                 pupil.TeacherUserId = p.UserId;
                 pupil.SetAttr(AttrType.ATTR_TEACH_USER_ID, p.UserId);
                 p.Students[pupil.UserId] = 0;
@@ -138,6 +138,12 @@ namespace Game.Tests
                 c.Click("PopViewManager/SetupPanel/friendBtn");
                 c.UntilShown("PopViewManager/InvitePanel/heroNum \"徒弟：1\"");
                 c.Run("wait 2");
+                // At level 15 the apprentice's first box (StudentRewardPro 15) is due: claimed once.
+                int gold = Data.mUserAttr.GetAttr(AttrType.ATTR_GOLD);
+                c.Click("PopViewManager/InvitePanel/grid/heroCase(Clone)/box0");
+                Assert.True(c.Until(() => Data.mUserAttr.GetAttr(AttrType.ATTR_GOLD) == gold + 50), "the reward arrives");
+                Assert.DoesNotContain("heroCase(Clone)/box", c.Run("show"));
+                Assert.Equal(15, c.Server.World.Accounts["master02"].Students[pupil.UserId]);
                 c.Click("PopViewManager/InvitePanel/grid/heroCase(Clone)/breakBtn");
                 c.UntilShown("PopViewManager/InvitePanel/heroNum \"徒弟：0\"");
                 Assert.True(c.Until(() => c.Server.World.Accounts["master02"].Students.Count == 0), "the server removes the apprentice");

@@ -154,11 +154,10 @@ namespace Game.Tests
             {
                 int silver = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER);
                 Tap(c, "GameSceneManager/501Floor/harvest/harvestCoinOrForage");
-                // The gold house (level 1) holds less than the new player's silver: the client asks first.
-                c.UntilShown("战功府或金库将满，超出部分将丢弃，是否继续？");
-                Tap(c, "PopViewManager/WindowTips/ensureQuitBtn");
+                // The gold house (level 1) holds the new player's silver and the tax: nothing to ask.
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER) > silver));
                 Assert.Equal(c.Server.World.Accounts["town07"].Attr(AttrType.ATTR_SILVER), Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
+                Assert.DoesNotContain("WindowTips", c.Run("show"));
                 // The gain floats up by its tween and goes.
                 c.UntilShown("GameSceneManager/501Floor/gainLabel(Clone)");
                 Assert.True(c.Until(() => !c.Run("show").Contains("gainLabel(Clone)")), "the gain label goes after its tween");
@@ -170,6 +169,8 @@ namespace Game.Tests
         {
             using (Client c = WithMine("town08", 1))
             {
+                // Below the gold house's capacity, a full mine shows its harvest by itself.
+                c.UntilShown("GameSceneManager/201Floor/harvest/harvestCoinOrForage");
                 Tap(c, "GameSceneManager/201Floor");
                 c.UntilShown("GameSceneManager/201Floor/Menu/threeBtn/BtnTips2/tipsName \"收集\"");
                 Tap(c, "GameSceneManager/201Floor/Menu/threeBtn/BtnTips2");
