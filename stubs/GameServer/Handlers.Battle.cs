@@ -207,16 +207,16 @@ namespace GameServer
                             Ack(r.Op, Err.IdNotExist);
                             return true;
                         }
-                        int got;
+                        int got, bit = 1 << (index - 1);
                         P.ChapterRewards.TryGetValue(chapterId, out got);
                         // 已领过的箱子、本章星数不够 tNeedStar 的箱子都不给
                         int stars = P.GateStars.Where(kv => Tables.Int(T.Row("GatePro", kv.Key), 4) == chapterId).Sum(kv => kv.Value);
-                        if ((got & (1 << (index - 1))) != 0 || stars < Tables.Int(chapter, 2 + index * 2))
+                        if ((got & bit) != 0 || stars < Tables.Int(chapter, 2 + index * 2))
                         {
-                            Ack(r.Op, (got & (1 << (index - 1))) != 0 ? Err.HasGetReward : Err.StarNotEnough);
+                            Ack(r.Op, (got & bit) != 0 ? Err.HasGetReward : Err.StarNotEnough);
                             return true;
                         }
-                        P.ChapterRewards[chapterId] = got | (1 << (index - 1));
+                        P.ChapterRewards[chapterId] = got | bit;
                         GiveShown(T.RuleRewards(Tables.Int(chapter, 3 + index * 2)));
                         Push(ChapterMsg(Opcodes.GATE_CHAPTER_INIT));
                         Ack(r.Op);
