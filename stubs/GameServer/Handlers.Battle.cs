@@ -85,13 +85,13 @@ namespace GameServer
                     }
                 case Opcodes.FLOOR_MAIN_CITY_GAIN:
                     {
-                        // 主城产出：按 BuildPro 的产出初始值 × 等级
-                        string[] build = T.Row("BuildPro", (int)BuildProIdEnum.BUILD_PRO_MAIN_CITY);
+                        // 主城产出：同 BuildingInfoPop 的每次可收取银两、战功（等级² × 系数 + 初始值）
                         Floor f = P.Floors.Values.FirstOrDefault(x => x.BuildProId == (int)BuildProIdEnum.BUILD_PRO_MAIN_CITY);
-                        int sliver = Tables.Int(build, 14) * Math.Max(1, f != null ? f.Lv : 1);
-                        int forage = sliver;
+                        int lv = Math.Max(1, f != null ? f.Lv : 1);
+                        int sliver = lv * lv * T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_FORAGE_ARGS, 0) + T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_SLIVER_INIT, 0);
+                        int forage = lv * lv * T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_FORAGE_ARGS, 0) + T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_FORAGE_INIT, 0);
                         AddAttr(AttrType.ATTR_SILVER, sliver);
-                        AddAttr(AttrType.ATTR_FORAGE, forage);
+                        AddAttr(AttrType.ATTR_EXPLOLT, forage);
                         ReplyAndAck(new Msg(r.Op).I(sliver, forage));
                         return true;
                     }
@@ -106,7 +106,7 @@ namespace GameServer
                             Ack(r.Op, Err.IdNotExist);
                             return true;
                         }
-                        int gain = Tables.Int(build, 14) * Math.Max(1, f.Lv);
+                        int gain = Stored(f, build);
                         AttrType attr = (AttrType)Tables.Int(build, 16);
                         if (attr != 0) AddAttr(attr, gain);
                         f.Num = 0;
@@ -117,6 +117,21 @@ namespace GameServer
                     }
             }
             return false;
+        }
+
+        /// <summary>
+        /// 建筑此刻存着的产出，同客户端 Building：每秒产量 × 距上次收取的秒数 + Num，不超过上限。
+        /// 矿场、稻田的产量和上限在 IntPro（MINE_/FIELD_PRODUCT_、_MAX_），其余在 BuildPro（mProductNum、mProductLimit）
+        /// </summary>
+        private int Stored(Floor f, string[] build)
+        {
+            int pro = f.BuildProId == (int)BuildProIdEnum.BUILD_PRO_MINE_FIELD ? (int)IntProEnum.MINE_PRODUCT_ARGS
+                : f.BuildProId == (int)BuildProIdEnum.BUILD_PRO_RICE_FIELD ? (int)IntProEnum.FIELD_PRODUCT_ARGS : 0;
+            float rate = pro > 0 ? (float)(f.Lv * T.IntPro(pro, 0) + T.IntPro(pro + 1, 0)) / T.IntPro(pro + 2, 1)
+                : (Tables.Int(build, 14) + f.Lv * Tables.Int(build, 13) * 1.0f) / Tables.Int(build, 15);
+            int max = pro > 0 ? (f.Lv * T.IntPro(pro + 6, 0) + T.IntPro(pro + 7, 0)) * T.IntPro(pro + 8, 1)
+                : (Tables.Int(build, 10) * f.Lv + Tables.Int(build, 12)) * Tables.Int(build, 11);
+            return Math.Min(max, (int)Math.Round(rate * Math.Max(0, World.Now - f.GainCd)) + f.Num);
         }
         #endregion
 
@@ -295,7 +310,12 @@ namespace GameServer
                         AddAttr(AttrType.ATTR_DAILY_ARENA_ATK_NUM, 1);
                         AddAttr(AttrType.ATTR_ARENA_ATK_NUM, -Math.Min(1, P.Attr(AttrType.ATTR_ARENA_ATK_NUM)));
                         if (P.ArenaAtkCd == 0) P.ArenaAtkCd = World.Now + W.ArenaAtkSeconds;   // 从满次数打下来：开始恢复计时
-                        GiveShown(isWin == 1 ? new List<int[]> { new[] { (int)TableType.TABLE_TYPE_ATTR, (int)AttrType.ATTR_PRESTIGE, 10 } } : new List<int[]>());
+                        // 胜利：等级 × 竞技场挑战的银两、经验、威望（同 RewardShow.InitArena）
+                        int lv = P.Attr(AttrType.ATTR_LV);
+                        GiveShown(isWin != 1 ? new List<int[]>() : new List<int[]> {
+                            new[] { (int)TableType.TABLE_TYPE_ATTR, (int)AttrType.ATTR_SILVER, lv * T.IntPro((int)IntProEnum.INT_ARENA_PK_REWARD_SLIVER, 0) },
+                            new[] { (int)TableType.TABLE_TYPE_ATTR, (int)AttrType.ATTR_EXP, lv * T.IntPro((int)IntProEnum.INT_ARENA_PK_REWARD_EXP, 0) },
+                            new[] { (int)TableType.TABLE_TYPE_ATTR, (int)AttrType.ATTR_PRESTIGE, lv * T.IntPro((int)IntProEnum.INT_ARENA_PK_REWARD_PRESTIGE, 0) } });
                         // 防守方的战报；替身的排名不互换，输了的排名前后相同
                         Player enemy = Enemy(mArenaEnemyId);
                         int rank = W.Accounts.Values.OrderBy(p => p.UserId).ToList().IndexOf(enemy) + 1;

@@ -309,16 +309,30 @@ namespace GameServer
                 case Opcodes.KIT_BAG_SEND:
                     {
                         TableType type = (TableType)r.I();
-                        int id = r.I(), num = r.I();
-                        if (type == TableType.TABLE_TYPE_NORMA_ITEM && P.Items.ContainsKey(id)) AddItem(id, -num);
-                        else if (type == TableType.TABLE_TYPE_GEM && P.Gems.ContainsKey(id)) AddGem(id, -num);
-                        else if (type == TableType.TABLE_TYPE_EQUIP && P.Equips.ContainsKey(id)) DeleteEquip(id);
+                        int id = r.I(), num = r.I(), price = 0;
+                        // 卖价同客户端出售界面的 ISendCard.GetPrice：道具、宝石颜色的出售价 × 数量，装备 等级 × 出售系数
+                        if (type == TableType.TABLE_TYPE_NORMA_ITEM && P.Items.ContainsKey(id))
+                        {
+                            AddItem(id, -num);
+                            price = Tables.Int(T.Row("ItemPro", id), 8) * num;
+                        }
+                        else if (type == TableType.TABLE_TYPE_GEM && P.Gems.ContainsKey(id))
+                        {
+                            AddGem(id, -num);
+                            price = Tables.Int(T.Row("GemColorTypePro", Tables.Int(T.Row("GemPro", id), 11)), 1) * num;
+                        }
+                        else if (type == TableType.TABLE_TYPE_EQUIP && P.Equips.ContainsKey(id))
+                        {
+                            price = P.Equips[id].Lv * Tables.Int(T.Row("EquipPro", P.Equips[id].ProId), 13);
+                            DeleteEquip(id);
+                        }
                         else if (type == TableType.TABLE_TYPE_HERO && P.Heroes.ContainsKey(id)) DeleteHero(id);
                         else
                         {
                             Ack(r.Op, Err.IdNotExist);
                             return true;
                         }
+                        AddAttr(AttrType.ATTR_SILVER, price);
                         Ack(r.Op);
                         return true;
                     }

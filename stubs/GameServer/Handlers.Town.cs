@@ -29,16 +29,19 @@ namespace GameServer
         private void AddExp(int exp)
         {
             int srcLv = P.Attr(AttrType.ATTR_LV), lv = srcLv;
-            int have = P.Attr(AttrType.ATTR_EXP) + exp;
+            int have = P.Attr(AttrType.ATTR_EXP) + exp, muscle = 0;
             string[] info;
             while ((info = T.Row("LevelInfoPro", lv)) != null && T.Has("LevelInfoPro", lv + 1) && have >= Tables.Int(info, 1))
             {
                 have -= Tables.Int(info, 1);
                 lv++;
+                string[] up = T.Row("LevelInfoPro", lv);
+                muscle += Tables.Int(up, 3) + lv * Tables.Int(up, 4);   // 每升一级恢复的体力（LevelInfoPro.LvUpGetMuscle）
             }
             SetAttr(AttrType.ATTR_EXP, have);
             if (lv == srcLv) return;
             P.SetAttr(AttrType.ATTR_LV, lv);
+            AddAttr(AttrType.ATTR_MUSCLE, muscle);
             Push(new Msg(Opcodes.USER_UP_LV).I(srcLv, lv));
             OpenFloors();
         }

@@ -281,7 +281,7 @@ namespace Player
             menu.transform.localScale = menu.scale.from;
 
             // The mini chat window that openChatMini shows and hides: ChatManager with its ChatInput (the input field and send button).
-            ChatManager chat = lobby.openChatWindow.AddComponent<ChatManager>();
+            ChatManager chat = EngineRuntime.AddPlaceholderComponent<ChatManager>(lobby.openChatWindow);
             Replace(chat.mChatInput.mChatManager != null && chat.mChatInput.mChatManager != chat ? chat.mChatInput.mChatManager.gameObject : null);
             chat.mChatInput.mChatManager = chat;
             // The input field's submit (the keyboard's Done) sends, as returnBtn does.

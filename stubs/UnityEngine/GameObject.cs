@@ -55,7 +55,8 @@ namespace UnityEngine
 
         // Components
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type) { return EngineRuntime.AddComponent(this, type, placeholder); }
+        // A component added at run time keeps its fields' defaults, as in Unity.
+        public Component AddComponent(Type type) { return EngineRuntime.AddComponent(this, type, false); }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type)

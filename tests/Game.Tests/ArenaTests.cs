@@ -34,16 +34,22 @@ namespace Game.Tests
                 OpenArenaList(c);
                 c.Click(Arena + "ArenaPop/grid/001/fightingBtn");
                 c.UntilShown("PopViewManager/EnsureFightingPop/chapterLabel \"rival01\"");
+                // A win promises level 10 × IntPro's 100 silver, 50 exp and 10 prestige.
+                c.UntilShown("PopViewManager/EnsureFightingPop/rewardShow/coinLabel \"1000\"");
                 c.Run("wait 2");
+                GameServer.Player me = c.Server.World.Accounts["arena01"];
+                int silver = me.Attr(AttrType.ATTR_SILVER);
                 c.Click("PopViewManager/EnsureFightingPop/ensureFightingBtn");
                 Assert.True(c.Until(() => FightingManager.Instance != null));
                 c.UntilShown("FightingManager/enemyInfo/nameLabel \"rival01\"");
-                // The battle runs on the client and its end is reported: the server counts the attempt.
-                GameServer.Player me = c.Server.World.Accounts["arena01"];
+                // The battle runs on the client and its end is reported: the server counts the attempt and pays the win.
                 Assert.True(c.Until(() => me.Attr(AttrType.ATTR_DAILY_ARENA_ATK_NUM) == 1, 60000), "ARENA_BATTLE_OVER reaches the server");
                 Assert.Equal(9, me.Attr(AttrType.ATTR_ARENA_ATK_NUM));
+                c.UntilShown("PopViewManager/WinOfLosePanel/rewardLabel \"银两+1000  经验+500  威望+100\"", 20000);
+                Assert.Equal(silver + 1000, me.Attr(AttrType.ATTR_SILVER));
+                Assert.Equal(500, me.Attr(AttrType.ATTR_EXP));
+                Assert.Equal(100, me.Attr(AttrType.ATTR_PRESTIGE));
                 // Back in the arena the attempt is not regained before its cooldown, which the fight started.
-                c.UntilShown("PopViewManager/WinOfLosePanel/backBtn", 20000);
                 c.Run("wait 2");
                 c.Click("PopViewManager/WinOfLosePanel/backBtn");
                 c.UntilShown(Arena + "timeLabel \"9/10  00:09:5", 20000);

@@ -44,12 +44,18 @@ namespace Game.Tests
         [Fact]
         public void E2_SellAnItem()
         {
-            using (Client c = BagWith("e2bagger", 10002, 1))
+            using (Client c = BagWith("e2bagger", 10002, 2))
             {
+                int silver = UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER);
                 c.Click("PopViewManager/KitbagPop/SellBtn");
-                c.Run("wait 3");
+                c.UntilShown("PopViewManager/SellPop/pirce \"10\"");
+                c.Run("wait 2");
+                c.Click("PopViewManager/SellPop/AddBtn");
+                c.UntilShown("PopViewManager/SellPop/NumText \"2/2\"");
                 c.Click("PopViewManager/SellPop/confirmBtn");
-                Assert.True(c.Until(() => !Bag.mItemDataList.ContainsKey(10002)), "the item leaves the bag");
+                Assert.True(c.Until(() => !Bag.mItemDataList.ContainsKey(10002)), "the items leave the bag");
+                // Paid the price the panel showed, for each one sold.
+                Assert.True(c.Until(() => UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER) == silver + 20), "sold for twice its price");
                 c.Run("wait 5");
             }
         }

@@ -72,10 +72,13 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("lvup01"))
             {
                 TownTests.Upgrade(c, "504Floor", "twoBtn/BtnTips1");
-                c.UntilShown("PopViewManager/LvUpPanel");
+                // The level gives LevelInfoPro's stamina of level 2 (5 + 2 × 1), as the notice shows.
+                c.UntilShown("PopViewManager/LvUpPanel/StrLab0 \"当前体力：60\"");
+                c.UntilShown("PopViewManager/LvUpPanel/StrLab1 \"67\"");
                 c.UntilShown("LobbyManager/levelLabel \"2\"");
                 Assert.Equal(2, Attr.GetAttr(AttrType.ATTR_LV));
                 Assert.Equal(1, Attr.mSrcLv);
+                Assert.Equal(67, c.Server.World.Accounts["lvup01"].Attr(AttrType.ATTR_MUSCLE));
             }
         }
 

@@ -64,6 +64,7 @@ namespace Game.Tests
                 string screen = c.UntilShown("PopViewManager/RechargePanel/dGrid/dailyBtn(Clone)/nameLab \"单笔充值6元\"");
                 Assert.Contains("PopViewManager/RechargePanel/mGrid/dailyBtn(Clone)#2/nameLab \"累计充值500元宝\"", screen);
                 Assert.Contains("PopViewManager/RechargePanel/goldNum \"该活动已充值0元宝\"", screen);
+                Assert.DoesNotContain("GoBtn", screen);
                 c.Click("PopViewManager/RechargePanel/dGrid/dailyBtn(Clone)");
                 c.Click("PopViewManager/RechargePanel/mGrid/dailyBtn(Clone)");
                 c.Run("wait 10");

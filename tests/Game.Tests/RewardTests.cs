@@ -114,7 +114,13 @@ namespace Game.Tests
                 Shown(c, Mission + "mGrid/001/explanLab \"主公等级达到5级\"");
                 c.Click(Mission + "mGrid/001");
                 c.Run("wait 10");
-                Assert.DoesNotContain(Mission + "missionTip", c.Run("show"));
+                string screen = c.Run("show");
+                Assert.DoesNotContain(Mission + "missionTip", screen);
+                // An unfinished daily task goes to its place instead: the stage list, and the task panel closes.
+                Assert.DoesNotContain(Mission + "mGrid/001/GoBtn", screen);
+                c.Click(Mission + "dGrid/001/GoBtn");
+                c.UntilShown("PopViewManager/GateInPanel/MainLineBtn");
+                Assert.True(c.Until(() => !c.Run("show").Contains("MissionPanel")), "the task panel closes");
             }
         }
 
@@ -124,7 +130,7 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("rew0004"))
             {
                 c.Click("LobbyManager/menuScrollView/OnlineRewardBtn");
-                Shown(c, Online + "dGrid/dailyBtn(Clone)/nameLab \"新手第一天\"");
+                Assert.DoesNotContain("GoBtn", Shown(c, Online + "dGrid/dailyBtn(Clone)/nameLab \"新手第一天\""));
                 c.Click(Online + "dGrid/dailyBtn(Clone)");
                 Shown(c, Online + "missionTip/title \"完成:新手第一天\"");
                 c.Click(Online + "missionTip/confirmBtn");

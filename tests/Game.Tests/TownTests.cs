@@ -153,9 +153,12 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("town07"))
             {
                 int silver = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER);
+                int exploit = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_EXPLOLT);
                 Tap(c, "GameSceneManager/501Floor/harvest/harvestCoinOrForage");
                 // The gold house (level 1) holds the new player's silver and the tax: nothing to ask.
-                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER) > silver));
+                // The tax is what the main city's info promises for its level: 110 silver and 110 exploit.
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER) == silver + 110));
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_EXPLOLT) == exploit + 110));
                 Assert.Equal(c.Server.World.Accounts["town07"].Attr(AttrType.ATTR_SILVER), Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
                 Assert.DoesNotContain("WindowTips", c.Run("show"));
                 // The gain floats up by its tween and goes.
@@ -173,10 +176,17 @@ namespace Game.Tests
                 c.UntilShown("GameSceneManager/201Floor/harvest/harvestCoinOrForage");
                 Tap(c, "GameSceneManager/201Floor");
                 c.UntilShown("GameSceneManager/201Floor/Menu/threeBtn/BtnTips2/tipsName \"收集\"");
+                int silver = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER);
                 Tap(c, "GameSceneManager/201Floor/Menu/threeBtn/BtnTips2");
                 Assert.True(c.Until(() => Floors.mFloorDataList[201].tGainCd > 1), "the server restarts the mine's production");
+                // A full mine pays what it holds: its capacity at level 1, (1 × 10 + 1000) × 1.
+                Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER) == silver + 1010));
                 Assert.Equal(c.Server.World.Accounts["town08"].Attr(AttrType.ATTR_SILVER), Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SILVER));
                 Assert.DoesNotContain("201Floor/harvest/harvestCoinOrForage", c.Run("show"));
+                // Harvested again at once, it holds nothing.
+                Singleton<SendPacket>.Instance.FIELD_MINE_GAIN(201);
+                Assert.True(c.Until(() => Floors.mFieldGain.mGainNum == 0), "an empty mine pays nothing");
+                Assert.Equal(silver + 1010, c.Server.World.Accounts["town08"].Attr(AttrType.ATTR_SILVER));
             }
         }
 
