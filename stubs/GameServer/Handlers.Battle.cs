@@ -88,8 +88,9 @@ namespace GameServer
                         // 主城产出：同 BuildingInfoPop 的每次可收取银两、战功（等级² × 系数 + 初始值）
                         Floor f = P.Floors.Values.FirstOrDefault(x => x.BuildProId == (int)BuildProIdEnum.BUILD_PRO_MAIN_CITY);
                         int lv = Math.Max(1, f != null ? f.Lv : 1);
-                        int sliver = lv * lv * T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_FORAGE_ARGS, 0) + T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_SLIVER_INIT, 0);
-                        int forage = lv * lv * T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_FORAGE_ARGS, 0) + T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_FORAGE_INIT, 0);
+                        int grow = lv * lv * T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_FORAGE_ARGS, 0);   // 两样都用军粮的系数
+                        int sliver = grow + T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_SLIVER_INIT, 0);
+                        int forage = grow + T.IntPro((int)IntProEnum.INT_BUILD_MAIN_CITY_GAIN_FORAGE_INIT, 0);
                         AddAttr(AttrType.ATTR_SILVER, sliver);
                         AddAttr(AttrType.ATTR_EXPLOLT, forage);
                         ReplyAndAck(new Msg(r.Op).I(sliver, forage));

@@ -280,8 +280,9 @@ namespace Player
             menu.scale.enabled = false;
             menu.transform.localScale = menu.scale.from;
 
-            // The mini chat window that openChatMini shows and hides: ChatManager with its ChatInput (the input field and send button).
-            ChatManager chat = EngineRuntime.AddPlaceholderComponent<ChatManager>(lobby.openChatWindow);
+            // The mini chat window that openChatMini shows and hides: ChatManager with its ChatInput (the input field and send button),
+            // as the placeholder window answers it (a script of the scene, so filled).
+            ChatManager chat = lobby.openChatWindow.GetComponent<ChatManager>();
             Replace(chat.mChatInput.mChatManager != null && chat.mChatInput.mChatManager != chat ? chat.mChatInput.mChatManager.gameObject : null);
             chat.mChatInput.mChatManager = chat;
             // The input field's submit (the keyboard's Done) sends, as returnBtn does.

@@ -49,9 +49,6 @@ namespace UnityEngine
             return Placeholders.Build(name, components, false);
         }
 
-        /// <summary>A script that the scene itself holds on a placeholder: its unset fields are filled, as the scene would set them.</summary>
-        public static T AddPlaceholderComponent<T>(GameObject go) where T : Component { return (T)AddComponent(go, typeof(T), go.placeholder); }
-
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++) Frame();
