@@ -29,7 +29,8 @@ namespace Game.Tests
         [Fact]
         public void ChallengingAnOpponentFightsHimInTheBattleScene()
         {
-            using (Client c = InLobbyAt("arena01", 10))
+            // Heroes at the player's level 10 beat the new rival's level-1 heroes: the battle is won.
+            using (Client c = InLobbyAt("arena01", 10, p => { foreach (GameServer.Hero h in p.Heroes.Values) h.Lv = 10; }))
             {
                 OpenArenaList(c);
                 c.Click(Arena + "ArenaPop/grid/001/fightingBtn");
@@ -43,9 +44,9 @@ namespace Game.Tests
                 Assert.True(c.Until(() => FightingManager.Instance != null));
                 c.UntilShown("FightingManager/enemyInfo/nameLabel \"rival01\"");
                 // The battle runs on the client and its end is reported: the server counts the attempt and pays the win.
-                Assert.True(c.Until(() => me.Attr(AttrType.ATTR_DAILY_ARENA_ATK_NUM) == 1, 60000), "ARENA_BATTLE_OVER reaches the server");
+                c.UntilShown("PopViewManager/WinOfLosePanel/rewardLabel \"银两+1000  经验+500  威望+100\"", 60000);
+                Assert.Equal(1, me.Attr(AttrType.ATTR_DAILY_ARENA_ATK_NUM));
                 Assert.Equal(9, me.Attr(AttrType.ATTR_ARENA_ATK_NUM));
-                c.UntilShown("PopViewManager/WinOfLosePanel/rewardLabel \"银两+1000  经验+500  威望+100\"", 20000);
                 Assert.Equal(silver + 1000, me.Attr(AttrType.ATTR_SILVER));
                 Assert.Equal(500, me.Attr(AttrType.ATTR_EXP));
                 Assert.Equal(100, me.Attr(AttrType.ATTR_PRESTIGE));
