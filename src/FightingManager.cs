@@ -284,7 +284,6 @@ public class FightingManager : MonoBehaviour
 
         StartCoroutine(StartFighting());
         Resources.UnloadUnusedAssets();
-        isAutoFighting = true;
     }
 
     private void SetTroop(HeroFighting[] heroFightingList, Dictionary<int, TroopSeatData> troopSeatData, Camps camp)

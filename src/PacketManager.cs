@@ -135,13 +135,28 @@ public class PacketManager : Singleton<PacketManager>
             case Opcodes.USER_NEED_CREATE_ROLE:
                 OnNeedCreateRole();
                 break;
-            // USER_ENTER_GAME(101): 空  初始化消息发完 进入大厅
+            // USER_ENTER_GAME(101): 空  初始化消息发完 进入大厅（新手引导的第一步是战斗时进引导战斗）
             case Opcodes.USER_ENTER_LOBBY:
                 GlobalModule.Instance.CloseLoading();
                 if (mIsEnteringGame)
                 {
                     mIsEnteringGame = false;
-                    GlobalModule.Instance.LoadLevel("Lobby");
+                    // 新手引导停在第一步且是战斗：先打引导战斗（同 EnsurePopManager 进关卡）
+                    GuidePro guidePro = data.mGuideDataManager.mGuideData.mGuidePro;
+                    if (guidePro != null && guidePro == data.downLoadDataManager.mGuideProList[0] && guidePro.mGuideSendTypeEnum == GuideSendTypeEnum.GUIDE_SEND_TYPE_BATTLE)
+                    {
+                        GatePro gatePro = data.downLoadDataManager.gateProList[CustomData.cutSceneGateProId];
+                        GlobalModule.Instance.fightingTargetUserNickName = gatePro.tMainHeroName;
+                        data.troopDataManager.InitEnemyTroopByGatePro(gatePro);
+                        data.troopDataManager.SetCustomTroopSeatData(gatePro.tCustomGateProId);
+                        GlobalModule.Instance.currentGate = CustomData.cutSceneGateProId;
+                        GlobalModule.Instance.playerFightingWith = FightingWith.GuideFighting;
+                        GlobalModule.Instance.LoadLevel("Fighting");
+                    }
+                    else
+                    {
+                        GlobalModule.Instance.LoadLevel("Lobby");
+                    }
                 }
                 break;
             // USER_GET_RECOMMEND_NICK_NAME(103): str nickName

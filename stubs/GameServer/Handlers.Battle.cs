@@ -174,7 +174,8 @@ namespace GameServer
                             GiveShown(rewards);
                             if (gateId == P.GateId)
                             {
-                                List<int> ids = T.Ids("GatePro");
+                                // 主线的下一关：章节 0 的关卡（新手引导战斗）不在主线上
+                                List<int> ids = T.Ids("GatePro").Where(id => Tables.Int(T.Row("GatePro", id), 4) != 0).ToList();
                                 int i = ids.IndexOf(gateId);
                                 P.GateId = i + 1 < ids.Count ? ids[i + 1] : gateId;
                                 P.GateIsWin = i + 1 < ids.Count ? 0 : 1;

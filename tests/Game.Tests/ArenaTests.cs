@@ -29,8 +29,8 @@ namespace Game.Tests
         [Fact]
         public void ChallengingAnOpponentFightsHimInTheBattleScene()
         {
-            // Heroes at the player's level 10 beat the new rival's level-1 heroes: the battle is won.
-            using (Client c = InLobbyAt("arena01", 10, p => { foreach (GameServer.Hero h in p.Heroes.Values) h.Lv = 10; }))
+            // Heroes at the player's level 10, with auto-battle on, beat the new rival's level-1 heroes: the battle is won.
+            using (Client c = InLobbyAt("arena01", 10, p => { p.IsOpenAutoBattle = 1; foreach (GameServer.Hero h in p.Heroes.Values) h.Lv = 10; }))
             {
                 OpenArenaList(c);
                 c.Click(Arena + "ArenaPop/grid/001/fightingBtn");
@@ -199,6 +199,11 @@ namespace Game.Tests
                 string screen = c.UntilShown("PopViewManager/RankingPanel/zGrid/zObj(Clone)#2/nameLab \"rival01\"");
                 Assert.Contains("PopViewManager/RankingPanel/zGrid/zObj(Clone)/nameLab \"arena01\"", screen);
                 Assert.Contains("PopViewManager/RankingPanel/zGrid/zObj(Clone)/lvLab \"10\"", screen);
+                // closeBtn's tween ends in ClosePanel; the rankings open again.
+                c.Click("PopViewManager/RankingPanel/closeBtn");
+                Assert.True(c.Until(() => !c.Run("show").Contains("PopViewManager/RankingPanel")), "the rankings close");
+                c.Click("LobbyManager/RankBtn");
+                c.UntilShown("PopViewManager/RankingPanel/zGrid/zObj(Clone)#2/nameLab \"rival01\"");
             }
         }
 

@@ -48,6 +48,15 @@ namespace Game.Tests
             Assert.True(c.Until(() => FightingManager.Instance != null && GlobalModule.Instance.currentScene == "Fighting"), c.Run("show"));
         }
 
+        /// <summary>A new account's first fight of stage 101 opens with its dialogue (FightDialoguePro 101): a click shows the next line, the last click starts the battle.</summary>
+        static void ClickThroughDialogue(Client c)
+        {
+            c.UntilShown("PopViewManager/LeadTalkPop/back/LeftBar/LeftLaber \"众将士，随我杀敌！\"");
+            c.Click("PopViewManager/LeadTalkPop/Mycollider");
+            c.UntilShown("PopViewManager/LeadTalkPop/back/LeftBar/LeftLaber \"战斗开始了\"");
+            c.Click("PopViewManager/LeadTalkPop/Mycollider");
+        }
+
         static bool ResultShown(Client c, int timeoutMs = 60000)
         {
             return c.Until(() => GameObject.Find("WinOfLosePanel") != null, timeoutMs);
@@ -79,6 +88,8 @@ namespace Game.Tests
                 EnterStage101(c);
                 Fight(c);
                 Assert.Contains("FightingManager/enemyInfo/nameLabel \"张角\"", c.Run("show"));
+                Assert.Contains("PopViewManager/LeadTalkPop/back/LeftBar/LeftName \"刘备:\"", c.UntilShown("LeftLaber"));
+                ClickThroughDialogue(c);
                 Assert.True(ResultShown(c), "the server's answer to GATE_WIN opens the result panel");
                 GameServer.Player p = c.Server.World.Accounts["campf2"];
                 bool won = FightingManager.Instance.IsWin;
@@ -98,6 +109,13 @@ namespace Game.Tests
                 c.Click("PopViewManager/WinOfLosePanel/backBtn");
                 Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
                 c.UntilShown(Gate + "levelListManager/grid/" + LastStageName(c) + "/titleLabel \"黄巾之乱\"");
+                // The stage's second fight opens with no dialogue.
+                c.Click(Gate + "levelListManager/grid/" + LastStageName(c));
+                c.UntilShown("PopViewManager/EnsureFightingPop/gateLabel \"黄巾之乱\"");
+                c.Run("wait 5");
+                Fight(c);
+                Assert.True(c.Until(() => FightingManager.Instance.Round > 1, 30000), "the battle goes on");
+                Assert.DoesNotContain("PopViewManager/LeadTalkPop/back", c.Run("show"));
             }
         }
 
@@ -154,6 +172,7 @@ namespace Game.Tests
             {
                 EnterStage101(c);
                 Fight(c);
+                ClickThroughDialogue(c);
                 c.Run("wait 30");
                 c.Click("FightingManager/quitFightingBtn");
                 c.UntilShown("PopViewManager/WindowTips/tipsLabel \"您确定要逃跑吗？\"");
@@ -175,6 +194,7 @@ namespace Game.Tests
                 UnityEngine.Random.seed = 3;
                 EnterStage101(c);
                 Fight(c);
+                ClickThroughDialogue(c);
                 c.Run("wait 5");
                 // Speed: the current speed opens the other two; VIP 3 opens speed 3, level 3 opens speed 2.
                 c.Click("FightingManager/speedUpInfoList0");

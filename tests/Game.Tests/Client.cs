@@ -33,6 +33,15 @@ namespace Game.Tests
         /// <summary>A new user registers on the Login screen, creates its character and waits for the Lobby; setup arranges its state on the server before it enters the game.</summary>
         public static Client NewUserInLobby(string account = "player01", Action<GameServer.Player, GameServer.World> setup = null)
         {
+            Client c = NewUser(account, setup);
+            Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000), "the Lobby loads");
+            c.Run("wait 10");
+            return c;
+        }
+
+        /// <summary>A new user registers on the Login screen and creates its character, which enters the game.</summary>
+        public static Client NewUser(string account, Action<GameServer.Player, GameServer.World> setup)
+        {
             Client c = new Client();
             c.UntilShown("PopViewManager/LoginPop/registerAccountBtn");
             c.Click("PopViewManager/LoginPop/registerAccountBtn");
@@ -48,8 +57,6 @@ namespace Game.Tests
             c.UntilShown("LoginManager/roleSelectionManager/createRoleBtn", 20000);
             c.Type("LoginManager/roleSelectionManager/nameInput", account);
             c.Click("LoginManager/roleSelectionManager/createRoleBtn");
-            Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000), "the Lobby loads");
-            c.Run("wait 10");
             return c;
         }
 

@@ -332,6 +332,11 @@ namespace Game.Tests
                 c.Click("LobbyManager/menuScrollView/IllustrationsBtn");
                 c.Run("wait 10");
                 c.UntilShown("PopViewManager/Illustrations/shuGrid/prefab(Clone)/heroName \"刘备\"");
+                // closeBtn's tween ends in ClosePanel; the codex opens again.
+                c.Click("PopViewManager/Illustrations/CloseBtn");
+                Assert.True(c.Until(() => !c.Run("show").Contains("PopViewManager/Illustrations")), "the codex closes");
+                c.Click("LobbyManager/menuScrollView/IllustrationsBtn");
+                c.UntilShown("PopViewManager/Illustrations/shuGrid/prefab(Clone)/heroName \"刘备\"");
             }
         }
 

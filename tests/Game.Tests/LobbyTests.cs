@@ -95,7 +95,7 @@ namespace Game.Tests
         [Fact]
         public void AnUnfinishedTutorialShowsAndCanBeSkipped()
         {
-            using (Client c = InLobby("guide01", p => { p.GuideId = 1; p.GuideFinish = 0; }))
+            using (Client c = InLobby("guide01", p => { p.GuideId = 2; p.GuideFinish = 0; }))
             {
                 c.UntilShown("LobbyManager/menuScrollView/WineBtn/NoviceLeadPop/overBtn");
                 Tap(c, "LobbyManager/menuScrollView/WineBtn/NoviceLeadPop/overBtn");
@@ -106,18 +106,33 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FollowingTheFirstGuideRecruitsAHeroAndLeadsToTheNext()
+        public void TheTutorialOpensWithItsBattleThenRecruitsAHeroAndLeadsToTheNext()
         {
-            using (Client c = InLobby("guide03", p => { p.GuideId = 1; p.GuideFinish = 0; }))
+            using (Client c = Client.NewUser("guide03", (p, w) => { p.GuideId = 1; p.GuideFinish = 0; }))
             {
+                // The guide's first step is its battle: the typed opening, then the dialogue, which a click goes on from.
+                c.UntilShown("PopViewManager/LeadTalkPop/panel/story \" 东汉末年，黄巾四起", 20000);
+                Assert.Equal(FightingWith.GuideFighting, GlobalModule.Instance.playerFightingWith);
+                c.UntilShown("PopViewManager/LeadTalkPop/back/LeftBar/LeftLaber \"黄巾贼寇作乱，随我杀敌！\"");
+                c.Click("PopViewManager/LeadTalkPop/Mycollider");
+                // The enemy's 双倍奉还 hits the hero whose skill is ready: the battle waits for a click on him, which fires his skill.
+                c.UntilShown("PopViewManager/LeadTalkPop/TipBack/Tiphand", 60000);
+                HeroFighting hero = FightingManager.Instance.selfHero[0];
+                Assert.True(hero.canSkillSprite.gameObject.activeSelf);
+                c.Click("PopViewManager/LeadTalkPop/TipBack/Tiphand");
+                c.UntilShown("FightingManager/heroTexManager/selfSkillName \"突击\"", 20000);
+                // The battle ends with the closing text, then the Lobby, where the guide goes on; the server keeps the step.
+                c.UntilShown("PopViewManager/LeadTalkPop/panel/story \" 黄巾溃散", 20000);
+                Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 30000), "the Lobby loads");
+                GameServer.Player me = c.Server.World.Accounts["guide03"];
+                Assert.True(c.Until(() => me.GuideId == 2), "GUIDE_FINISH of the battle reaches the server");
                 c.UntilShown("LobbyManager/menuScrollView/WineBtn/NoviceLeadPop/laber2 \"点击酒馆\"");
                 Tap(c, "LobbyManager/menuScrollView/WineBtn");
                 c.UntilShown("PopViewManager/WinePanel/gird/box(Clone)/onceBtn/NoviceLeadPop/laber2 \"抽一次武将\"");
                 Tap(c, "PopViewManager/WinePanel/gird/box(Clone)/onceBtn");
                 c.UntilShown("LobbyManager/menuScrollView/HeroBtn/NoviceLeadPop/laber2 \"查看武将\"");
                 // The server keeps the next guide, not finished, as the client moved on to it.
-                GameServer.Player me = c.Server.World.Accounts["guide03"];
-                Assert.True(c.Until(() => me.GuideId == 2), "GUIDE_FINISH reaches the server");
+                Assert.True(c.Until(() => me.GuideId == 3), "GUIDE_FINISH reaches the server");
                 Assert.Equal(0, me.GuideFinish);
                 Assert.Equal(2, me.Heroes.Count);
             }
@@ -175,12 +190,12 @@ namespace Game.Tests
         [Fact]
         public void FollowingTheTutorialFinishesItsStep()
         {
-            using (Client c = InLobby("guide02", p => { p.GuideId = 2; p.GuideFinish = 0; }))
+            using (Client c = InLobby("guide02", p => { p.GuideId = 3; p.GuideFinish = 0; }))
             {
                 c.UntilShown("LobbyManager/menuScrollView/HeroBtn/NoviceLeadPop");
                 Tap(c, "LobbyManager/menuScrollView/HeroBtn");
                 Assert.True(c.Until(() => c.Server.World.Accounts["guide02"].GuideFinish == 1), "GUIDE_FINISH reaches the server");
-                Assert.Equal(2, c.Server.World.Accounts["guide02"].GuideId);
+                Assert.Equal(3, c.Server.World.Accounts["guide02"].GuideId);
                 Assert.Equal(GuildeProIdEnum.GUIDE_PRO_ID_BASE, Singleton<UserDataManager>.Instance.mGuideDataManager.mGuideData.mGuildeProIdEnum);
             }
         }

@@ -169,6 +169,7 @@ namespace Game.Tests
                 c.Click(Mail + "sGrid/mailA(Clone)");
                 string screen = Shown(c, Mail + "mailInfo/titleLab \"系统奖励\"");
                 Assert.Contains(Mail + "sGrid/mailA(Clone)/isOpenLab \"[CCCCCC]已阅\"", screen);
+                Assert.DoesNotMatch("MailBoxPanel/mail[ABC][ /]", screen);   // the row templates are no rows
                 c.Click(Mail + "mailInfo/receiveBtn");
                 screen = Shown(c, "领取成功");
                 Assert.DoesNotContain(Mail + "sGrid/mailA(Clone)", screen);
