@@ -140,6 +140,12 @@ namespace GameServer
         private int mArenaEnemyId;   // 竞技场这一战的对手
         private int mPlunderEnemyId;   // 掠夺匹配到的敌人
 
+        /// <summary>关卡所在的章节（GatePro 第 5 列；新手引导战斗为 0）</summary>
+        private int ChapterOf(int gateId)
+        {
+            return Tables.Int(T.Row("GatePro", gateId), 4);
+        }
+
         private bool Battle(Req r)
         {
             switch (r.Op)
@@ -175,7 +181,7 @@ namespace GameServer
                             if (gateId == P.GateId)
                             {
                                 // 主线的下一关：章节 0 的关卡（新手引导战斗）不在主线上
-                                List<int> ids = T.Ids("GatePro").Where(id => Tables.Int(T.Row("GatePro", id), 4) != 0).ToList();
+                                List<int> ids = T.Ids("GatePro").Where(id => ChapterOf(id) != 0).ToList();
                                 int i = ids.IndexOf(gateId);
                                 P.GateId = i + 1 < ids.Count ? ids[i + 1] : gateId;
                                 P.GateIsWin = i + 1 < ids.Count ? 0 : 1;
@@ -227,7 +233,7 @@ namespace GameServer
                         int got, bit = 1 << (index - 1);
                         P.ChapterRewards.TryGetValue(chapterId, out got);
                         // 已领过的箱子、本章星数不够 tNeedStar 的箱子都不给
-                        int stars = P.GateStars.Where(kv => Tables.Int(T.Row("GatePro", kv.Key), 4) == chapterId).Sum(kv => kv.Value);
+                        int stars = P.GateStars.Where(kv => ChapterOf(kv.Key) == chapterId).Sum(kv => kv.Value);
                         if ((got & bit) != 0 || stars < Tables.Int(chapter, 2 + index * 2))
                         {
                             Ack(r.Op, (got & bit) != 0 ? Err.HasGetReward : Err.StarNotEnough);

@@ -25,12 +25,13 @@ namespace Game.Tests
         /// <summary>Gate menu → main line → chapter 1 → stage 101's confirm popup → fight.</summary>
         static void EnterStage101(Client c)
         {
-            c.Click("LobbyManager/menuScrollView/GateBtn");
-            c.Run("wait 20");
-            c.Click("PopViewManager/GateInPanel/MainLineBtn");
-            c.Run("wait 20");
-            c.Click(Gate + "chapterListManger/grid/1");
-            c.Run("wait 20");
+            OpenChapter1(c);
+            ChooseStage101(c);
+        }
+
+        /// <summary>From chapter 1's stage list, stage 101's confirm popup.</summary>
+        static void ChooseStage101(Client c)
+        {
             c.Click(Gate + "levelListManager/grid/" + LastStageName(c));
             c.UntilShown("PopViewManager/EnsureFightingPop/gateLabel \"黄巾之乱\"");
             c.Run("wait 5");
@@ -110,9 +111,7 @@ namespace Game.Tests
                 Assert.True(c.Until(() => LobbyManager.Instance != null && GlobalModule.Instance.currentScene == "Lobby", 20000));
                 c.UntilShown(Gate + "levelListManager/grid/" + LastStageName(c) + "/titleLabel \"黄巾之乱\"");
                 // The stage's second fight opens with no dialogue.
-                c.Click(Gate + "levelListManager/grid/" + LastStageName(c));
-                c.UntilShown("PopViewManager/EnsureFightingPop/gateLabel \"黄巾之乱\"");
-                c.Run("wait 5");
+                ChooseStage101(c);
                 Fight(c);
                 Assert.True(c.Until(() => FightingManager.Instance.Round > 1, 30000), "the battle goes on");
                 Assert.DoesNotContain("PopViewManager/LeadTalkPop/back", c.Run("show"));
