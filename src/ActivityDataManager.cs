@@ -352,6 +352,8 @@ public class ActivityDataManager
 	{
 		if (p1.mActivityPro.tSortId > p2.mActivityPro.tSortId)
 			return -1;
+		if (p1.mActivityPro.tSortId < p2.mActivityPro.tSortId)
+			return 1;
 
 		return 0;
 	}

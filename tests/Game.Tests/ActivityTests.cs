@@ -16,9 +16,9 @@ namespace Game.Tests
             using (Client c = OpenHub())
             {
                 string screen = c.Run("show");
-                Assert.Contains(Plot + "fGrid/plotBtn(Clone)/nameLab \"武将进阶\"", screen);
+                Assert.Contains(Plot + "fGrid/plotBtn(Clone)#3/nameLab \"武将进阶\"", screen);
                 Assert.Contains(Plot + "fGrid/plotBtn(Clone)#2/nameLab \"魔王试炼\"", screen);
-                Assert.Contains(Plot + "fGrid/plotBtn(Clone)#3/nameLab \"寻宝\"", screen);
+                Assert.Contains(Plot + "fGrid/plotBtn(Clone)/nameLab \"寻宝\"", screen);
             }
         }
 
@@ -27,7 +27,7 @@ namespace Game.Tests
         {
             using (Client c = OpenHub(p => p.Advance[1] = new[] { 1, 3 }))
             {
-                c.Click(Plot + "fGrid/plotBtn(Clone)/enterBtn");
+                c.Click(Plot + "fGrid/plotBtn(Clone)#3/enterBtn");
                 c.UntilShown(Plot + "AdvancePanel/grid/plotBtn2(Clone)/timeLab \"剩余通关次数：0/3\"");
                 c.Run("wait 2");
                 c.Click(Plot + "AdvancePanel/grid/plotBtn2(Clone)/enterBtn");
@@ -133,7 +133,7 @@ namespace Game.Tests
 
         static void OpenTreasure(Client c)
         {
-            c.Click(Plot + "fGrid/plotBtn(Clone)#3/enterBtn");
+            c.Click(Plot + "fGrid/plotBtn(Clone)/enterBtn");
             c.UntilShown(Plot + "TreasurePanel/titleLabel \"寻宝\"");
             c.Run("wait 2");
         }
@@ -143,7 +143,7 @@ namespace Game.Tests
         {
             Client c = ArenaTests.InLobbyAt("plot01", 10, setup);
             c.Click("LobbyManager/PlotBtn");
-            c.UntilShown(Plot + "fGrid/plotBtn(Clone)#3/enterBtn");
+            c.UntilShown(Plot + "fGrid/plotBtn(Clone)/enterBtn");
             c.Run("wait 2");
             return c;
         }
