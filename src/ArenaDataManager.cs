@@ -92,10 +92,7 @@ public class ArenaDataManager
 	/// </summary>
 	int SortById(ArenaShowData a1, ArenaShowData a2)
 	{
-		if (a1.mRanking < a2.mRanking)
-			return -1;
-
-		return 0;
+		return a1.mRanking.CompareTo(a2.mRanking);
 	}
 
 	/// <summary>
