@@ -93,7 +93,7 @@ public class ArenaPlayerItem : MonoBehaviour
         else
         {
             this.GetRewardBtn.gameObject.SetActive(false);
-            background.color = Color.white;
+            background.color = arenaShowData.tUserId == Singleton<UserDataManager>.Instance.mUserAttr.tUserId ? Color.gray : Color.white;
             timeCountLabel.transform.parent.gameObject.SetActive(false);
             this.fightingBtn.gameObject.SetActive(true);
         }
@@ -151,6 +151,7 @@ public class ArenaPlayerItem : MonoBehaviour
         {
             case Opcodes.ARENA_BUY_ATK_NUM:
                 if (isWaitingEnter) {
+                    isWaitingEnter = false;
                     Fighting(gameObject);
                 }
                 break;
