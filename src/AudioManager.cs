@@ -157,6 +157,11 @@ public class AudioManager : MonoBehaviour
     {
         if (instance == null)
             instance = this;
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         m_AudioMgr = gameObject.GetComponent<AudioSource>();
         DontDestroyOnLoad(gameObject);
     }
@@ -187,6 +192,7 @@ public class AudioManager : MonoBehaviour
         }
         // Clearing drops any ids still pending from an earlier sequence before the new ones are
         // queued.
+        adSeq++;
         queue.Clear();
         for (int i = 0; i < AudioList.Length; i++)
         {
@@ -197,12 +203,14 @@ public class AudioManager : MonoBehaviour
     }
 
     Queue<int> queue = new Queue<int>();
+    int adSeq;
     /// <summary>
     /// Takes one id, plays it, waits that clip's length, then starts a fresh coroutine for the next
     /// id. The chain ends when the queue is empty.
     /// </summary>
     IEnumerator PlayAd()
     {
+        int seq = adSeq;
         if (queue.Count > 0)
         {
             int id = queue.Dequeue();
@@ -212,6 +220,7 @@ public class AudioManager : MonoBehaviour
 			if (time > 0)
 			{
 				yield return new WaitForSeconds(time);
+				if (seq != adSeq) yield break;
 			}
 			StartCoroutine(PlayAd());
         }
