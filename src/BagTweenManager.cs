@@ -115,7 +115,7 @@ public class BagTweenManager : MonoBehaviour
         this.packageTween.gameObject.SetActive(false);
 
 
-        this.heroDetailListTween.transform.localPosition = packageTween.from;
+        this.heroDetailListTween.transform.localPosition = heroDetailListTween.from;
         heroDetailListTween.ResetToBeginning();
         this.heroDetailListTween.gameObject.SetActive(false);
 
