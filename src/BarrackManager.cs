@@ -82,6 +82,7 @@ public class BarrackManager: MonoBehaviour
 		case Opcodes.RANKER_INIT:
 		case Opcodes.RANKER_INC_HAND:
 		case Opcodes.RANKER_CHANGE_AUTO_INC:
+			StopAllCoroutines();
 			currentHero = 0;
 			StartCoroutine ( UpdateProcessBars() );
 			break;
