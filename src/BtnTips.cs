@@ -14,6 +14,7 @@ public class BtnTips : MonoBehaviour {
     public void Init(BuildingTipsType tipsType,Building building)
     {
         this.tipsType = tipsType;
+        if (this.building != null) this.building.timeCountEvent -= TimeCountDown;
         this.building = building;
 
         building.timeCountEvent -= TimeCountDown;
