@@ -336,6 +336,7 @@ public class BuildingInfoPop : MonoBehaviour
         this.processBars[0].Init(tValue, next, tLv, "beibao001", "已开启背包上限：" + tLv + "/" + tValue);
         this.processBars[1].gameObject.SetActive(true);
         tLv = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_EXPLOLT);
+        tValue = GetForageHouseVolume(this.building.floorData.tLv);
         this.processBars[1].Init(tValue, 0, tLv, "zhangong", "战功最大储量：" + tLv + "/" + tValue);
         this.clockSprite.gameObject.SetActive(false);
     }
