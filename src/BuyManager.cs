@@ -68,7 +68,7 @@ public class BuyManager : MonoBehaviour {
                 tCanNum -= Singleton<UserDataManager>.Instance.mPrestigeShopManager.mPrestigeShopDataDic[prestigeShopPro.tId].tBuyNum;
             }
 
-            if (tCanNum < prestigeShopPro.tBuyLimit) {
+            if (tCanNum < canBuyMax) {
                 canBuyMax = tCanNum;
             }
         }
@@ -95,13 +95,14 @@ public class BuyManager : MonoBehaviour {
         ownNumLabel.text = string.Format("已拥有{0}{1}[-]件", "[00FF00]", ownNum.ToString());
         priceLab.text = "单价：" + shopShowData.mShopPro.tPrice.ToString();
         buyNum = int.Parse(numInput.value);
-        //金币数量
-        int goldNum = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_GOLD);
-        //金币能购买的数量
+        var priceAttr = shopShowData.mShopPro.tPriceType == PriceType.PRICE_TYPE_GOLD ? AttrType.ATTR_GOLD : AttrType.ATTR_SILVER;
+        //货币数量
+        int goldNum = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(priceAttr);
+        //货币能购买的数量
         int canBuyNum = goldNum / shopShowData.mShopPro.tPrice;
         canBuyMax = Mathf.Clamp(shopShowData.GetLimitNum(), 0, canBuyNum);
 
-        mMoneySprite.spriteName =  Singleton<UserDataManager>.Instance.downLoadDataManager.mUserAttrProList[AttrType.ATTR_GOLD].tImg;
+        mMoneySprite.spriteName =  Singleton<UserDataManager>.Instance.downLoadDataManager.mUserAttrProList[priceAttr].tImg;
 
         this.shopShowData = shopShowData;
     }
@@ -136,10 +137,15 @@ public class BuyManager : MonoBehaviour {
         numInput.value = buyNum.ToString();
     }
     public void OnSubmit() {
-        buyNum = int.Parse(numInput.value);
+        if (!int.TryParse(numInput.value, out buyNum)) {
+            buyNum = 1;
+        }
         //输入的数量大于最大价值，就用最大的价值。
-        if (int.Parse(numInput.value) > canBuyMax) {
+        if (buyNum > canBuyMax) {
             buyNum = canBuyMax;
+        }
+        if (buyNum < 1) {
+            buyNum = 1;
         }
         numInput.value = buyNum.ToString();
     }

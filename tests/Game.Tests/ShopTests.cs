@@ -38,17 +38,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I1_MaxBuysNoMoreThanTheGoldAndTheLimitAllow()
+        public void I1_MaxBuysNoMoreThanTheMoneyAndTheLimitAllow()
         {
-            using (Client c = Client.NewUserInLobby("shop0002"))
+            using (Client c = Client.NewUserInLobby("shop0002", (p, w) => p.SetAttr(AttrType.ATTR_SILVER, 2000)))
             {
                 c.Click("LobbyManager/menuScrollView/MallBtn");
-                // 青铜剑 costs 1000 gold, five may be bought: a new user's 1000 gold buys one.
+                // 青铜剑 costs 1000 silver, five may be bought: 2000 silver buy two (the user's 1000 gold would buy one).
                 Shown(c, Mall + "propsGrid/propsCom(Clone)#2/comName \"青铜剑\"");
                 c.Click(Mall + "propsGrid/propsCom(Clone)#2/buyBtn");
                 c.Run("wait 5");
                 c.Click("PopViewManager/BuyEnsurePanel/MaxBtn");
-                Shown(c, "PopViewManager/BuyEnsurePanel/numInput [input] \"1\"");
+                Shown(c, "PopViewManager/BuyEnsurePanel/numInput [input] \"2\"");
                 // 体力丹 costs 10: the limit of five binds first.
                 c.Click("PopViewManager/BuyEnsurePanel/GrayBagd");
                 c.Run("wait 5");
@@ -178,6 +178,7 @@ namespace Game.Tests
                 Assert.Equal(1, Data.mItemBoxDataManager.mItemBoxOpenMsg.mBoxIndex);
                 Assert.Equal(1, Data.mKitBagDataManager.GetGoodsNum(TableType.TABLE_TYPE_NORMA_ITEM, 10001));
             }
+        }
         }
     }
 }
