@@ -63,7 +63,7 @@ public class ChatInput : MonoBehaviour
     void ReturnNum()
     {
         returnNum.text = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_SPEAK_CARD).ToString();
-        if (returnNum.text != null)
+        if (returnNum.text != "0")
         {
             returnNumSprite.SetActive(true);
         }
@@ -87,6 +87,7 @@ public class ChatInput : MonoBehaviour
         if (textList == null) return;
 
         string msg = NGUIText.StripSymbols(mInput.value);
+        if (string.IsNullOrEmpty(msg)) return;
 
         //屏蔽词处理
         msg = Singleton<WordsShielding>.Instance.Shield(msg);
