@@ -113,7 +113,7 @@ public class ChatManager : MonoBehaviour {
             Debuger.LogError("ClickPopView channel err, value = " + mUIPopupList.value);
         }
 
-        if (mCurShow != ChannelTypeEnum.CHANNEL_TYPE_ALL ||
+        if (mCurShow != ChannelTypeEnum.CHANNEL_TYPE_ALL &&
             mCurShow != ChannelTypeEnum.CHANNEL_TYPE_GM)
         {
             foreach (GameObject go in channelToggle)
