@@ -325,8 +325,8 @@ public class ChipUpManager : MonoBehaviour {
             bar.value += 0.02f;
             if (bar.value >= 1)
             {
-                bar.value = 0;
                 barLevel++;
+                bar.value = barLevel == 6 ? 1 : 0;
             }
             yield return new WaitForSeconds(0.02f);
             StartCoroutine(AddProgress(value, level));
@@ -447,6 +447,7 @@ public class ChipUpManager : MonoBehaviour {
         scale.from = new Vector3(1f, 1f, 1f);
         scale.to = Vector3.zero;
         scale.duration = 0.7f;
+        Destroy(t, 0.7f);
     }
 
 }
