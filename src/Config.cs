@@ -871,7 +871,7 @@ public class RankeTelectShowData
             case RankerSkillTypeEnum.INC_HP:
                 type = "血量+";
                 if (index == 0 && mRankerData.tHpLv == 0)
-                    return type + " +0";
+                    return type + " 0";
                 float temp2 = mRankerData.GetIncValueIndex(mRankerTelentTypePro.mRankerSkillTypeEnum, index);
                 if (temp2 == 0)
                     return str;
@@ -880,7 +880,7 @@ public class RankeTelectShowData
             case RankerSkillTypeEnum.INC_DENFED:
                 type = "防御+";
                 if (index == 0 && mRankerData.tDefendLv == 0)
-                    return type + " +0";
+                    return type + " 0";
                 float temp3 = mRankerData.GetIncValueIndex(mRankerTelentTypePro.mRankerSkillTypeEnum, index);
                 if (temp3 == 0)
                     return str;
@@ -1007,7 +1007,7 @@ public class RankerDataManager
         {
             return -1;
         }
-        return 0;
+        return r1.mRankerPro.tRankerType == r2.mRankerPro.tRankerType && r1.mRankerPro.tId == r2.mRankerPro.tId ? 0 : 1;
     }
 
     public List<RankerShowData> GetGetRankerShowDataList()
