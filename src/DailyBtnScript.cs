@@ -324,6 +324,7 @@ public class DailyBtnScript : MonoBehaviour
         yield return new WaitForSeconds(1f);
         if (onlineRewardData.GetCountDown() == 0)
         {
+            explanLab.text = onlineRewardData.mOnlineRewardPro.tUserSeeDesc;
             ChangeTexture();
             DoneSprite.gameObject.SetActive(true);
         }
