@@ -25,6 +25,7 @@ public class DetailTreasure : MonoBehaviour
     private ActivityTreasureShowData mActivityTreasureShowData;
     private List<RewardItem> rewardSpriteList;
     public BoxShow boxShow; //播放扇字
+    private bool mIsWaitingBattle; //本条发出的战斗请求
 
     private string mBattleText = "战斗";
     private string mSearchText = "寻宝";
@@ -128,6 +129,7 @@ public class DetailTreasure : MonoBehaviour
             if (Singleton<UserDataManager>.Instance.troopDataManager.IsUserCanFighting(0))
             {
                 Singleton<SendPacket>.Instance.TREASURE_START_BATTLE(activityTreasureData.tTreasureProId);
+                mIsWaitingBattle = true;
                 GlobalModule.Instance.ShowLoading();
             }
         }
@@ -205,6 +207,10 @@ public class DetailTreasure : MonoBehaviour
 
     void OnReceive(Opcodes protocolID)
     {
+        if (protocolID != Opcodes.ACTIVITY_OPEN_INFO && protocolID != Opcodes.TREASURE_SEARCH && protocolID != Opcodes.TREASURE_START_BATTLE)
+        {
+            return;
+        }
         Refresh();
         GlobalModule.Instance.CloseLoading();
         switch (protocolID)
@@ -257,6 +263,11 @@ public class DetailTreasure : MonoBehaviour
                 break;
             case Opcodes.TREASURE_START_BATTLE:
                 searchBtn.isEnabled = true;
+                if (!mIsWaitingBattle)
+                {
+                    break;
+                }
+                mIsWaitingBattle = false;
                 ActivityTreasureEventPro tEventPro = Singleton<UserDataManager>.Instance.downLoadDataManager.mActivityTreasureEventProList[activityTreasureData.tEventId];
                 GlobalModule.Instance.playerFightingWith = FightingWith.Actity;
                 Singleton<UserDataManager>.Instance.mActivityDataManager.mEnterActivityId = mActivityTreasureShowData.mActivityPro.tId;
