@@ -194,6 +194,12 @@ public class EffectManager : MonoBehaviour {
     }
 	
 	
+	void OnEnable(){
+		if(instance == null){
+			instance = this;
+		}
+	}
+
 	void OnDisable(){
 		// Stopping the coroutines drops any pending Damage and CallBack calls; clearing instance
 		// lets the next EffectManager's Start claim it.
