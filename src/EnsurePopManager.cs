@@ -183,7 +183,7 @@ public class EnsurePopManager : MonoBehaviour
             chapterLabel.text = eliteChapterPro.tName;
         }
         else {
-            gateLabel.text = string.Empty;
+            chapterLabel.text = string.Empty;
         }
         
         level = elitePro.tId;
@@ -336,6 +336,7 @@ public class EnsurePopManager : MonoBehaviour
 		int timeCount = TimeManager.GetFitureSyn(gateData.tCd);
 		if (timeCount == 0)
 		{
+			yield return null;
 			Init(level);
 		}
 		else
