@@ -184,7 +184,7 @@ public class EquipmentManager : MonoBehaviour
         {
             if (gemData.tIsTemp == 1)
             {
-                return;
+                continue;
             }
             GameObject gridTest = NGUITools.AddChild(GemGrid, prefab);
             GemDropItem di = gridTest.AddComponent<GemDropItem>();
