@@ -72,6 +72,7 @@ public class Equipment_Evolve : MonoBehaviour {
         {
             Object.Destroy(prefab);
         }
+        prefabList.Clear();
         if (data == null)
         {
             Debuger.LogError("EquipData is null");
