@@ -36,6 +36,8 @@ using System.Collections.Generic;
 		{
 			equipSlotData = data;
 			positionId = data.mSeatId;
+			gemData = null;
+			enable = true;
 			//如果存在已经打开
 			if(data.mIsOpen)
 			{
