@@ -46,7 +46,7 @@ public class Equipment_LevelUp : MonoBehaviour
             equipLevel.text = "达到玩家等级上限";
             Cast.text = "升级花费 :已满级";
             equipAtk.text = string.Empty;
-            equipAtk.text = name + data.GetThisLvValue;
+            equipAtk.text = data.mEquipPro.GetName() + data.GetThisLvValue;
         }
 
     }
@@ -58,6 +58,10 @@ public class Equipment_LevelUp : MonoBehaviour
     {
         PacketManager.OnReceiveEvent += OnReceive;
         PacketManager.ErrOnReceiveEvent += OnRrr;
+        if (isAnimation)
+        {
+            StartCoroutine(AddSoldier(1f));
+        }
     }
     void OnRrr(Opcodes protocolID)
     {       
