@@ -93,6 +93,6 @@ public class GainElem : MonoBehaviour
 		tweener.duration = endTime * Random.Range(0.5f, 1.2f);
 		tweener.ResetToBeginning();
 		tweener.PlayForward();
-		Destroy(this.gameObject, endTime);
+		Destroy(this.gameObject, tweener.duration);
 	}
 }
