@@ -85,15 +85,18 @@ public class GameDataCenter
             {
                 return false;
             }
-            StreamReader wr = new StreamReader(File.Open(mDataFilePath, FileMode.Open), Encoding.UTF8);
+            using (StreamReader wr = new StreamReader(File.Open(mDataFilePath, FileMode.Open), Encoding.UTF8))
+            {
             XmlSerializer seria = new XmlSerializer(typeof(GameDataCenter));
             GameDataCenter dataCenter = seria.Deserialize(wr) as GameDataCenter;
             wr.Close();
             instance = dataCenter;
+            }
         }
         catch (System.Exception e)
         {
             Debuger.Log("Load Fail:" + e.ToString());
+            return false;
         }
         return true; 
     }
