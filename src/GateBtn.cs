@@ -176,7 +176,7 @@ public class GateBtn : MonoBehaviour {
             GlobalModule.Instance.ShowTips(content, () => EnsureEnterElite());
             return;
         }
-        if (buyAtkNum <= 0) {
+        if (canAtkNum == 0 && buyAtkNum <= 0) {
             Singleton<PacketManager>.Instance.ShowErrCode(2203);
         } else if (Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_ELITE_ATK_NUM) <= 0) {
             int needGold = Singleton<UserDataManager>.Instance.downLoadDataManager.GetIntProValue(IntProEnum.ELITE_ATK_RECOVER_FULL_COST_GOLD);

@@ -256,6 +256,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void F5_AnElitePaidAttemptAlreadyBoughtIsEnteredWhenNoMoreCanBeBought()
+        {
+            // The day's three wins and three paid attempts are used; the last paid attempt is not fought yet.
+            using (Client c = NewUser("campf5b", p => { EliteOpen(p, 10); p.Elites[1001] = new[] { 3, 3, 1 }; }))
+            {
+                OpenEliteChapter(c);
+                c.Click(Elite + "eliteListManager/grid/1001");
+                c.UntilShown("PopViewManager/EnsureFightingPop/gateLabel \"精英黄巾\"");
+            }
+        }
+
+        [Fact]
         public void F6_EliteAttemptsComeBackOnTheTimerAndCanBeBought()
         {
             using (Client c = NewUser("campf6", p => EliteOpen(p, 0)))
