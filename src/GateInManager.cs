@@ -18,6 +18,7 @@ public class GateInManager : CommonSecondPop {
 
     private GateManager gateManger;
     private NewEliteManager eliteManager;
+    private Coroutine muscleRoutine;
     protected override void Awake() {
         Instance = this;
         UIEventListener.Get(mainLineBtn).onClick += EnterFunc;
@@ -26,7 +27,7 @@ public class GateInManager : CommonSecondPop {
         base.Awake();
         SetEliteNewSpriteState();
         SetGateNewSpriteState();
-        StartCoroutine(RefreshMuscleNum());
+        muscleRoutine = StartCoroutine(RefreshMuscleNum());
     }
 
     public void SetEliteNewSpriteState() {
@@ -162,7 +163,10 @@ public class GateInManager : CommonSecondPop {
             case Opcodes.USER_MUSCLE_RECOVER:
             case Opcodes.USER_MUSCLE_BUY:
             case Opcodes.GATE_SWEEP:
-                StartCoroutine(RefreshMuscleNum());
+                if (muscleRoutine != null) {
+                    StopCoroutine(muscleRoutine);
+                }
+                muscleRoutine = StartCoroutine(RefreshMuscleNum());
                 break;
         }
     }
@@ -193,7 +197,7 @@ public class GateInManager : CommonSecondPop {
                 Singleton<SendPacket>.Instance.USER_MUSCLE_RECOVER();
             }
         } else {
-            StartCoroutine(RefreshMuscleNum());
+            muscleRoutine = StartCoroutine(RefreshMuscleNum());
         }
     }
 

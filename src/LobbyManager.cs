@@ -454,7 +454,7 @@ public class LobbyManager : MonoBehaviour
         {
             addWorkerBtn.gameObject.SetActive(false);
         }
-        StartCoroutine(RefreshMuscleNum());
+        StartCoroutine("RefreshMuscleNum");
     }
 
     private IEnumerator AvoidTimeCountDown()
@@ -546,7 +546,7 @@ public class LobbyManager : MonoBehaviour
         }
         else
         {
-            StartCoroutine(RefreshMuscleNum());
+            StartCoroutine("RefreshMuscleNum");
         }
     }
 
@@ -628,7 +628,8 @@ public class LobbyManager : MonoBehaviour
                 }
                 break;
             case Opcodes.USER_MUSCLE_RECOVER:
-                StartCoroutine(RefreshMuscleNum());
+                StopCoroutine("RefreshMuscleNum");
+                StartCoroutine("RefreshMuscleNum");
                 break;
 
             case Opcodes.ONLINE_REWARD_CHANGE:
