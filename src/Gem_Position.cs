@@ -54,6 +54,11 @@ public class Gem_Position : MonoBehaviour
 				return a.tGemTypeId == equipSlotData.mGemData.mGemPro.tGemTypeId && a.tLevel == equipSlotData.mGemData.mGemPro.tLevel +1;
 			});
 			Gem1Level.text = "LV."+equipSlotData.mGemData.mGemPro.tLevel;
+			if (gem == null) {
+				Gem2Level.text = GemDes.text = CastText.text = gemNum.text = string.Empty;
+				foreach (TweenScale item in lvBtn.GetComponents<TweenScale>()) Destroy(item);
+				AddGem = null; return;
+			}
 			Gem2Level.text = "LV."+(equipSlotData.mGemData.mGemPro.tLevel+1);
 
             KitBagAtlasManager.Instance.SetSprite(Gem1, gem.GetImg());
@@ -91,7 +96,8 @@ public class Gem_Position : MonoBehaviour
 		});
 		if((gd != null ? gd.mNum : 0)  >= 1){
 			gemNum.text = (gd != null ? gd.mNum : 0) +"/"+1;
-			TweenScale add0 = lvBtn.AddComponent<TweenScale> ();
+			TweenScale add0 = lvBtn.GetComponent<TweenScale> ();
+			if (add0 == null) add0 = lvBtn.AddComponent<TweenScale> ();
 			add0.duration = 0.5f;
 			add0.to = new Vector3 (1.2f, 1.2f, 1);
 			add0.style = UITweener.Style.PingPong;

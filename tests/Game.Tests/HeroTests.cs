@@ -252,7 +252,7 @@ namespace Game.Tests
                 Give(c, p => { armour = c.Server.World.AddEquip(p, 20003); return new Msg(Opcodes.KIT_BAG_EQUIP_CHANGE).I(1).I(armour.ProId, armour.Id, armour.Lv, 0).I(armour.Gems); });
                 Give(c, p => { GameServer.Seat s = p.Seats[1]; s.Defend = armour.Id; return new Msg(Opcodes.TROOP_CHANGE).I(1).I(1, s.HeroId, s.Weapon, s.Defend, s.HpEquip, s.Ranker, s.RankerNum); });
                 // Two gems: the armour's hole takes the second kind (type 2).
-                Give(c, p => { p.Gems[30001] = 1; p.Gems[30002] = 1; return new Msg(Opcodes.KIT_BAG_GEM_CHANGE).I(2).I(30001, 0, 1).I(30002, 0, 1); });
+                Give(c, p => { p.Gems[30001] = 1; p.Gems[30002] = 1; p.Gems[30004] = 1; return new Msg(Opcodes.KIT_BAG_GEM_CHANGE).I(3).I(30001, 0, 1).I(30002, 0, 1).I(30004, 0, 1); });
                 OpenSeatOne(c);
                 c.Click("PopViewManager/HeroPop/slot1");
                 c.Run("wait 5");
@@ -264,6 +264,12 @@ namespace Game.Tests
                 Assert.True(c.Until(() => !Singleton<UserDataManager>.Instance.mKitBagDataManager.mGemDataList.ContainsKey(30002)), "the gem leaves the bag");
                 Assert.True(c.Until(() => Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[armour.Id].mEquipSlotDataList[0].mGemData != null), "the reply puts the gem in the hole");
                 Assert.Equal(30002, Singleton<UserDataManager>.Instance.mKitBagDataManager.mEquipDataList[armour.Id].mEquipSlotDataList[0].mGemData.mGemPro.tId);
+                // The better gem (LV.2, the top level) replaces it: the hole shows its level and offers nothing more.
+                c.Run("wait 5");
+                c.Click("PopViewManager/EquipLevelUp/equipment_Gem/GemPosition0/lvBtn");
+                Assert.True(c.Until(() => Me(c).Equips[armour.Id].Gems[0] == 30004), "the server sockets the better gem");
+                string screen = c.UntilShown("PopViewManager/EquipLevelUp/equipment_Gem/GemPosition0/Gem1Level \"LV.2\"");
+                Assert.DoesNotContain("GemPosition0/CastText \"镶嵌消耗", screen);
             }
         }
 
