@@ -499,6 +499,10 @@ public class GlobalModule : MonoBehaviour
         {
             quicklyBuySuccess = null;
         }
+        else
+        {
+            quicklyBuySuccess = refresh;
+        }
 
         return enough;
     }
@@ -524,7 +528,7 @@ public class GlobalModule : MonoBehaviour
 			goodNeedGold = ((num - selfAttr) / quickBuyPro.tUnitNum + 1) * quickBuyPro.tUnitPrice;
 		}
         else{
-			goodNeedGold = (num - selfAttr) * quickBuyPro.mShopPro.tPrice;
+			goodNeedGold = quickBuyPro.mShopPro != null ? (num - selfAttr) * quickBuyPro.mShopPro.tPrice : 0;
 		}
 
 		string enoughTemp = "{0}不足 ,是否使用{1}？";
@@ -719,7 +723,7 @@ public class GlobalModule : MonoBehaviour
         System.Action action = null;
         if (quickBuyPro.tBuyType == 2)
         {
-            goodNeedGold = (((num - selfNum) / quickBuyPro.tUnitNum) + 1) * quickBuyPro.tUnitPrice;
+            goodNeedGold = ((num - selfNum + quickBuyPro.tUnitNum - 1) / quickBuyPro.tUnitNum) * quickBuyPro.tUnitPrice;
 
             buyNum = (num - selfNum) / quickBuyPro.tUnitNum;
             if ((num - selfNum) % quickBuyPro.tUnitNum > 0)
@@ -735,7 +739,7 @@ public class GlobalModule : MonoBehaviour
         else
         {
             buyNum = num - selfNum;
-            goodNeedGold = (num - selfNum) * quickBuyPro.mShopPro.tPrice;
+            goodNeedGold = quickBuyPro.mShopPro != null ? (num - selfNum) * quickBuyPro.mShopPro.tPrice : 0;
             if (quickBuyPro.mShopPro != null && quickBuyPro.mShopPro.tPriceType == PriceType.PRICE_TYPE_GOLD)
             {
                 enoughTemp = "{0}不足 ,是否花费 {1} 元宝购买 {2}个{0}？";
