@@ -180,8 +180,11 @@ public class GoldPointManager:MonoBehaviour
     void InfoChange()
     {
         goldExchangeNumPro = UserDataManager.Instance.downLoadDataManager.mGoldExchangeNumProList.Find(o => o.tGoldExchangeProId == (int)goldPointType && o.tBuyNum == exchangeData.tBuyNum + 1);
-        needGold.text = goldExchangeNumPro.tCostGold.ToString();
-        getNumLabel.text = goldExchangeNumPro.goldExchangePro.GetNum(UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_LV), exchangeData.tBuyNum + 1).ToString();
+        if (goldExchangeNumPro != null)
+        {
+            needGold.text = goldExchangeNumPro.tCostGold.ToString();
+            getNumLabel.text = goldExchangeNumPro.goldExchangePro.GetNum(UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_LV), exchangeData.tBuyNum + 1).ToString();
+        }
         int vipLv = UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_VIP_LV);
         var list = UserDataManager.Instance.downLoadDataManager.mGoldExchangeNumProList.FindAll(o => o.tGoldExchangeProId == (int)goldPointType && o.tNeedVipLv <= vipLv);
         canUsedTimeLabel.text = string.Format("今日可用{0}/{1}", list.Count - exchangeData.tBuyNum, list.Count);
@@ -194,6 +197,10 @@ public class GoldPointManager:MonoBehaviour
         switch (opCode)
         {
             case Opcodes.GOLD_EXCHANGE_BUY:
+                if (UserDataManager.Instance.mGoldExchangeDataManager.mGoldExchangeDataDic.ContainsKey((int)goldPointType))
+                {
+                    exchangeData = UserDataManager.Instance.mGoldExchangeDataManager.mGoldExchangeDataDic[(int)goldPointType];
+                }
                 InfoChange();
                 StartCoroutine(GetResult());
                 break;

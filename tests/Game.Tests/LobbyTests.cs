@@ -274,6 +274,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithEveryExchangeOfTheDayUsedThePanelStillCountsThem()
+        {
+            int id = (int)AttrType.ATTR_MERIT_POINT;
+            using (Client c = InLobby("point03", p => { p.SetAttr(AttrType.ATTR_VIP_LV, 5); p.GoldExchangeBought[id] = 13; }))
+            {
+                Tap(c, "LobbyManager/menuScrollView/ExploitBtn");
+                c.UntilShown("PopViewManager/GoldPointPanel/canUsedTimeLabel \"今日可用0/13\"");
+            }
+        }
+
+        [Fact]
         public void MissingSilverIsBoughtOnTheSpotWithGold()
         {
             using (Client c = InLobby("quick01", p => p.SetAttr(AttrType.ATTR_SILVER, 0)))
