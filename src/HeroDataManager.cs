@@ -665,6 +665,7 @@ public class HeroDataManager
 		{
 			p.heroPro = null;
 			Debuger.LogError("InitHeroData heroPro is null, heroProid = " + p.tHeroProId);
+			return;
 		}
 
 		// init rankerPro and rankerData
