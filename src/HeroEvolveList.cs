@@ -16,7 +16,7 @@ public class HeroEvolveList : MonoBehaviour {
 	}
 	
 	void Select(GameObject go){
-		heroEvolveManager.ShowStep1(new GameObject());
+		heroEvolveManager.ShowStep1(go);
         GetSelectNum();
 	}
 	
