@@ -55,6 +55,7 @@ public class HeroEvolveSuccess : MonoBehaviour {
 		{
 			newSKill.SetActive(true);
 			string title = data.heroPro.mHeroColorPro.tColorName + "开启";
+			SkillEnable.text = title;
 		}
 
 		foreach (Transform item in grid.transform)
