@@ -78,6 +78,7 @@ public class HeroPosition : MonoBehaviour
         if (heroData != null)
         {
             heroPositionState = HeroPositionState.On;
+            levelBack.gameObject.SetActive(true);
             heroHead.spriteName = heroData.heroPro.tImgName;
             heroLevel.text = heroData.tLv.ToString();
             heroName.text = heroData.GetColorRGB()+ heroData.heroPro.tName;
@@ -114,6 +115,8 @@ public class HeroPosition : MonoBehaviour
         else
         {
             heroLevel.text = string.Empty;
+            heroName.text = string.Empty;
+            light.gameObject.SetActive(false);
             heroStar.spriteName = string.Empty;
             heroPositionState = HeroPositionState.Empty;
             heroHead.spriteName = "kong";
