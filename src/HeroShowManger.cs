@@ -209,6 +209,7 @@ public class HeroShowManger : MonoBehaviour
 		seatData = date;
 		heroData = seatData.mHeroData;
 		UpdateHero (date.mHeroData);
+		IsNotUsed = false;
 		UpdateEquip (date);
 		UpdateGuanjue();
 		ShowNextPrevious(date);
@@ -275,7 +276,8 @@ public class HeroShowManger : MonoBehaviour
 				}
 			}
 			tsd = Singleton<UserDataManager>.Instance.troopDataManager.mTroopSeatDataList[seatIndex];
-		}while(tsd.mHeroData == null || i == 10);
+		}while(tsd.mHeroData == null && i < 10);
+		if(tsd.mHeroData == null) return;
 		UpdateHero(tsd);		
 	}
 	
@@ -303,7 +305,8 @@ public class HeroShowManger : MonoBehaviour
 				}
 			}
 			tsd = Singleton<UserDataManager>.Instance.troopDataManager.mTroopSeatDataList[seatIndex];
-		}while(tsd.mHeroData == null || i == 10);
+		}while(tsd.mHeroData == null && i < 10);
+		if(tsd.mHeroData == null) return;
 		UpdateHero(tsd);
 	}
 
