@@ -112,6 +112,10 @@ public class HeroSkillDataManager
         {
             return -1;
         }
+        if (p1.heroPro.tColorType > p2.heroPro.tColorType)
+        {
+            return 1;
+        }
         return 0;
     }
 
