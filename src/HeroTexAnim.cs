@@ -74,6 +74,7 @@ public class HeroTexAnim : MonoBehaviour
             }
             else
             {
+                texture.color = Color.white;
                 isPlay = false;
             }
         }
