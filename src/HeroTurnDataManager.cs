@@ -173,6 +173,10 @@ public class HeroTurnDataManager
         {
             return -1;
         }
+        if (p1.tLv > p2.tLv)
+        {
+            return 1;
+        }
         return 0;
     }
 }
