@@ -115,6 +115,8 @@ public class IllustrationManage : MonoBehaviour
         if (heroInf != null)
         {
             heroInf.Init(pro);
+            heroInf.heroPic.color = isOpen ? Color.white : Color.black;
+            heroInf.isNotOpen = !isOpen;
             heroInf.gameObject.SetActive(true);
         }
         else
