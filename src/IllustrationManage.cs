@@ -84,6 +84,7 @@ public class IllustrationManage : MonoBehaviour
     {
         foreach (var item in Singleton<UserDataManager>.Instance.mIllustrationsDataManager.mIllustrationsDataByCountryDic[en].mIllustrationsDataDic)
         {
+            if (item.Value.mHeroNamePro.mHeroProList.Count == 0) continue;
             HeroPro pro = item.Value.mHeroNamePro.mHeroProList[0];
             GameObject obj = NGUITools.AddChild(gird, prefab);
             IllustrationHero heroObj = obj.GetComponent<IllustrationHero>();

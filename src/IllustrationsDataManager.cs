@@ -90,7 +90,7 @@ public class IllustrationsDataManager
 
 
                 //武将信息加入总表和按国家分表，这里同一个国家
-                CountryTypeEnum countryType = illustrationsData.mHeroNamePro.mHeroProList[0].tCountryID;
+                CountryTypeEnum countryType = illustrationsData.mHeroNamePro.mHeroProList.Count > 0 ? illustrationsData.mHeroNamePro.mHeroProList[0].tCountryID : CountryTypeEnum.COUNTRY_TYPE_WEI;
                 IllustrationsDataByCountry countryIllustrationsData;
                 if(!mIllustrationsDataByCountryDic.ContainsKey(countryType) )
                 {
