@@ -46,6 +46,10 @@ public class InviteManager : MonoBehaviour {
     /// 拜师信息脚本
     /// </summary>
     List<StudentScript> studentScriptList;
+    /// <summary>
+    /// 空徒弟实例
+    /// </summary>
+    List<GameObject> heroLockList = new List<GameObject>();
 	void Start () 
     {
         UIEventListener.Get(grayBagd).onClick = GetClose;
@@ -86,6 +90,10 @@ public class InviteManager : MonoBehaviour {
         int index = 0;
         if (heroList.Count != 0)
         {
+            foreach (GameObject lockObj in heroLockList)
+            {
+                lockObj.SetActive(false);
+            }
             foreach (StudentData pro in heroList.Values)
             {
                 if (index < studentScriptList.Count)
@@ -111,11 +119,17 @@ public class InviteManager : MonoBehaviour {
         {
             for (int i = 0; i < 5; i++)
             {
+                if (i < heroLockList.Count)
+                {
+                    heroLockList[i].SetActive(true);
+                    continue;
+                }
                 GameObject heroLockClone = GameObject.Instantiate(heroLock) as GameObject;
                 heroLockClone.GetComponent<HeroLockScript>().Init(tipsObj);
                 heroLockClone.transform.parent = grid.transform;
                 heroLockClone.transform.localPosition = Vector3.zero;
                 heroLockClone.transform.localScale = heroCase.transform.localScale;
+                heroLockList.Add(heroLockClone);
             }
         }
 
