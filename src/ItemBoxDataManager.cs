@@ -87,17 +87,25 @@ public class ItemBoxDataManager
 
         mHasGetRewardList[mItemBoxOpenMsg.mItemBoxId] = string.Empty;
         int j = 0;
+        int start = 0;
         for (int i = strSplit.Length - 1; i >= 0; --i)
+        {
+            if (strSplit[i] != string.Empty)
+            {
+                ++j;
+                if (j >= 7)
+                {
+                    start = i;
+                    break;
+                }
+            }
+        }
+        for (int i = start; i < strSplit.Length; ++i)
         {
             if (strSplit[i] != string.Empty)
             {
                 mHasGetRewardList[mItemBoxOpenMsg.mItemBoxId] += strSplit[i];
                 mHasGetRewardList[mItemBoxOpenMsg.mItemBoxId] += '\n';
-                ++j;
-                if (j >= 7)
-                {
-                    break;
-                }
             }
         }
 
