@@ -93,6 +93,7 @@ public class LeadHelper : MonoBehaviour
         if (!isMandatory)
         {
             TipBack.SetActive(false);
+            judgeClick = false;
         }
     }
 
@@ -304,6 +305,8 @@ public class LeadHelper : MonoBehaviour
             tp.ResetToBeginning();
             tp.PlayForward();
 
+            TypewriterEffect oldLeftEffect = LeftLaber.GetComponent<TypewriterEffect>();
+            if (oldLeftEffect != null) DestroyImmediate(oldLeftEffect);
             LeftLaber.gameObject.SetActive(true);
             LeftLaber.text = talk.Conversation;
             LeftLaber.gameObject.AddComponent<TypewriterEffect>().charsPerSecond = 40;
@@ -343,6 +346,8 @@ public class LeadHelper : MonoBehaviour
             tp.ResetToBeginning();
             tp.PlayForward();
 
+            TypewriterEffect oldRightEffect = RightLaber.GetComponent<TypewriterEffect>();
+            if (oldRightEffect != null) DestroyImmediate(oldRightEffect);
             RightLaber.gameObject.SetActive(true);
             RightLaber.text = talk.Conversation;
             RightLaber.gameObject.AddComponent<TypewriterEffect>().charsPerSecond = 40;
@@ -356,6 +361,14 @@ public class LeadHelper : MonoBehaviour
             RightLaber.gameObject.SetActive(false);
             RightName.text = string.Empty;
             RightBar.SetActive(false);
+        }
+    }
+
+    void OnEnable()
+    {
+        if (Instance == null)
+        {
+            Instance = this;
         }
     }
 
