@@ -72,6 +72,7 @@ public class EliteListManager : MonoBehaviour
 		}
       
 		grid.repositionNow = true;
+		grid.onReposition -= scrollView.ResetPosition;
 		grid.onReposition += scrollView.ResetPosition;
 		scrollView.ResetPosition ();
 	}

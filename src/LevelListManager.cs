@@ -92,6 +92,7 @@ public class LevelListManager : MonoBehaviour {
         }
 
         grid.repositionNow = true;
+        grid.onReposition -= scrollView.ResetPosition;
         grid.onReposition += scrollView.ResetPosition;
         scrollView.ResetPosition();
     }
