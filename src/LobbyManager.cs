@@ -849,11 +849,11 @@ public class LobbyManager : MonoBehaviour
             {
                 continue;
             }
-            outStr += chatStr;
-            if (index < temMsgList.Count - 1)
+            if (string.Empty != outStr)
             {
                 outStr += "\n";
             }
+            outStr += chatStr;
             index++;
         }
 
