@@ -203,6 +203,7 @@ public class LoginManager : MonoBehaviour
         }
         if (string.IsNullOrEmpty(Singleton<UserDataManager>.Instance.recommendServerManager.tTableUrl))
         {
+            GlobalModule.Instance.ShowTextTips(Singleton<UserDataManager>.Instance.recommendServerManager.tStopDesc);
             return;
         }
 
