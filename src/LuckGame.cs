@@ -131,6 +131,13 @@ public class LuckGame:MonoBehaviour{
     }
 
     public void Close(GameObject sender){
+        if (isStart) {
+            StopAllCoroutines();
+            currentPos = currentPos % count;
+            lastEndPos = currentPos;
+            isStart = false;
+            Change();
+        }
         gameObject.SetActive(false);
         mOutBox.SetActive(true);
     }

@@ -179,6 +179,24 @@ namespace Game.Tests
                 Assert.Equal(1, Data.mKitBagDataManager.GetGoodsNum(TableType.TABLE_TYPE_NORMA_ITEM, 10001));
             }
         }
+
+        [Fact]
+        public void I4_AWheelClosedWhileItTurnsTurnsAgainOnTheNextKey()
+        {
+            using (Client c = Client.NewUserInLobby("shop0007", (p, w) => p.Items[10005] = 2))
+            {
+                c.Click("LobbyManager/menuScrollView/LuckyBoxBtn");
+                Shown(c, Chest + "chestGrid/chestPrefab(Clone)/enterLab \"进入\"");
+                c.Click(Chest + "chestGrid/chestPrefab(Clone)/enterBtn");
+                Shown(c, Chest + "mLuckGame/keyNumLab \"剩余铜钥匙：2\"");
+                c.Click(Chest + "mLuckGame/startBtn");
+                c.Click(Chest + "mLuckGame/mCloseBtn");
+                Shown(c, Chest + "chestGrid/chestPrefab(Clone)/enterLab \"进入\"");
+                c.Click(Chest + "chestGrid/chestPrefab(Clone)/enterBtn");
+                c.Run("wait 5");
+                c.Click(Chest + "mLuckGame/startBtn");
+                Assert.True(c.Until(() => !c.Server.World.Accounts["shop0007"].Items.ContainsKey(10005)), "the second key opens the chest");
+            }
         }
     }
 }
