@@ -168,6 +168,10 @@ public class MailDataManager
 		{
 			return -1;
 		}
+		if(p1.tMailId < p2.tMailId)
+		{
+			return 1;
+		}
 		return 0;
 	}
 

@@ -177,6 +177,10 @@ public class MissionManager : MonoBehaviour
         {
             return -1;
         }
+        else if (p1.GetIsCanGetRewardInt() < p2.GetIsCanGetRewardInt() || p1.mTaskDailyPro.tSort < p2.mTaskDailyPro.tSort)
+        {
+            return 1;
+        }
 
         return 0;
 
@@ -332,6 +336,10 @@ public class MissionManager : MonoBehaviour
         else if (p1.GetTaskMainPro().mTaskMainTypePro.tSort > p2.GetTaskMainPro().mTaskMainTypePro.tSort && p1.GetIsCanGetRewardInt() == p2.GetIsCanGetRewardInt())
         {
             return -1;
+        }
+        else if (p1.GetIsCanGetRewardInt() < p2.GetIsCanGetRewardInt() || p1.GetTaskMainPro().mTaskMainTypePro.tSort < p2.GetTaskMainPro().mTaskMainTypePro.tSort)
+        {
+            return 1;
         }
         return 0;
     }

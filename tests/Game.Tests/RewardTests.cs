@@ -94,8 +94,8 @@ namespace Game.Tests
                 Assert.True(c.Until(() => Data.mTaskDataManager.mTaskDailyDataList[3].IsCanGetReward()), "the second upgrade completes the task");
                 c.UntilShown("LobbyManager/expInfo/valueLabel \"180\"");
                 c.Click("LobbyManager/menuScrollView/MissionBtn");
-                Shown(c, Mission + "dGrid/003/nameLab \"建筑\"");
-                c.Click(Mission + "dGrid/003");
+                Shown(c, Mission + "dGrid/001/nameLab \"建筑\"");
+                c.Click(Mission + "dGrid/001");
                 Shown(c, Mission + "missionTip/title \"完成:建筑\"");
                 c.Click(Mission + "missionTip/confirmBtn");
                 // The reward's 50 experience crosses level 2's 200.
@@ -111,14 +111,14 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("rew0003"))
             {
                 c.Click("LobbyManager/menuScrollView/MissionBtn");
-                Shown(c, Mission + "mGrid/001/explanLab \"主公等级达到5级\"");
-                c.Click(Mission + "mGrid/001");
+                Shown(c, Mission + "mGrid/002/explanLab \"主公等级达到5级\"");
+                c.Click(Mission + "mGrid/002");
                 c.Run("wait 10");
                 string screen = c.Run("show");
                 Assert.DoesNotContain(Mission + "missionTip", screen);
                 // An unfinished daily task goes to its place instead: the stage list, and the task panel closes.
-                Assert.DoesNotContain(Mission + "mGrid/001/GoBtn", screen);
-                c.Click(Mission + "dGrid/001/GoBtn");
+                Assert.DoesNotContain(Mission + "mGrid/002/GoBtn", screen);
+                c.Click(Mission + "dGrid/003/GoBtn");
                 c.UntilShown("PopViewManager/GateInPanel/MainLineBtn");
                 Assert.True(c.Until(() => !c.Run("show").Contains("MissionPanel")), "the task panel closes");
             }
