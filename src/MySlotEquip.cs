@@ -89,6 +89,7 @@ public class MySlotEquip : DragPanel
 	{
 		if (troopEquipData == null) 
 		{
+			equipData = null;
 			KitBagAtlasManager.Instance.SetSprite(Icon,"hongse");
 			levelBack.spriteName = string.Empty;
 			levelText.text = string.Empty;	
