@@ -90,7 +90,8 @@ public class ArenaInManager : MonoBehaviour
     public void RefreshBaseInfo() {
         ArenaDataManager mArenaDataManager = Singleton<UserDataManager>.Instance.mArenaDataManager;
         ArenaShowData selfArenaShowData = mArenaDataManager.selfArenaShowData;
-        StartCoroutine(UpdateTimeCount());
+        StopCoroutine("UpdateTimeCount");
+        StartCoroutine("UpdateTimeCount");
     }
 
     void EnterArena () {

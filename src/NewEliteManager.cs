@@ -33,6 +33,7 @@ public class NewEliteManager : MonoBehaviour
         {
             case Opcodes.ELITE_ATK_CD:
             case Opcodes.ELITE_BUY_ATK_NUM:
+                StopAllCoroutines();
                 StartCoroutine(CountDown());
                 break;
             default:
