@@ -47,7 +47,8 @@ public class ObjectControl {
 		{
 			g.particleSystem.time = 0f;
 			g.particleSystem.Clear(true);
-			g.particleEmitter.ClearParticles();
+			if (g.particleEmitter != null)
+				g.particleEmitter.ClearParticles();
 		}
 		foreach (Transform child in g.transform)
 		{
