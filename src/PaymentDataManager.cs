@@ -18,6 +18,10 @@ public class PaymentDataManager
         {
             return -1;
         }
+        if (p1.mPaymentPro.tSort < p2.mPaymentPro.tSort)
+        {
+            return 1;
+        }
         return 0;
     }
 
