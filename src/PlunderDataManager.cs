@@ -121,6 +121,6 @@ public class PlunderDataManager {
 	public int GetRefreshEnemyCost()
 	{
 		int tLv = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_LV);
-		return tLv*Singleton<UserDataManager>.Instance.downLoadDataManager.GetIntProValue(IntProEnum.PLUNDER_EXPLOLT_RANDOM_MAX);
+		return tLv*Singleton<UserDataManager>.Instance.downLoadDataManager.GetIntProValue(IntProEnum.PLUNDER_MATCH_COST_SLIVER);
 	}
 }
