@@ -552,6 +552,14 @@ public class PopJumpControl : MonoBehaviour
         PacketManager.OnReceiveEvent -= OnReceive;
     }
 
+    void OnDestroy()
+    {
+        if (LobbyManager.Instance != null)
+        {
+            LobbyManager.Instance.tipsCountChange -= SetTipsCount;
+        }
+    }
+
     /// <summary>
     /// Only a level-up and the plunder cooldown reset act here; the other listed opcodes fall
     /// through with no effect.
