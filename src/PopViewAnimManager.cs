@@ -83,9 +83,10 @@ public class PopViewAnimManager : MonoBehaviour
                 iTween.MoveFrom(target, t);
                 break;
             case PopViewInOutAnim.ZoomIn:
-                // Uses the plain overload without the hashtable, so no completion message is
-                // registered for ZoomIn.
-                iTween.ScaleFrom(target, new Vector3(0f, 0f, 0f), duration);
+                // Uses the shared hashtable, so the completion message is also registered for
+                // ZoomIn.
+                t.Add("scale", new Vector3(0f, 0f, 0f));
+                iTween.ScaleFrom(target, t);
                 break;
             case PopViewInOutAnim.FadeIn:
                 TweenAlpha tweenAlpha = target.GetComponent<TweenAlpha>();
@@ -170,7 +171,10 @@ public class PopViewAnimManager : MonoBehaviour
             default:
                 // Any other value, including the entrance-only ZoomIn and FadeIn, plays nothing
                 // and sends the completion message at once.
-                messageRecever.SendMessage(methodName);
+                if (messageRecever != null)
+                {
+                    messageRecever.SendMessage(methodName);
+                }
                 break;
         }
 

@@ -52,12 +52,12 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>Sets the target to scale and grows or shrinks it back to its scale.</summary>
-	public static void ScaleFrom(GameObject target, Vector3 scale, float time)
+	public static void ScaleFrom(GameObject target, Hashtable args)
 	{
-		iTween t = Launch(target, Kind.Scale, Hash("time", time));
+		iTween t = Launch(target, Kind.Scale, args);
 		t.to = target.transform.localScale;
-		t.from = scale;
-		target.transform.localScale = scale;
+		t.from = args.ContainsKey("scale") ? ToVector(args["scale"], t.to) : t.to;
+		target.transform.localScale = t.from;
 	}
 
 	/// <summary>Shakes the target around its position by up to amount, less and less, then puts it back.</summary>
