@@ -41,8 +41,8 @@ public class PostUpManager : MonoBehaviour
         {
             Rect temp = bagdLight.uvRect;
             Rect temp1 = line.uvRect;
-            bagdLight.uvRect = new Rect(temp.x, 0.2f * Time.deltaTime + temp.y, temp.height, temp.width);
-            line.uvRect = new Rect(-1.5f * Time.deltaTime + temp1.x, temp1.y, temp1.height, temp1.width);
+            bagdLight.uvRect = new Rect(temp.x, 0.2f * Time.deltaTime + temp.y, temp.width, temp.height);
+            line.uvRect = new Rect(-1.5f * Time.deltaTime + temp1.x, temp1.y, temp1.width, temp1.height);
         }
     }
 
