@@ -415,7 +415,7 @@ public class RankerLeader : MonoBehaviour {
     SkillEnum skillEnum = target.skill;
     persistEffectList.Remove(target);
 
-    if (!persistEffectList.Exists((o) => o.skill == skillEnum)) {
+    if (!persistEffectList.Exists((o) => o.obj == target.obj)) {
       target.obj.SetActive(false);
     }
   }
@@ -432,10 +432,13 @@ public class RankerLeader : MonoBehaviour {
       return;
     }
 
-    SkillEnum skillEnum = target.skill;
-    persistEffectList.Remove(target);
-    if (!persistEffectList.Exists((o) => o.skill == skillEnum)) {
-      target.obj.SetActive(false);
+    while (target != null) {
+      SkillEnum skillEnum = target.skill;
+      persistEffectList.Remove(target);
+      if (!persistEffectList.Exists((o) => o.obj == target.obj)) {
+        target.obj.SetActive(false);
+      }
+      target = persistEffectList.Find((o) => o.endRound == currentRound);
     }
   }
 }
