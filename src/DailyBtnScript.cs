@@ -441,6 +441,7 @@ public class DailyBtnScript : MonoBehaviour
         if (payOneReward.mPayOneRewardPro.mRuleRewardPro.mRewardGoodProList[0].mCard.GetTableType() == TableType.TABLE_TYPE_HERO)
         {
             mHeroPro = payOneReward.mPayOneRewardPro.mRuleRewardPro.mRewardGoodProList[0].mCard as HeroPro;
+            mRewardGoodPro = payOneReward.mPayOneRewardPro.mRuleRewardPro.mRewardGoodProList[0];
         }
         foreach (Transform item in grid.transform)
         {

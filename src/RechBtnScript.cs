@@ -41,6 +41,7 @@ public class RechBtnScript : MonoBehaviour {
         else if (tRewardGoodPro.mCard.GetTableType() == TableType.TABLE_TYPE_HERO)
         {
             mRewardGoodPro = tRewardGoodPro;
+            mHeroPro = tRewardGoodPro.mCard as HeroPro;
             img.atlas = heroAtals;
             img.spriteName = tRewardGoodPro.mCard.GetImg();
         }
