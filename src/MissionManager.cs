@@ -423,6 +423,7 @@ public class MissionManager : MonoBehaviour
                             go.GetComponent<GetHeroManager>().Init(changeBtn.onlineRewardData.mOnlineRewardPro.tReward.mRewardGoodProList[0].mCard as HeroPro);
                         }
                         
+                        changeBtn.transform.parent = null;
                         GameObject.Destroy(changeBtn.gameObject);
                         changeBtn = null;
                         mGrid.repositionNow = true;
@@ -439,6 +440,7 @@ public class MissionManager : MonoBehaviour
                         go.GetComponent<GetHeroManager>().Init(changeBtn.newRewardPro.tReward.mRewardGoodProList[0].mCard as HeroPro);
                     }
 
+                    changeBtn.transform.parent = null;
                     GameObject.Destroy(changeBtn.gameObject);
                     changeBtn = null;
                     dGrid.repositionNow = true;

@@ -141,6 +141,7 @@ public class RechargeManager : MonoBehaviour {
                     heroShow.GetComponent<GetHeroManager>().Init(changeBtn.paySumRewardData.mPaySumRewardPro.mRuleRewardPro.mRewardGoodProList[0].mCard as HeroPro,
                         changeBtn.paySumRewardData.mPaySumRewardPro.mRuleRewardPro.mRewardGoodProList[0].tStarLv);
                 }
+                changeBtn.transform.parent = null;
                 Destroy(changeBtn.gameObject);
                 changeBtn = null;
                 mGrid.repositionNow = true;
