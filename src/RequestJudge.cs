@@ -51,7 +51,7 @@ public class RequestJudge : MonoBehaviour
         }
         else
         {
-            goodNeedGold = (num - ownNum) * pro.mShopPro.tPrice;
+            goodNeedGold = pro.mShopPro != null ? (num - ownNum) * pro.mShopPro.tPrice : 0;
         }
 
         string tips = "{0}不足 ,是否花费 {1} 元宝购买 {2} {0}？";
@@ -251,7 +251,7 @@ public class RequestJudge : MonoBehaviour
         else
         {
             int buyNum = num - ownNum;
-            int goodNeedGold = (num - ownNum) * pro.mShopPro.tPrice;
+            int goodNeedGold = pro.mShopPro != null ? (num - ownNum) * pro.mShopPro.tPrice : 0;
             if (pro.mShopPro != null && pro.mShopPro.tPriceType == PriceType.PRICE_TYPE_GOLD)
             {
                 tips = "{0}不足 ,是否花费 {1} 元宝购买 {2}个{0}？";
