@@ -71,8 +71,8 @@ public class RewardShow : MonoBehaviour
                         coinSprite.spriteName = rewardGoodPro.mCard.GetImg();
                         break;
                     case AttrType.ATTR_PRESTIGE:
-                        expLabel.text = rewardGoodPro.mRewardNum.ToString();
-                        expSprite.spriteName = rewardGoodPro.mCard.GetImg();
+                        exploltLabel.text = rewardGoodPro.mRewardNum.ToString();
+                        exploltSprite.spriteName = rewardGoodPro.mCard.GetImg();
                         break;
                 }
             }
