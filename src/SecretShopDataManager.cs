@@ -61,6 +61,8 @@ public class SecretShopManager
                 else
                 {
                     Debuger.LogError("ChangeSecretShopDataList SecretShopPro mot found, proId = " + tId);
+                    br.ReadInt32();
+                    continue;
                 }
 
                 mSecretShopDataList[mSecretShopData.mSecretShopPro.tId] = mSecretShopData;
