@@ -70,7 +70,7 @@ public class SelectElite : MonoBehaviour {
                 GlobalModule.Instance.ShowTips(str, EnterLevel);
                 return;
             }
-            else if (canBuyNum <= 0)
+            else if (canAtkNum == 0 && canBuyNum <= 0)
             {
                 PacketManager.Instance.ShowErrCode((int)Errcode.ERR_ELITE_ATK_NUM_LESS);
             }
