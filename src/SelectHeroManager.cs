@@ -331,6 +331,8 @@ public class SelectHeroManager : MonoBehaviour
 
     private void InitWujiang()
     {
+        nowPage = Mathf.Max(0, Mathf.Min(nowPage, TotolPageNum - 1));
+        PageNum.text = "第" + (TotolPageNum == 0 ? 0 : nowPage + 1) + "/" + TotolPageNum + "页";
         foreach (Transform item in wuJiangfu.transform)
         {
             if (item.name != "0")
@@ -420,7 +422,6 @@ public class SelectHeroManager : MonoBehaviour
         {
             case Opcodes.HERO_SEND:
                 InitWujiang();
-                PageNum.text = "第" + (nowPage+ 1) + "/" + TotolPageNum + "页";
                 break;
                 
         }

@@ -14,6 +14,7 @@ namespace UnityEngine
         public static int Abs(int v) { return Math.Abs(v); }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
+        public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Round(float v) { return (float)Math.Round(v, MidpointRounding.ToEven); }
         public static int RoundToInt(float v) { return (int)Math.Round(v, MidpointRounding.ToEven); }
         public static int CeilToInt(float v) { return (int)Math.Ceiling(v); }
