@@ -48,9 +48,10 @@ public class SelectLevelManager : MonoBehaviour
         int cdTimes = UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_PLUNDER_ATK_CD);
         int cdRemainTimes = TimeManager.GetFitureSyn(cdTimes);
 
+        StopCoroutine("AtkCdCountDown");
         if (cdRemainTimes > 0)
         {
-            StartCoroutine(AtkCdCountDown(cdRemainTimes));
+            StartCoroutine("AtkCdCountDown", cdRemainTimes);
         }
         else
         {
