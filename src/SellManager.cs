@@ -103,7 +103,15 @@ public class SellManager : MonoBehaviour
     {
         UIInput input = NumText.gameObject.GetComponent<UIInput>();
 
-        num = int.Parse(input.value);
+        int value;
+        if (int.TryParse(input.value.Split('/')[0].Trim(), out value))
+        {
+            num = value;
+        }
+        if (num < 0)
+        {
+            num = 0;
+        }
         if (num > maxNum)
         {
             num = maxNum;
