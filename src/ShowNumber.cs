@@ -10,10 +10,12 @@ public class ShowNumber : MonoBehaviour {
   TweenPosition ps;
   TweenAlpha ta;
   UIPlayTween playTween;
+  float defaultDuration;
 
   void Awake(){
     ps = GetComponent<TweenPosition> ();
     ta = GetComponent<TweenAlpha>();
+    defaultDuration = ta.duration;
     playTween = GetComponent<UIPlayTween> ();
   }
 
@@ -52,6 +54,8 @@ public class ShowNumber : MonoBehaviour {
 
     if (FightingManager.Instance.fightingSpeed != 1) {
       ta.duration = 2.2f * FightingManager.Instance.fightingSpeed * 1.5f;
+    } else {
+      ta.duration = defaultDuration;
     }
 
     label.alpha = 1;
