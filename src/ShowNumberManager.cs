@@ -24,6 +24,8 @@ public class ShowNumberManager : MonoBehaviour {
       number = tmpNumber.GetComponent<ShowNumber> ();
     }
 
+    number.transform.parent = transform;
+
     number.Init (text, textType);
 
     TweenPosition tp = number.gameObject.GetComponent<TweenPosition> ();
