@@ -120,6 +120,7 @@ public class StarRewardShow : MonoBehaviour
             if (i < rewardItems.Count)
             {
                 rewardItem = rewardItems[i];
+                rewardItem.gameObject.SetActive(true);
             }
             else
             {
@@ -155,6 +156,10 @@ public class StarRewardShow : MonoBehaviour
             }
 
             rewardItems[i].Init(rewardGoodProList[i]);
+        }
+        for (int i = num; i < rewardItems.Count; i++)
+        {
+            rewardItems[i].gameObject.SetActive(false);
         }
     }
 
