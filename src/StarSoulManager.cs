@@ -68,6 +68,9 @@ public class StarSoulManager : MonoBehaviour {
 		} else {
 			Lay.text = lay.ToString();
 			Lay2.text = lay.ToString();
+			for (int i = 0; i < lineSprite.Length; i++) {
+				lineSprite[i].Reset();
+			}
 			int[] temp = UserDataManager.Instance.mStarSoulDataManager.mStarSoulData.mSoulIsCompose;
 			for (int i=0; i<temp.Length; i++) {
 				position[i].Init(lay, i, 1);
