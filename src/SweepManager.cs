@@ -43,7 +43,7 @@ public class SweepManager : MonoBehaviour
             yield return new WaitForSeconds(1f);
             Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(obj.transform);
             yPos -= (bounds.size.y + 10);
-            if (yPos > parent.panel.width)
+            if (194.5f - yPos > parent.panel.height)
             {
                 parent.contentPivot = UIWidget.Pivot.Bottom;
                 parent.ResetPosition();
