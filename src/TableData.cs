@@ -311,7 +311,7 @@ public class GemEffectPro
 	/// </summary>
 	public GemEffectPro (string str)
 	{
-		int columnNum = 7;
+		int columnNum = 9;
 		string[] columnArr = str.Split ('\t');
 		if (columnArr.Length < columnNum) {
 			Debuger.LogError ("LoadGemEffectPro columnNumErr expect columnNum = " + columnNum + " reality columnNum = " + columnArr.Length);
