@@ -409,6 +409,7 @@ public class TroopBattleManager
                 array.tSeatId = placeId;
             }
             array.tHeroId = br.ReadInt32();
+            array.mHeroData = null;
             if (array.tHeroId != 0)
             {
                 if (mHeroDataList.ContainsKey(array.tHeroId))
@@ -504,7 +505,7 @@ public class TroopBattleManager
 				else 
 				{
 					Debuger.LogError("GateHeroProData 不存在武将 id：" + heroId);
-					break;
+					continue;
 				}
             }
         }
