@@ -84,6 +84,7 @@ public class UseManager : MonoBehaviour {
 		if(number>=maxNum){
 			number = maxNum;
 		}
+		inputNum.value = number.ToString ();
 	}
 
 
