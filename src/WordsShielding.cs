@@ -38,7 +38,7 @@ public class WordsShielding : Singleton<WordsShielding> {
             {
                 int flag = 0;
 
-                dicList[c].Sort((string a, string b) => { return a.Length.CompareTo(b.Length); });
+                dicList[c].Sort((string a, string b) => { return b.Length.CompareTo(a.Length); });
                 foreach (var item in dicList[c])
                 {
                     if (i + item.Length <= len)
