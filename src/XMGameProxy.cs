@@ -61,10 +61,12 @@ internal class XMGameProxy : Singleton<XMGameProxy>
 		{
 			using (AndroidJavaObject activity = jcActivity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				AndroidJavaClass javaClass = new AndroidJavaClass(SDK_JAVA_CLASS);
-				string retValue = javaClass.CallStatic<string>("getManifestMeta", key);
-				log("LjSDK GetManifestMeta key=" + key + ",retun value=" + retValue);
-				return retValue;
+				using (AndroidJavaClass javaClass = new AndroidJavaClass(SDK_JAVA_CLASS))
+				{
+					string retValue = javaClass.CallStatic<string>("getManifestMeta", key);
+					log("LjSDK GetManifestMeta key=" + key + ",retun value=" + retValue);
+					return retValue;
+				}
 			}
 		}
 	}
