@@ -11,14 +11,14 @@ public class XmlDataManager : Singleton<XmlDataManager> {
 
 	public string ReadConfigInfo(string name)
 	{
-		string vStrPath = Application.dataPath + "\\Config.xml";
+		string vStrPath = Application.dataPath + "/Config.xml";
 
 		return Singleton<XmlDocumentHelper>.Instance.Read(vStrPath, "configuration/userinfo", name);
 	}
 
 	public bool UpdateConfigInfo(string name, string text)
 	{
-		string vStrPath = Application.dataPath + "\\Config.xml";
+		string vStrPath = Application.dataPath + "/Config.xml";
 
 		return Singleton<XmlDocumentHelper>.Instance.Update(vStrPath, "configuration/userinfo", name, text);
 	}
