@@ -1,145 +1,110 @@
-using UnityEngine;
-using System.IO;
-using System.Security.Cryptography;
-using System.Collections.Generic;
-
+ 
 /// <summary>
-/// 玩家基本属性数据
+/// 用户数据管理中心
 /// </summary>
-class UserAttrOne {
-    public int mValue = 0;
-    public UserAttrPro mUserAttrPro = null;
+public class UserDataManager : Singleton<UserDataManager>
+{   
+    public bool isAnounced = false;
+	//用户服务器管理器
+    public RecommendServerManager recommendServerManager = new RecommendServerManager();
+	//下载数据管理器
+	public DownLoadDataManger downLoadDataManager = GlobalModule.Instance.GetComponent<DownLoadDataManger>();
+	//军团基业管理器
+	public TroopBattleManager troopDataManager = new TroopBattleManager();
+	//英雄管理器
+	public HeroDataManager heroDataManager = new HeroDataManager();
+    //玩家属性管理器
+    public UserAttr mUserAttr = new UserAttr();
+    //House层数信息
+    public FloorDataManager mFloorDataManager = new FloorDataManager();
+    //House酒桌信息
+    public WineDataManager mWineDataManager = new WineDataManager();
+    //竞技场管理器
+    public ArenaDataManager mArenaDataManager = new ArenaDataManager();
+    //背包
+    public KitBagDataManager mKitBagDataManager = new KitBagDataManager();
+	//商店管理器
+	public ShopDataManager mShopDataManager = new ShopDataManager();
+	//排行榜数据管理器
+	public RankerDataManager mRankerDataManager = new RankerDataManager();
+	//武将传记显示控制器
+	public HeroTurnDataManager mHeroTurnDataManager = new HeroTurnDataManager();
+	//关卡信息显示管理器
+	public GateDataManager mGateDataManager = new GateDataManager();
+	//每日刷新时间统一管理器
+	public DailyRefreshManager mDailyRefreshManager = new DailyRefreshManager();
+	//装备和锻造管理器
+	public EquipTrainDataManager mEquipTrainDataManager = new EquipTrainDataManager();
+	//系统消息
+	public SystemMailManager mSystemMailManager = new SystemMailManager();
+	//聊天用接口
+	public ChatDataManager mChatDataManager = new ChatDataManager();
+	//物品宝箱管理器
+	public ItemBoxDataManager mItemBoxDataManager = new ItemBoxDataManager();
+	//VIP管理器
+	public VipDataManager mVipDataManager = new VipDataManager();
+	//充值管理器
+	public PaymentDataManager mPaymentDataManager = new PaymentDataManager();
+	//签到管理器
+	public SignInDataManager mSignInDataManager = new SignInDataManager();
+	//军团副本
+    public EliteDataManager mEliteDataManager = new EliteDataManager();
+	//掠夺管理器
+	public PlunderDataManager mPlunderDataManager = new PlunderDataManager();
+	//分类管理器
+	public SortDataManager mSortDataManager = new SortDataManager();
+	//活动进入管理器
+	public ActivityDataManager mActivityDataManager = new ActivityDataManager();
+	//任务管理器
+	public TaskDataManager mTaskDataManager = new TaskDataManager();
+	
+	//奖励管理器
+	public RewardDataManager mRewardDataManager = new RewardDataManager();
+	
+	public MailDataManager mMailDataManager = new MailDataManager();
+
+	//秘笈商店管理器
+	public SecretShopManager mSecretShopManager = new SecretShopManager();
+	//新手藉
+    public GuideDataManager mGuideDataManager = new GuideDataManager();
+	//星魂管理器
+	public StarSoulDataManager mStarSoulDataManager = new StarSoulDataManager();
+
+    //配置管理器
+    public SetDataManager mSetDataManager = new SetDataManager();
+	//声望商店
+	public PrestigeShopManager mPrestigeShopManager = new PrestigeShopManager();
+	//在线奖励
+	public OnlineRewardDataManager mOnlineRewardDataManager = new OnlineRewardDataManager();
+	public NewRewardDataManager mNewRewardDataManager = new NewRewardDataManager();
+	
+	public PayOneRewardDataManager mPayOneRewardDataManager = new PayOneRewardDataManager();
+
+	//月卡数据
+	public MonthCardDataManager mMonthCardDataManager = new MonthCardDataManager();
+	public GoldExchangeDataManager mGoldExchangeDataManager = new GoldExchangeDataManager();
+
+	//幸运之星
+	public LuckyBoxDataManager mLuckyBoxDataManager = new LuckyBoxDataManager();
+
+	//图鉴
+	public IllustrationsDataManager mIllustrationsDataManager = new IllustrationsDataManager();
+
+	//功能开启
+	public FeatureEnterDataManager mFeatureEnterDataManager = new FeatureEnterDataManager();
+
+	protected UserDataManager()
+    {   
+
+    }
+   
+    /// <summary>
+    /// 清空数据
+    /// </summary>
+    public void Reset()
+    {   
+        mChatDataManager.Reset();
+        mItemBoxDataManager.Reset();
+        mActivityDataManager.ResetEneterSelect();
+    }
 }
-
-public class UserAttr
-{
-    /// <summary>
-    /// 只需要从服务器来初始化用户的基本信息
-    /// </summary>
-    public string tNickName;
-    public int tUserId = 0;
-    public int tIsGm = 0;
-    public string tTeachNickName;
-    public CountryPro mCountryPro = null;
-    public int tIsOpenAutoBattle = 0;//是否开启自动战斗
-    public int tBattleSpeedLv = 0;
-
-    public BanneretPro mBanneretPro = new BanneretPro();//banner odt属性
-    public int tIsGetPayFirstReward = 0;//是否领取首充奖励
-    private Dictionary<AttrType, UserAttrOne> mUserAttrList = new Dictionary<AttrType, UserAttrOne>();
-
-    public int mSrcLv = 0;//用户初始等级 便于显示升级界面
-
-    public int tMuscleCd = 0;
-
-
-    public UserAttr()
-    {
-
-    }
-
-    public void SetAttr(AttrType attrType, int value)
-    {
-        if (!CheckValid(attrType))
-        {
-            return;
-        }
-        mUserAttrList[attrType].mValue = value;
-    }
-
-    public int GetAttr(AttrType attrType)
-    {
-        if (!CheckValid(attrType))
-        {
-            return -1;
-        }
-        return mUserAttrList[attrType].mValue;
-    }
-
-    public void ResetAttr()
-    {
-        mUserAttrList.Clear();
-    }
-
-    private bool CheckValid(AttrType attrType)
-    {
-        if ((int)attrType >= 43 || (int)attrType <= 0)
-        {
-            Debuger.LogError("attrtype err attrtype = " + attrType);
-            return false;
-        }
-        if (!mUserAttrList.ContainsKey(attrType))
-        {
-            UserAttrOne tmp = new UserAttrOne();
-            Dictionary<AttrType, UserAttrPro> attrOne = Singleton<UserDataManager>.Instance.downLoadDataManager.mUserAttrProList;
-            if (!attrOne.ContainsKey(attrType))
-            {
-                Debuger.LogError("CheckValid attrPro not found, attrType = " + attrType);
-                return false;
-            }
-            tmp.mUserAttrPro = attrOne[attrType];
-            mUserAttrList[attrType] = tmp;
-        }
-        return true;
-    }
-
-    /// <summary>
-    /// 从登陆包解析出 userattr userid nickname ispay 等登陆后立即请求到的数据
-    /// </summary>
-    /// <param name="br"></param>
-    public void InitUserInfo(BinaryReader br)
-    {
-        tNickName = Singleton<PacketManager>.Instance.GetString(br);
-        tUserId = br.ReadInt32();
-        tIsGm = br.ReadInt32();
-        tTeachNickName = Singleton<PacketManager>.Instance.GetString(br);
-        CountryTypeEnum countryId = (CountryTypeEnum)br.ReadInt32();
-        if (Singleton<UserDataManager>.Instance.downLoadDataManager.mCountryProList.ContainsKey(countryId))
-        {
-            mCountryPro = Singleton<UserDataManager>.Instance.downLoadDataManager.mCountryProList[countryId];
-        }
-        else
-        {
-            Debuger.LogError("InitUserInfo countryPro not found, countryProId = " + countryId);
-        }
-
-        //是否可以领取chongzhi shouzhuan
-        tIsGetPayFirstReward = br.ReadInt32();
-        tIsOpenAutoBattle = br.ReadInt32();
-		tBattleSpeedLv = br.ReadInt32();
-    }
-
-    public void InitBaseUserInfo(BinaryReader br)
-    {
-        int tmpBannerId = 0;
-        if (mBanneretPro != null)
-        {
-            tmpBannerId = mBanneretPro.tId;
-        }
-
-        int bannerId = br.ReadInt32();
-        if (Singleton<UserDataManager>.Instance.downLoadDataManager.mBanneretProList.ContainsKey(bannerId))
-        {
-            mBanneretPro = Singleton<UserDataManager>.Instance.downLoadDataManager.mBanneretProList[bannerId];
-            //表示升级了,发包做升级处理
-            if (bannerId > tmpBannerId && tmpBannerId != 0)
-            {
-                Singleton<PacketManager>.Instance.SendMssgToView(Opcodes.USER_BANNERET_LV_UP);
-            }
-        }
-        else
-        {
-            Debuger.LogError("InitBaseUserInfo BanneretPro not found, id = " + bannerId);
-        }
-    }
-
-    public int RecoverMuscleNeedGold()
-    {
-        int muscleArgs = Singleton<UserDataManager>.Instance.downLoadDataManager.GetIntProValue(IntProEnum.INT_USER_MUSCLE_BUY_ARGS);
-        int muscleGap = Singleton<UserDataManager>.Instance.downLoadDataManager.GetIntProValue(IntProEnum.INT_USER_MUSCLE_BUY_GAP);
-        int alreadyBuyNum = GetAttr(AttrType.ATTR_MUSCLE_BUY_NUM);
-       
-        int needGold = (alreadyBuyNum / muscleGap + 1) * muscleArgs;
-        return needGold;
-    }
-}//end class UserAttr
