@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>H: the activity hub and its activities.</summary>
+    /// <summary>The activity hub and its activities.</summary>
     public class ActivityTests
     {
         const string Plot = "PopViewManager/PlotPanel/";
@@ -138,7 +138,7 @@ namespace Game.Tests
             c.Run("wait 2");
         }
 
-        /// <summary>H1: a user at level 10 opens the activity hub from the lobby.</summary>
+        /// <summary>A user at level 10 opens the activity hub from the lobby.</summary>
         static Client OpenHub(Action<GameServer.Player> setup = null)
         {
             Client c = ArenaTests.InLobbyAt("plot01", 10, setup);

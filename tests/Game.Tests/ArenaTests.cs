@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>G: arena, honor shop, plunder, rankings.</summary>
+    /// <summary>Arena, honor shop, plunder, rankings.</summary>
     public class ArenaTests
     {
         const string Arena = "PopViewManager/ArenaInPanel/";
@@ -239,7 +239,7 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>G1 from the lobby menu, with a second player on the server to challenge.</summary>
+        /// <summary>The arena from the lobby menu, with a second player on the server to challenge.</summary>
         static void OpenArenaList(Client c)
         {
             lock (c.Server.World) c.Server.World.Create("rival01", "pw");

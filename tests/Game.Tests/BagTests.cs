@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>E: the bag.</summary>
+    /// <summary>The bag.</summary>
     public class BagTests
     {
         static KitBagDataManager Bag { get { return Singleton<UserDataManager>.Instance.mKitBagDataManager; } }
@@ -23,7 +23,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void E1_UseASilverBag()
+        public void UseASilverBag()
         {
             using (Client c = BagWith("e1bagger", 10001, 3))
             {
@@ -42,7 +42,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void E2_SellAnItem()
+        public void SellAnItem()
         {
             using (Client c = BagWith("e2bagger", 10002, 2))
             {
@@ -61,7 +61,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void E4_InspectAnItem()
+        public void InspectAnItem()
         {
             using (Client c = BagWith("e4bagger", 10002, 1))
             {
@@ -70,7 +70,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D9_ComposeAHeroFromChips()
+        public void ComposeAHeroFromChips()
         {
             using (Client c = BagWith("d9bagger", 11101, 20))
             {
@@ -86,7 +86,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void E3_ComposeTwoGemsIntoTheNextLevel()
+        public void ComposeTwoGemsIntoTheNextLevel()
         {
             using (Client c = Client.NewUserInLobby("e3bagger"))
             {

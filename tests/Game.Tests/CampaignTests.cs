@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>F: campaign and battle, from the Lobby's gate menu through the Fighting scene.</summary>
+    /// <summary>Campaign and battle, from the Lobby's gate menu through the Fighting scene.</summary>
     public class CampaignTests
     {
         const string Gate = "PopViewManager/GateInPanel/GatePanel/";
@@ -64,7 +64,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F1_BrowseChaptersAndStages()
+        public void BrowseChaptersAndStages()
         {
             using (Client c = NewUser("campf1", p => Progress(p, 102, 2, 101)))
             {
@@ -81,7 +81,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F2_F10_FightAStageToItsEndAndSendTheResult()
+        public void FightAStageToItsEndAndSendTheResult()
         {
             using (Client c = NewUser("campf2", null))
             {
@@ -129,7 +129,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F3_SweepAClearedStageTenTimes()
+        public void SweepAClearedStageTenTimes()
         {
             using (Client c = NewUser("campf3", p => Progress(p, 103, 3, 101, 102)))
             {
@@ -146,7 +146,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F4_ClaimAChapterStarChest()
+        public void ClaimAChapterStarChest()
         {
             using (Client c = NewUser("campf4", p => Progress(p, 201, 1, 101, 102, 103)))
             {
@@ -165,7 +165,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F9_FleeABattle()
+        public void FleeABattle()
         {
             using (Client c = NewUser("campf9", null))
             {
@@ -186,7 +186,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F7_F8_AutoBattleSpeedAndASkillByHand()
+        public void AutoBattleSpeedAndASkillByHand()
         {
             using (Client c = NewUser("campf7", p => p.SetAttr(AttrType.ATTR_LV, 5)))
             {
@@ -238,7 +238,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F5_FightAnEliteStage()
+        public void FightAnEliteStage()
         {
             using (Client c = NewUser("campf5", p => EliteOpen(p, 10)))
             {
@@ -256,7 +256,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F5_AnElitePaidAttemptAlreadyBoughtIsEnteredWhenNoMoreCanBeBought()
+        public void AnElitePaidAttemptAlreadyBoughtIsEnteredWhenNoMoreCanBeBought()
         {
             // The day's three wins and three paid attempts are used; the last paid attempt is not fought yet.
             using (Client c = NewUser("campf5b", p => { EliteOpen(p, 10); p.Elites[1001] = new[] { 3, 3, 1 }; }))
@@ -268,7 +268,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void F6_EliteAttemptsComeBackOnTheTimerAndCanBeBought()
+        public void EliteAttemptsComeBackOnTheTimerAndCanBeBought()
         {
             using (Client c = NewUser("campf6", p => EliteOpen(p, 0)))
             {

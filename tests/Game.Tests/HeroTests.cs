@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>D: heroes, formation, equipment, troops.</summary>
+    /// <summary>Heroes, formation, equipment, troops.</summary>
     public class HeroTests
     {
         /// <summary>The server's player of the client's game connection.</summary>
@@ -63,7 +63,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D1_TheHeroScreenShowsTheSeatsAndTheHeroes()
+        public void TheHeroScreenShowsTheSeatsAndTheHeroes()
         {
             using (Client c = HeroScreen("d1hero", 1101))
             {
@@ -76,7 +76,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D2_SeatAHeroInAnEmptySeatThenClearIt()
+        public void SeatAHeroInAnEmptySeatThenClearIt()
         {
             using (Client c = HeroScreen("d2hero", 1101))
             {
@@ -99,7 +99,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D4_D5_InspectAHeroAndLevelItUp()
+        public void InspectAHeroAndLevelItUp()
         {
             using (Client c = HeroScreen("d5hero"))
             {
@@ -116,7 +116,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D3_DragAHeroToAnotherCellOfTheFormation()
+        public void DragAHeroToAnotherCellOfTheFormation()
         {
             using (Client c = HeroScreen("d3hero"))
             {
@@ -150,7 +150,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D7_PromoteTheStarRank()
+        public void PromoteTheStarRank()
         {
             using (Client c = HeroPop("d7hero"))
             {
@@ -163,7 +163,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D10_SellAHeroThatIsNotSeated()
+        public void SellAHeroThatIsNotSeated()
         {
             using (Client c = HeroScreen("d10hero", 1101))
             {
@@ -183,7 +183,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D12_EquipAWeaponFromTheBagOntoTheSeatedHero()
+        public void EquipAWeaponFromTheBagOntoTheSeatedHero()
         {
             using (Client c = Client.NewUserInLobby("d12hero"))
             {
@@ -214,7 +214,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D13_EnhanceTheEquippedWeapon()
+        public void EnhanceTheEquippedWeapon()
         {
             GameServer.Equip sword;
             using (Client c = SwordPop("d13hero", out sword))
@@ -229,7 +229,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D17_RecruitTroopsByHand()
+        public void RecruitTroopsByHand()
         {
             using (Client c = Client.NewUserInLobby("d17hero"))
             {
@@ -243,7 +243,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D15_SocketTheGemThatFitsTheHole()
+        public void SocketTheGemThatFitsTheHole()
         {
             using (Client c = Client.NewUserInLobby("d15hero"))
             {
@@ -274,7 +274,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D18_LearnATroopTalentThenResetThem()
+        public void LearnATroopTalentThenResetThem()
         {
             using (Client c = Client.NewUserInLobby("d18hero"))
             {
@@ -289,7 +289,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D19_StarSoulsOpenAfterGate102ThenComposeOne()
+        public void StarSoulsOpenAfterGate102ThenComposeOne()
         {
             using (Client c = Client.NewUserInLobby("d19hero"))
             {
@@ -309,7 +309,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D19_AStarLineLightsOnceItsFourSoulsAreAndACostListsItsStages()
+        public void AStarLineLightsOnceItsFourSoulsAreAndACostListsItsStages()
         {
             using (Client c = Client.NewUserInLobby("d19line", (p, w) => { p.GateId = 102; for (int i = 0; i < 4; i++) p.StarSouls[i] = 1; }))
             {
@@ -331,7 +331,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D16_BrowseTheHeroCodex()
+        public void BrowseTheHeroCodex()
         {
             using (Client c = Client.NewUserInLobby("d16hero"))
             {
@@ -377,7 +377,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D6_EvolveAHeroWithItsCost()
+        public void EvolveAHeroWithItsCost()
         {
             using (Client c = Client.NewUserInLobby("d6hero"))
             {
@@ -392,7 +392,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D11_RefineASkillFromAnUnseatedHeroThenConfirmIt()
+        public void RefineASkillFromAnUnseatedHeroThenConfirmIt()
         {
             using (Client c = HeroPop("d11hero", 1201))
             {
@@ -418,7 +418,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D8_StrengthenAHeroWithItsChips()
+        public void StrengthenAHeroWithItsChips()
         {
             using (Client c = Client.NewUserInLobby("d8hero"))
             {
@@ -440,7 +440,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void D14_EvolveTheEquippedWeapon()
+        public void EvolveTheEquippedWeapon()
         {
             GameServer.Equip sword;
             using (Client c = SwordPop("d14hero", out sword))

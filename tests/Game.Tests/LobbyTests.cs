@@ -5,7 +5,7 @@ using P = GameServer.Player;
 
 namespace Game.Tests
 {
-    /// <summary>B: lobby HUD, economy helpers, notices.</summary>
+    /// <summary>Lobby HUD, economy helpers, notices.</summary>
     public class LobbyTests
     {
         /// <summary>A new user registers; its state on the server is arranged before it enters the game.</summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>A: account, server, session.</summary>
+    /// <summary>Account, server, session.</summary>
     public class LoginTests
     {
         [Fact]
@@ -29,7 +29,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A1_TheSavedAccountLogsInByItself()
+        public void TheSavedAccountLogsInByItself()
         {
             using (Client c = SavedAccount("saved01"))
             {
@@ -40,7 +40,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A2_LoginChecksTheInputThenTheServerAnswers()
+        public void LoginChecksTheInputThenTheServerAnswers()
         {
             using (Client c = new Client())
             {
@@ -67,7 +67,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A3_RegisterChecksTheInputAndRefusesATakenAccount()
+        public void RegisterChecksTheInputAndRefusesATakenAccount()
         {
             using (Client c = new Client())
             {
@@ -108,7 +108,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A4_OnAndroidThe91SdkSignsIn()
+        public void OnAndroidThe91SdkSignsIn()
         {
             using (Client c = new Client("Android"))
             {
@@ -120,7 +120,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A5_TheServerListPicksAServer()
+        public void TheServerListPicksAServer()
         {
             using (Client c = SavedAccount("player05"))
             {
@@ -140,7 +140,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A6_EnterTheGameLoadsTheTablesAndTheLobby()
+        public void EnterTheGameLoadsTheTablesAndTheLobby()
         {
             using (Client c = SavedAccount("player06"))
             {
@@ -153,7 +153,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A7_ANewAccountCreatesItsCharacter()
+        public void ANewAccountCreatesItsCharacter()
         {
             using (Client c = new Client())
             {
@@ -182,7 +182,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A8_ALostConnectionIsRestoredOnRequest()
+        public void ALostConnectionIsRestoredOnRequest()
         {
             using (Client c = Client.NewUserInLobby("player08"))
             {
@@ -196,7 +196,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void A9_EscapeAsksBeforeQuitting()
+        public void EscapeAsksBeforeQuitting()
         {
             using (Client c = new Client())
             {

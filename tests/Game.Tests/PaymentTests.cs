@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>K: payment, VIP, recharge rewards. The billing side never takes money: every purchase ends unpaid.</summary>
+    /// <summary>Payment, VIP, recharge rewards. The billing side never takes money: every purchase ends unpaid.</summary>
     public class PaymentTests
     {
         static UserDataManager Data { get { return Singleton<UserDataManager>.Instance; } }
@@ -73,7 +73,7 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Issue 12: the 91 SDK path signs in through the Android bridge and a recharge ends in the SDK's unpaid answer.</summary>
+        /// <summary>The 91 SDK path signs in through the Android bridge and a recharge ends in the SDK's unpaid answer.</summary>
         [Fact]
         public void AndroidSignsInThrough91AndItsRechargeEndsUnpaid()
         {

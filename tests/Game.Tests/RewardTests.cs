@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J: sign-in, tasks, online and newbie rewards, mail.</summary>
+    /// <summary>Sign-in, tasks, online and newbie rewards, mail.</summary>
     public class RewardTests
     {
         const string Sign = "PopViewManager/RegisterPanel/";
@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J1_TodaysSignInIsClaimedAndOtherDaysAreNot()
+        public void TodaysSignInIsClaimedAndOtherDaysAreNot()
         {
             using (Client c = Client.NewUserInLobby("rew0001"))
             {
@@ -48,7 +48,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J2_ADoneMainTaskPaysItsReward()
+        public void ADoneMainTaskPaysItsReward()
         {
             using (Client c = InLobby("rew0002", (p, w) => p.TaskMain[1] = new[] { 1, 1, 0 }))
             {
@@ -67,7 +67,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J2_ADoneDailyTaskPaysItsReward()
+        public void ADoneDailyTaskPaysItsReward()
         {
             using (Client c = InLobby("rew0007", (p, w) => p.TaskDaily[1] = new[] { 1, 0 }))
             {
@@ -82,7 +82,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J2_ADailyTaskCanBeClaimedOnceItsCountIsReachedAndItsExperienceRaisesTheLevel()
+        public void ADailyTaskCanBeClaimedOnceItsCountIsReachedAndItsExperienceRaisesTheLevel()
         {
             using (Client c = InLobby("rew0009", (p, w) => p.SetAttr(AttrType.ATTR_EXP, 60)))
             {
@@ -106,7 +106,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J2_AnUnfinishedTaskOffersNoReward()
+        public void AnUnfinishedTaskOffersNoReward()
         {
             using (Client c = Client.NewUserInLobby("rew0003"))
             {
@@ -125,7 +125,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J3_TheNewbieGiftIsClaimedOnce()
+        public void TheNewbieGiftIsClaimedOnce()
         {
             using (Client c = Client.NewUserInLobby("rew0004"))
             {
@@ -141,7 +141,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J3_AnOnlineRewardIsClaimedOnlyOnceItsTimeHasCome()
+        public void AnOnlineRewardIsClaimedOnlyOnceItsTimeHasCome()
         {
             using (Client c = InLobby("rew0005", (p, w) => p.OnlineRewards[1] = new[] { 0, GameServer.World.Now - 10 }))
             {
@@ -160,7 +160,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J4_TheSystemMailIsReadAndItsRewardTaken()
+        public void TheSystemMailIsReadAndItsRewardTaken()
         {
             using (Client c = Client.NewUserInLobby("rew0006"))
             {
@@ -178,7 +178,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J4_ArenaAndPlunderBattlesLeaveAReportInTheDefendersMail()
+        public void ArenaAndPlunderBattlesLeaveAReportInTheDefendersMail()
         {
             GameServer.Player rival = null;
             using (Client c = InLobby("rew0010", (p, w) => rival = w.Create("rival002", "secret1")))
@@ -195,7 +195,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J4_BattleReportsAreListedAndOpenedByTheirTab()
+        public void BattleReportsAreListedAndOpenedByTheirTab()
         {
             using (Client c = InLobby("rew0008", (p, w) =>
             {

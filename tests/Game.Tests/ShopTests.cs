@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>I: shops and gacha (I5's HeroWine has no script in src/ that opens it).</summary>
+    /// <summary>Shops and gacha (the tavern's HeroWine has no script in src/ that opens it).</summary>
     public class ShopTests
     {
         const string Mall = "PopViewManager/MallPanel/";
@@ -22,7 +22,7 @@ namespace Game.Tests
         static UserDataManager Data { get { return Singleton<UserDataManager>.Instance; } }
 
         [Fact]
-        public void I1_BuyingInTheMallCountsTowardsItsLimit()
+        public void BuyingInTheMallCountsTowardsItsLimit()
         {
             using (Client c = Client.NewUserInLobby("shop0001"))
             {
@@ -38,7 +38,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I1_MaxBuysNoMoreThanTheMoneyAndTheLimitAllow()
+        public void MaxBuysNoMoreThanTheMoneyAndTheLimitAllow()
         {
             using (Client c = Client.NewUserInLobby("shop0002", (p, w) => p.SetAttr(AttrType.ATTR_SILVER, 2000)))
             {
@@ -60,7 +60,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I1_ShopGoodsAreGatedByLevelVipAndBuyCount()
+        public void ShopGoodsAreGatedByLevelVipAndBuyCount()
         {
             using (Client c = Client.NewUserInLobby("shop0003"))
             {
@@ -90,7 +90,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I2_AMysteryShopPurchaseShowsAsBoughtAndLandsInTheBag()
+        public void AMysteryShopPurchaseShowsAsBoughtAndLandsInTheBag()
         {
             const string Store = "PopViewManager/StorePanel/";
             using (Client c = Client.NewUserInLobby("shop0007"))
@@ -113,7 +113,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I3_ANewUserHasTheSilverBoxsFiveFreeDrawsAndADrawUsesOne()
+        public void ANewUserHasTheSilverBoxsFiveFreeDrawsAndADrawUsesOne()
         {
             using (Client c = Client.NewUserInLobby("shop0008"))
             {
@@ -127,7 +127,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I3_OneDrawFromTheGoldBoxUsesTheDailyFreeDraw()
+        public void OneDrawFromTheGoldBoxUsesTheDailyFreeDraw()
         {
             using (Client c = Client.NewUserInLobby("shop0004"))
             {
@@ -142,7 +142,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I3_TenDrawsBringTenCardsAndGoldIsCheckedFirst()
+        public void TenDrawsBringTenCardsAndGoldIsCheckedFirst()
         {
             using (Client c = RewardTests.InLobby("shop0005", (p, w) => p.SetAttr(AttrType.ATTR_GOLD, 800)))
             {
@@ -158,7 +158,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I4_AKeyBoughtOpensTheChestOnTheServersPick()
+        public void AKeyBoughtOpensTheChestOnTheServersPick()
         {
             using (Client c = Client.NewUserInLobby("shop0006"))
             {
@@ -181,7 +181,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void I4_AWheelClosedWhileItTurnsTurnsAgainOnTheNextKey()
+        public void AWheelClosedWhileItTurnsTurnsAgainOnTheNextKey()
         {
             using (Client c = Client.NewUserInLobby("shop0007", (p, w) => p.Items[10005] = 2))
             {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>C: town buildings (GameSceneManager, Building, Menu/BtnTips).</summary>
+    /// <summary>Town buildings (GameSceneManager, Building, Menu/BtnTips).</summary>
     public class TownTests
     {
         static void Tap(Client c, string path)
