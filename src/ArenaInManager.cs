@@ -141,10 +141,10 @@ public class ArenaInManager : MonoBehaviour
             AudioManager.Instance.PlayAudio(1005);
         } else if (newHonorManger != null && newHonorManger.gameObject == currentShow) {
             PopViewAnimManager.PlayOut(currentShow, PopViewInOutAnim.DownToUp, 0.5f, gameObject, "ShowMenu");
-            AudioManager.Instance.PlayAudio(1015);
+            AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         } else {
             PopViewAnimManager.PlayOut(currentShow, PopViewInOutAnim.FadeOut, 0.5f, gameObject, "ShowMenu");
-            AudioManager.Instance.PlayAudio(1015);
+            AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         }
     }
 

@@ -417,7 +417,7 @@ public class AudioManager : MonoBehaviour
                 break;
             case Opcodes.EQUIP_TURN:
             case Opcodes.STAR_SOUL_COMPOSE:
-                PlayAudio(1000);
+                PlayAudio((int)OtherAudioPathList.ButtonSuccessAudio);
                 break;
             case Opcodes.SKILL_CHANGE:
                 PlayAudio(1020);
@@ -432,7 +432,7 @@ public class AudioManager : MonoBehaviour
                 PlayAudio(1008);
                 break;
             case Opcodes.ARENA_EXCHANGE:
-                PlayAudio(1000);
+                PlayAudio((int)OtherAudioPathList.ButtonSuccessAudio);
                 break;
             case Opcodes.HERO_UP_STAR:
                 PlayAudio(1024);

@@ -524,7 +524,7 @@ public class Building : MonoBehaviour
 
     public void ShowLevelUp()
     {
-        AudioManager.Instance.PlayAudio(1000);
+        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
         GameObject anim = Resources.Load("Effect/2041/2041b")as GameObject;
         GameObject trueAnim = NGUITools.AddChild(this.gameObject, anim);
         switch (buildingPro.tId)

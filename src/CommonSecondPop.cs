@@ -36,7 +36,7 @@ public abstract class CommonSecondPop : MonoBehaviour
         {
             OtherPlayOutAnim(currentShow);
             ShowMenu();
-            AudioManager.Instance.PlayAudio(1015);
+            AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         }
     }
 

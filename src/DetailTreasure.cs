@@ -229,12 +229,12 @@ public class DetailTreasure : MonoBehaviour
                         case TreasureEventEnum.TREASURE_EVENT_SLIVER_DOUBLE_RATE:
                             TreasureEventAddSliverMsg treasureEventAddSliverMsg = mTreasureEventMsg.mTreasureEventAddSliverMsg;
                             GetMoneyText("银两+" + treasureEventAddSliverMsg.mAddSliverNum);
-                            AudioManager.Instance.PlayAudio(1000);
+                            AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
                             break;
                         case TreasureEventEnum.TREASURE_EVENT_SLIVER_ADD_RATE:
                             TreasureEventAddSliverRateMsg treasureEventAddSliverRateMsg = mTreasureEventMsg.mTreasureEventAddSliverRateMsg;
                             GetMoneyText("银两+" + treasureEventAddSliverRateMsg.mAddSliverNum);
-                            AudioManager.Instance.PlayAudio(1000);
+                            AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
                             break;
                         case TreasureEventEnum.TREASURE_EVENT_SLIVER_MIN_RATE:
                             TreasureEventAddSliverRateMsg treasureEventAddSliverRateMsg2 = mTreasureEventMsg.mTreasureEventAddSliverRateMsg;

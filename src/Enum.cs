@@ -875,7 +875,7 @@ public enum Errcode
     ERR_PAY_NOT_FINISH = 20,            //充值未完成
     ERR_ID_NOT_EXIST = 21,              //编号不存在
     ERR_USER_NOT_LOGIN = 22,            //未登录
-    ERR_ELITE_ATK_NUM_LESS = 2203,      //精英购买次数不足 (GateBtn 直接用 2203)
+    ERR_ELITE_ATK_NUM_LESS = 2203,      //精英购买次数不足
 }
 
 public enum BuildingTipsType

@@ -39,7 +39,7 @@ public class Equip_Show : MonoBehaviour {
 
     void Close(GameObject go)
     {
-        AudioManager.Instance.PlayAudio(1015);
+        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         PopViewManager.ClosePopPanel(gameObject);
     }
 

@@ -98,7 +98,7 @@ public class EquipmentManager : MonoBehaviour
 
     void Close(GameObject go)
     {
-        AudioManager.Instance.PlayAudio(1015);
+        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         PopViewManager.ClosePopPanel(gameObject);
     }
 

@@ -177,7 +177,7 @@ public class GateBtn : MonoBehaviour {
             return;
         }
         if (canAtkNum == 0 && buyAtkNum <= 0) {
-            Singleton<PacketManager>.Instance.ShowErrCode(2203);
+            Singleton<PacketManager>.Instance.ShowErrCode((int)Errcode.ERR_ELITE_ATK_NUM_LESS);
         } else if (Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_ELITE_ATK_NUM) <= 0) {
             int needGold = Singleton<UserDataManager>.Instance.downLoadDataManager.GetIntProValue(IntProEnum.ELITE_ATK_RECOVER_FULL_COST_GOLD);
             string content = "是否花{0:D}元宝恢复满挑战次数？";

@@ -33,7 +33,7 @@ public class HeroComposeManager : MonoBehaviour {
     }
     void Close(GameObject go)
     {
-        AudioManager.Instance.PlayAudio(1015);//音效处理
+        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);//音效处理
         PopViewManager. ClosePopPanel(gameObject);
     }
     #region 订阅服务器消息

@@ -195,7 +195,7 @@ public class HeroEvolveManager : MonoBehaviour {
 	}
 	
 	void Close(GameObject go){
-		AudioManager.Instance.PlayAudio(1015);
+		AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
 		PopViewManager.ClosePopPanel(gameObject);
 	}
 	

@@ -141,7 +141,7 @@ public class HeroLevelUpManager : MonoBehaviour {
     }
 
 	void Close(GameObject go){
-		AudioManager.Instance.PlayAudio(1015);
+		AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
 		PopViewManager.ClosePopPanel(gameObject);
 	}
 	

@@ -36,7 +36,7 @@ public class HeroSkillManager : MonoBehaviour
     }
     private void Close(GameObject go)
     {
-        AudioManager.Instance.PlayAudio(1015);
+        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         Right.SetActive(false);
     }
 

@@ -178,7 +178,7 @@ public class HeroWine : MonoBehaviour {
 		if(isCanTurn) {
 			Singleton<SendPacket>.Instance.WINE_OPEN_CARD(seatId);
 			OverTurn();
-			AudioManager.Instance.PlayAudio(1000);
+			AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
 		} else {
 			//显示技能面板,发送面板显示协议,合并以下步骤
 			heroThing.SetActive(false);

@@ -68,7 +68,7 @@ public class MallManager : MonoBehaviour
             case Opcodes.SHOP_BUY:
                 GlobalModule.Instance.ShowTextTips("购买成功");
                 ChangeGoodsShow(Singleton<UserDataManager>.Instance.mShopDataManager.mShoopBuyMsg.goodProId);
-                AudioManager.Instance.PlayAudio(1000);
+                AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
                 break;
             case Opcodes.SHOP_CHANGE:
                 break;

@@ -386,14 +386,14 @@ public class MissionManager : MonoBehaviour
                         changeBtn = null;
                         mGrid.repositionNow = true;
                     }
-                    AudioManager.Instance.PlayAudio(1000);
+                    AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
                     RefreshTipsNum();
                     break;
                 case Opcodes.TASK_DAILY_GET_REWARD:
                     GameObject.Destroy(changeBtn.gameObject);
                     changeBtn = null;
                     dGrid.repositionNow = true;
-                    AudioManager.Instance.PlayAudio(1000);
+                    AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
                     RefreshTipsNum();
                     break;
                 case Opcodes.TASK_MAIN_CHANGE:
@@ -427,7 +427,7 @@ public class MissionManager : MonoBehaviour
                         GameObject.Destroy(changeBtn.gameObject);
                         changeBtn = null;
                         mGrid.repositionNow = true;
-                        AudioManager.Instance.PlayAudio(1000);
+                        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
                         RefreshTipsNum();
                         break;
                 }
@@ -444,7 +444,7 @@ public class MissionManager : MonoBehaviour
                     GameObject.Destroy(changeBtn.gameObject);
                     changeBtn = null;
                     dGrid.repositionNow = true;
-                    AudioManager.Instance.PlayAudio(1000);
+                    AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
                     RefreshTipsNum();
                     break;
                 }

@@ -202,7 +202,7 @@ public class PlotManager : MonoBehaviour
             currentObj = activity;
             titleLabel.gameObject.SetActive(true);
             titleLabel.text = "活动列表";
-            AudioManager.Instance.PlayAudio(1015);
+            AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
 
         }
     }

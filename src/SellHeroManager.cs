@@ -22,7 +22,7 @@ public class SellHeroManager : MonoBehaviour
     }
     private void Close(GameObject go)
     {
-        AudioManager.Instance.PlayAudio(1015);
+        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         PopViewManager.ClosePopPanel(gameObject);
     }
 

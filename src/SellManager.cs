@@ -87,7 +87,7 @@ public class SellManager : MonoBehaviour
     }
     void Close(GameObject go)
     {
-		AudioManager.Instance.PlayAudio(1015);//音效处理
+		AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);//音效处理
         PopViewManager.ClosePopPanel(this.gameObject);
     }
     void SetMoney()

@@ -17,6 +17,6 @@ public class ShowShostScript : MonoBehaviour {
 	public void ChostStarObj() {
 		showMove.ChostStarMove();
 		
-		AudioManager.Instance.PlayAudio(1000);
+		AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
 	}
 }

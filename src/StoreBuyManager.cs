@@ -38,7 +38,7 @@ public class StoreBuyManager : MonoBehaviour {
 			//购买后刷新购买按钮.
 			buyBtn.GetComponent<UIButton>().isEnabled=true;
 			gameObject.SetActive(false);
-			AudioManager.Instance.PlayAudio(1000);
+			AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonSuccessAudio);
 			break;
 		}
 	}//OnReceive.

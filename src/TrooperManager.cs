@@ -27,7 +27,7 @@ public class TrooperManager : MonoBehaviour
 
     void Close(GameObject go)
     {
-        AudioManager.Instance.PlayAudio(1015);
+        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         PopViewManager.ClosePopPanel(gameObject);
     }
 }

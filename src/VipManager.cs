@@ -93,7 +93,7 @@ public class VipManager : MonoBehaviour
 
     void Close(GameObject go)
     {
-        AudioManager.Instance.PlayAudio(1015);
+        AudioManager.Instance.PlayAudio((int)AudioManager.OtherAudioPathList.ButtonCloseAudio);
         PopViewManager.ClosePopPanel(gameObject);
     }
 }
