@@ -197,10 +197,6 @@ public class GoldPointManager:MonoBehaviour
         switch (opCode)
         {
             case Opcodes.GOLD_EXCHANGE_BUY:
-                if (UserDataManager.Instance.mGoldExchangeDataManager.mGoldExchangeDataDic.ContainsKey((int)goldPointType))
-                {
-                    exchangeData = UserDataManager.Instance.mGoldExchangeDataManager.mGoldExchangeDataDic[(int)goldPointType];
-                }
                 InfoChange();
                 StartCoroutine(GetResult());
                 break;
