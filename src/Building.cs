@@ -159,7 +159,8 @@ public class Building : MonoBehaviour
 				buildingCDTime = TimeManager.GetTimeString(buildingCD);
 				processBar.value = 1 - (float)buildingCD / (float)totalCd;
 				timeLabel.text = buildingCDTime;
-				StartCoroutine(BuildTimeCountDown());
+				StopCoroutine("BuildTimeCountDown");
+				StartCoroutine("BuildTimeCountDown");
 				processBar.gameObject.SetActive(true);
 				processBar.ForceUpdate();
 				break;
@@ -173,7 +174,8 @@ public class Building : MonoBehaviour
 		if (harvestCoinOrForage != null)
 		{
             // From now on RefreshHarvest runs whenever LobbyManager raises infoChange, as well as
-            // from its own timed coroutines.
+            // from its own timed coroutines. It is subscribed once, however often Init runs.
+            LobbyManager.Instance.infoChange -= RefreshHarvest;
             LobbyManager.Instance.infoChange += RefreshHarvest;
             RefreshHarvest();
 		}
