@@ -80,7 +80,6 @@ public class ChapterListManger : MonoBehaviour
 			if(item == gatePro.tChapterId)
 			{
 				tmp.name = gateChapterProList[item].tId.ToString();
-				count++;
 				//查找章节开启查询
 				if(Singleton<UserDataManager>.Instance.mFeatureEnterDataManager.mFeatureEnterDataDic[FeatureEnterProIdEnum.FeatureEnterProIdEnumGateChapter].tIsEnter == 0)
 				{
@@ -92,6 +91,7 @@ public class ChapterListManger : MonoBehaviour
 					tmp.InitChapter(gateChapterProList[item], true, isShowNew);
 					if (gateChapterProList[item].mNextGateChapterPro != null)
 					{
+						count++;
 						ChapterBtn tmp1 = null;
 						if (count < chapterLevelBtnList.Count)
 						{
