@@ -139,7 +139,7 @@ public class EnsurePopManager : MonoBehaviour
 		int totalCount = 0;
 			
 		Dictionary<int, TroopSeatData> troopDataList = Singleton<UserDataManager>.Instance.troopDataManager.mEnemyTroopSeatDataList;
-		int nowHp = 0;
+		int nowHp = Singleton<UserDataManager>.Instance.troopDataManager.GetTroopTotalHp(false);
         
 		this.InitEnemyTroop();
 		this.enemyHpLabel.text = nowHp.ToString();
@@ -242,9 +242,9 @@ public class EnsurePopManager : MonoBehaviour
 		this.InitEnemyTroop();
 
 		Dictionary<int, TroopSeatData> troopDataList = Singleton<UserDataManager>.Instance.troopDataManager.mEnemyTroopSeatDataList;
-		int nowHp = 0;
+		int nowHp = Singleton<UserDataManager>.Instance.troopDataManager.GetTroopTotalHp(false);
 
-		enemyHpLabel.text = totalCount.ToString();
+		enemyHpLabel.text = nowHp.ToString();
 	}
 
 	void ChangeTroop(GameObject sender)

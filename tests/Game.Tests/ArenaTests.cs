@@ -35,6 +35,8 @@ namespace Game.Tests
                 OpenArenaList(c);
                 c.Click(Arena + "ArenaPop/grid/001/fightingBtn");
                 c.UntilShown("PopViewManager/EnsureFightingPop/chapterLabel \"rival01\"");
+                // The popup tells the health that his troop starts the battle with.
+                c.UntilShown("PopViewManager/EnsureFightingPop/enemyHpLabel \"800\"");
                 // A win promises level 10 × IntPro's 100 silver, 50 exp and 10 prestige.
                 c.UntilShown("PopViewManager/EnsureFightingPop/rewardShow/coinLabel \"1000\"");
                 c.Run("wait 2");

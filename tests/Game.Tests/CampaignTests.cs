@@ -87,6 +87,8 @@ namespace Game.Tests
             {
                 UnityEngine.Random.seed = 7;
                 EnterStage101(c);
+                // The popup tells the enemy troop's health: 张角 and his second, GateHeroPro's 1000 each.
+                Assert.Contains("PopViewManager/EnsureFightingPop/enemyHpLabel \"2000\"", c.Run("show"));
                 Fight(c);
                 Assert.Contains("FightingManager/enemyInfo/nameLabel \"张角\"", c.Run("show"));
                 Assert.Contains("PopViewManager/LeadTalkPop/back/LeftBar/LeftName \"刘备:\"", c.UntilShown("LeftLaber"));
