@@ -44,6 +44,7 @@ public class FightingManager : MonoBehaviour
     private bool isShowWinOrLosePanel;
     private int currentOrder;
     public bool isWaitingQuit;
+    private bool isStoppedByQuit;
     private bool isCustomFighting;
     public bool isAutoFighting;
     public int enemyHpRate;
@@ -499,6 +500,7 @@ public class FightingManager : MonoBehaviour
     public void BeginFighting()
     {
         SetAutoFightingTips();
+        isStoppedByQuit = isWaitingQuit;
         if (!WinOrLose() && !isWaitingQuit)
         {
             HeroFighting attacker = GetAttacker();
@@ -810,7 +812,11 @@ public class FightingManager : MonoBehaviour
     private void CancelQuit()
     {
         isWaitingQuit = false;
-        BeginFighting();
+        // 只有等待逃跑时停下的回合才在这里继续，进行中的回合结束时自己继续
+        if (isStoppedByQuit)
+        {
+            BeginFighting();
+        }
     }
 
     void OnEnable()

@@ -188,6 +188,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFleeCancelledDuringATurnLetsThatTurnEndBeforeTheNext()
+        {
+            using (Client c = NewUser("campf10", null))
+            {
+                EnterStage101(c);
+                Fight(c);
+                ClickThroughDialogue(c);
+                int turns = 0;
+                Action turn = () => turns++;
+                FightingManager.Instance.attackerChange += turn;
+                try
+                {
+                    Assert.True(c.Until(() => turns == 1), "the first turn starts");
+                    c.Click("FightingManager/quitFightingBtn");
+                    c.UntilShown("PopViewManager/WindowTips/tipsLabel \"您确定要逃跑吗？\"");
+                    c.Click("PopViewManager/WindowTips/quitBtn");
+                    Assert.Equal(1, turns);
+                    Assert.True(c.Until(() => turns == 2), "the next turn follows the first");
+                }
+                finally
+                {
+                    FightingManager.Instance.attackerChange -= turn;
+                }
+            }
+        }
+
+        [Fact]
         public void AutoBattleSpeedAndASkillByHand()
         {
             using (Client c = NewUser("campf7", p => p.SetAttr(AttrType.ATTR_LV, 5)))
