@@ -382,7 +382,7 @@ public class HeroData : ICard , IComparable<HeroData>
 	{
 		get 
 		{
-			return Leader - GetLeader();
+			return Leader - Singleton<UserDataManager>.Instance.troopDataManager.GetTroopSeatDataByHeroId(tHeroId, mIsSelf).tRankerNum;
 		}
 	}
 	

@@ -234,7 +234,10 @@ namespace Game.Tests
             using (Client c = Client.NewUserInLobby("d17hero"))
             {
                 c.Click("LobbyManager/menuScrollView/BarrackBtn");
-                c.UntilShown("PopViewManager/BarrackPanel/heroBarrackList0/soldierNumLab \"0/");
+                string screen = c.UntilShown("PopViewManager/BarrackPanel/heroBarrackList0/soldierNumLab \"0/");
+                // The one hero lacks all his soldiers: the barrack tells them, and their forage.
+                Assert.Contains("PopViewManager/BarrackPanel/lackNum \"1000\"", screen);
+                Assert.Contains("PopViewManager/BarrackPanel/foodNum \"10000\"", screen);
                 c.Run("wait 2");
                 c.Click("PopViewManager/BarrackPanel/manualBtn");
                 Assert.True(c.Until(() => UserDataManager.Instance.mUserAttr.GetAttr(AttrType.ATTR_RANKER_POINT) == 1), "the server's recruit arrives");
