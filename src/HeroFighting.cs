@@ -1050,11 +1050,19 @@ public class HeroFighting : MonoBehaviour
             {
                 EffectManager.instance.CreateEffect(mSkillPro.skillTimeProList[i].tSkillId, rankerLeader.transform.position, GetTargetPosList(tmpTarget), heroCamps == Camps.Enemy, tmpEndCallBack, tmpSkillAttack);
                 // The callbacks go only to the first entry that found targets, so land and end
-                // each fire once per cast. If no entry finds a target, neither callback is passed
-                // on.
+                // each fire once per cast. If no entry finds a target, both run here at once, so
+                // the turn still goes on.
                 tmpEndCallBack = null;
                 tmpSkillAttack = null;
             }
+        }
+        if (tmpSkillAttack != null)
+        {
+            tmpSkillAttack();
+        }
+        if (tmpEndCallBack != null)
+        {
+            tmpEndCallBack();
         }
     }
 
@@ -1351,7 +1359,7 @@ public class HeroFighting : MonoBehaviour
         }
         int atkValue = attackInfo.AttackValue;
         //攻击公式
-        int costHp = (int)((1 - (float)FinalDefend / ((float)FinalDefend + atkValue)) * atkValue) - heroAdditionData.minHurt;
+        int costHp = Mathf.Max(0, (int)((1 - (float)FinalDefend / ((float)FinalDefend + atkValue)) * atkValue) - heroAdditionData.minHurt);
         bool blockRate = IsBlockRate();
         if (blockRate)
         {
@@ -1673,13 +1681,13 @@ public class HeroFighting : MonoBehaviour
     int shenYongTuJiIndex = 0;
     /// <summary>
     /// Position of the next opponent damage entry that SkillShenYongTuJiEffect applies. It is reset
-    /// together with the list once it reaches the list size.
+    /// together with the list once it reaches the number of those entries.
     /// </summary>
     int shenYongTuJiIndex2 = 0;
     void SkillShenYongTuJiEffect()
     {
         // Applies one opponent damage entry per call. It returns early when none is left, and it
-        // clears the whole pending list once the position reaches the list's size.
+        // clears the whole pending list once the position reaches the number of those entries.
         List<FightTargetInfo> tmpTargetInfo = fightTargetInfoList.FindAll(o => o.effectTypeEnum == SkillEffectTypeEnum.SKILL_EFFECT_ADD_ATK && o.heroFighting.heroCamps != heroCamps);
         if(tmpTargetInfo.Count <= 0)
         {
@@ -1689,11 +1697,11 @@ public class HeroFighting : MonoBehaviour
         switch (type)
         {
             case SkillEffectTypeEnum.SKILL_EFFECT_ADD_ATK:
-                tmpTargetInfo[shenYongTuJiIndex2].heroFighting.BeAttacked(fightTargetInfoList[shenYongTuJiIndex2].attackInfo);
+                tmpTargetInfo[shenYongTuJiIndex2].heroFighting.BeAttacked(tmpTargetInfo[shenYongTuJiIndex2].attackInfo);
                 break;
         }
         shenYongTuJiIndex2++;
-        if (shenYongTuJiIndex2 >= fightTargetInfoList.Count)
+        if (shenYongTuJiIndex2 >= tmpTargetInfo.Count)
         {
             fightTargetInfoList.Clear();
             shenYongTuJiIndex2 = 0;
@@ -2271,16 +2279,17 @@ public class HeroFighting : MonoBehaviour
                         if (info == null)
                         {
                             info = new ReviveInfo();
+                            info.gemType = GemTypeEnum.GEM_TYPE_TIAN_YOU;
                             info.reviveRate = (int)(egpSlotData.mGemData.mGemPro.mGemEffectProList[0].tValue1 * 0.1f);
                             info.hpPercent = egpSlotData.mGemData.mGemPro.mGemEffectProList[0].tValue2 * 0.001f;
                             info.atkPercent = egpSlotData.mGemData.mGemPro.mGemEffectProList[0].tValue3 * 0.001f;
                             info.defendPercent = egpSlotData.mGemData.mGemPro.mGemEffectProList[0].tValue4 * 0.001f;
+                            reviveList.Add(info);
                         }
                         else
                         {
-                            info.reviveRate += egpSlotData.mGemData.mGemPro.mGemEffectProList[0].tValue1;
+                            info.reviveRate += (int)(egpSlotData.mGemData.mGemPro.mGemEffectProList[0].tValue1 * 0.1f);
                         }
-                        reviveList.Add(info);
                     }
                 }
             }
@@ -2467,7 +2476,7 @@ public class HeroFighting : MonoBehaviour
                         {
                             int countHorizontal = enemyList.FindAll(o => o.x == fightTargetInfoList[i].heroFighting.x).Count;
                             int countVertical = enemyList.FindAll(o => o.y == fightTargetInfoList[i].heroFighting.y).Count;
-                            if (countHorizontal == 3 || countVertical == 3)
+                            if ((countHorizontal == 3 || countVertical == 3) && fightTargetInfoList[i].attackInfo != null)
                             {
                                 fightTargetInfoList[i].attackInfo.AttackValue += (int)(FinalAtk * skillEffectPro.tValue1 * 0.001f);
                             }
@@ -2477,7 +2486,7 @@ public class HeroFighting : MonoBehaviour
                         for (int i = 0; i < fightTargetInfoList.Count; i++)
                         {
                             int count = enemyList.FindAll(o => o.x == fightTargetInfoList[i].heroFighting.x).Count;
-                            if (count == 3)
+                            if (count == 3 && fightTargetInfoList[i].attackInfo != null)
                             {
                                 fightTargetInfoList[i].attackInfo.AttackValue += (int)(FinalAtk * skillEffectPro.tValue1 * 0.001f);
                             }
@@ -2487,7 +2496,7 @@ public class HeroFighting : MonoBehaviour
                         for (int i = 0; i < fightTargetInfoList.Count; i++)
                         {
                             int count = enemyList.FindAll(o => o.y == fightTargetInfoList[i].heroFighting.y).Count;
-                            if (count == 3)
+                            if (count == 3 && fightTargetInfoList[i].attackInfo != null)
                             {
                                 fightTargetInfoList[i].attackInfo.AttackValue += (int)(FinalAtk * skillEffectPro.tValue1 * 0.001f);
                             }
@@ -2869,6 +2878,10 @@ public class HeroFighting : MonoBehaviour
             bool isBad = false;
             foreach (FightTargetInfo info in fightTargetInfoList)
             {
+                if (info.attackInfo == null)
+                {
+                    continue;
+                }
                 int atkValue = info.attackInfo.AttackValue;
                 int costHp = (int)((1 - (float)FinalDefend / ((float)FinalDefend + atkValue)) * atkValue) - heroAdditionData.minHurt;
                 if (info.heroFighting.HeroHp - costHp <= 0)
@@ -3481,14 +3494,14 @@ public class HeroFighting : MonoBehaviour
     /// </summary>
     void SkillAddProtectFirst(SkillEffectPro skillEffectPro, SkillPro skillPro, int currentRound)
     {
-        // The shield is worth tValue1/1000 of max health. In Arena and Plunder it uses TotalHp; in
-        // other modes TotalHp is first divided by the FIGHTING_HPMULTIPLE value. With 5000 max
-        // health, a multiple of 2 and tValue1 200, that gives 1000 in Arena and 500 elsewhere.
+        // The shield is worth tValue1/1000 of the unmultiplied max health. In Arena and Plunder,
+        // whose TotalHp is multiplied by the FIGHTING_HPMULTIPLE value, TotalHp is first divided by
+        // it. With 5000 base health, a multiple of 2 and tValue1 200, that gives 1000 in every mode.
         switch(skillEffectPro.tTargetType)
         {         
             case SkillTargetTypeEnum.SKILL_TARGET_ONE:
                 Addition addition = new Addition(0, AddWay.Other, currentRound + skillEffectPro.tRoundNum, AdditionType.AddProtect);
-                var totalHpValue = (GlobalModule.Instance.playerFightingWith == FightingWith.Arena || GlobalModule.Instance.playerFightingWith == FightingWith.Plunder) ? TotalHp : ((int)(TotalHp / Singleton<UserDataManager>.Instance.downLoadDataManager.mFightingValuePowerDic[FightingValuePowerEnum.FIGHTING_HPMULTIPLE].tValue));
+                var totalHpValue = (GlobalModule.Instance.playerFightingWith == FightingWith.Arena || GlobalModule.Instance.playerFightingWith == FightingWith.Plunder) ? ((int)(TotalHp / Singleton<UserDataManager>.Instance.downLoadDataManager.mFightingValuePowerDic[FightingValuePowerEnum.FIGHTING_HPMULTIPLE].tValue)) : TotalHp;
                 addition.Value = (int)(totalHpValue * skillEffectPro.tValue1 * 0.001f);
                 AddFightTargetInfoList(this, addition, skillEffectPro.tEffectType);
                 break;
@@ -3505,6 +3518,10 @@ public class HeroFighting : MonoBehaviour
             bool isBad = false;
             foreach (FightTargetInfo info in fightTargetInfoList)
             {
+                if (info.attackInfo == null)
+                {
+                    continue;
+                }
                 int atkValue = info.attackInfo.AttackValue;
                 int costHp = (int)((1 - (float)FinalDefend / ((float)FinalDefend + atkValue)) * atkValue) - heroAdditionData.minHurt;
                 if (info.heroFighting.HeroHp - costHp <= 0)

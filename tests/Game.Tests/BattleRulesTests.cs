@@ -58,6 +58,9 @@ namespace Game.Tests
                 enemy.heroAdditionData.blockRateRate = 100;
                 enemy.BeAttacked(Blow(self, 1000));   // (500 - 100) / 2
                 Assert.Equal(hp - 700, enemy.HeroHp);
+                enemy.heroAdditionData.minHurt = 600;
+                enemy.BeAttacked(Blow(self, 1000));   // 500 - 600: no damage, and no healing either
+                Assert.Equal(hp - 700, enemy.HeroHp);
             }
         }
 
