@@ -28,7 +28,9 @@ public class HeroPhotoScript : MonoBehaviour {
 	{
 
 		//点击切换武将头像 登陆界面 主界面（到时预计与登陆界面头像相同即可）.
+		int oldHeadID = Singleton<UserDataManager>.Instance.mUserAttr.GetAttr(AttrType.ATTR_HEAD_IMG_ID);
 		Singleton<SendPacket>.Instance.SET_HEAD_IMG(headID);
+		headID = oldHeadID;
 		heroImg.spriteName = mObj.GetComponent<SetupManager>().ImgReturn();
 		mObj.GetComponent<SetupManager>().GetChange (heroReImg);
 		heroReImg=heroImg.spriteName;

@@ -55,12 +55,20 @@ namespace Game.Tests
                 c.Click("PopViewManager/SetupPanel/replaceBtn");
                 c.UntilShown("PopViewManager/SetupPanel/headPhotoPanel/grid/heroObj(Clone)");
                 c.Run("wait 2");
+                int first = Data.mUserAttr.GetAttr(AttrType.ATTR_HEAD_IMG_ID);
                 c.Click("PopViewManager/SetupPanel/headPhotoPanel/grid/heroObj(Clone)");
                 int head = Data.mUserAttr.GetAttr(AttrType.ATTR_HEAD_IMG_ID);
                 Assert.NotEqual(1101, head);
                 Assert.True(c.Until(() => c.Server.World.Accounts["avatar01"].Attr(AttrType.ATTR_HEAD_IMG_ID) == head), "the server keeps the new head");
                 Assert.Equal(Data.downLoadDataManager.GetHeroPro(head).tImgName, LobbyManager.Instance.headPic.spriteName);
                 Assert.DoesNotContain("headPhotoPanel/grid", c.Run("show"));
+                // The picked cell now shows the former head, and picking it again brings that head back.
+                c.Click("PopViewManager/SetupPanel/replaceBtn");
+                c.UntilShown("PopViewManager/SetupPanel/headPhotoPanel/grid/heroObj(Clone)");
+                c.Run("wait 2");
+                c.Click("PopViewManager/SetupPanel/headPhotoPanel/grid/heroObj(Clone)");
+                Assert.True(c.Until(() => c.Server.World.Accounts["avatar01"].Attr(AttrType.ATTR_HEAD_IMG_ID) == first), "the server keeps the former head again");
+                Assert.Equal(Data.downLoadDataManager.GetHeroPro(first).tImgName, LobbyManager.Instance.headPic.spriteName);
             }
         }
 
