@@ -237,7 +237,6 @@ public class EnsurePopManager : MonoBehaviour
 			StartCoroutine(RemainCountDown());
 		}
 
-		int totalCount = 0;
 		Singleton<UserDataManager>.Instance.troopDataManager.InitEnemyTroopByGatePro(gatePro);
 		this.InitEnemyTroop();
 
